@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ApplicationManager : MonoBehaviour
+{
+	public void Quit()
+	{
+		// Application.Quit does nothing while playing in the Editor.
+		Application.Quit();
+	}
+}

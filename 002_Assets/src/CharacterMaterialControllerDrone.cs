@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CharacterMaterialControllerDrone : AbstractCharacterMaterialControllerMB
+{
+    /// <summary>
+    /// Drones take no visual options.
+    /// </summary>
+    public override void SetVisualOption(CharacterVisualOptions optionType)
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The kind of contact a collision is treated as.
+/// </summary>
+public enum CollisionType
+{
+    Normal,
+    Edge,
+    Point
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of link between pathfinding nodes.
+/// </summary>
+public enum ConnectionType
+{
+	Connection,
+	ModifyNode
+}

@@ -1,0 +1,279 @@
+using Assets.Components.Objects.Feather;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityTest;
+
+
+/// <summary>
+/// A manual scene harness: it builds an arrangement with a parentless feather manager and a mock
+/// character transform.
+/// </summary>
+public class FeatherArrangementManualTest : MonoBehaviour
+{
+    private IFeatherKillArrangementManager _featherArrangement;
+    private IVisualOptionManager _visualOptionManager;
+
+    public int[] KillCountPerLife;
+
+    private Transform _containerCharacter;
+
+    public int Lives;
+    public int RandomAverageKills;
+
+	// Use this for initialization
+	void Start ()
+	{
+	    _visualOptionManager = new VisualOptionManager();
+        // A null parent here is passed straight through to the feather pool constructor.
+        _featherArrangement = new FeatherKillArrangement(new FeatherManager(null));
+	    _containerCharacter = new GameObject("MockCharacter").transform;
+
+	    DoFeatherArrangement();
+	}
+
+    public void DoFeatherArrangement()
+    {
+    }
+}
+
+/// <summary>
+/// A stub character that only carries a visual option; every other member keeps its default value.
+/// </summary>
+internal class FeatherArrangementManualTest_MockCharacter : ICharacterController, ICharacterStateEvents, ICharacterEvents
+{
+    public UniRx.IObservable<UniRx.Unit> WhenReady
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<ICharacterDamageAssociation> WhenDamageTaken
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<ICharacterDamageAssociation> WhenDeath
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<IUsableItemController> WhenItemSet
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<IUsableItemController> WhenItemReleased
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<IVisualOptionModel> WhenVisualOptionSet
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<ICharacterController> WhenSpawn
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<ICharacterMoneyAssociation> WhenWalletUpdated
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<IUsableItemController> WhenItemTouched
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<IUsableItemController> WhenItemExited
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<UniRx.Unit> WhenCoinCollected
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<ICharacterController> WhenRemove
+    {
+        get; private set;
+    }
+
+    public UniRx.IObservable<Transform> WhenUpperRefPointSet
+    {
+        get; private set;
+    }
+
+    public int Id
+    {
+        get; private set;
+    }
+
+    public int BlackboardKey
+    {
+        get; set;
+    }
+
+    public bool IsBlackboardSet
+    {
+        get; set;
+    }
+
+    public GameObject MyGameObject
+    {
+        get; private set;
+    }
+
+    public Transform MyTransform
+    {
+        get; private set;
+    }
+
+    public ColliderManager MyCollider
+    {
+        get; private set;
+    }
+
+    public Rigidbody MyRigidbody
+    {
+        get; private set;
+    }
+
+    public bool IsPlayerCharacter
+    {
+        get; private set;
+    }
+
+    public bool HoldingItem
+    {
+        get; set;
+    }
+
+    public IControlsInputReceiver Input
+    {
+        get; private set;
+    }
+
+    public IVisualOptionModel VisualOption
+    {
+        get; private set;
+    }
+
+    public ICharacterStatisticsController Statistics
+    {
+        get; private set;
+    }
+
+    public IUsableItemController ItemLeft
+    {
+        get; private set;
+    }
+
+    public IUsableItemController ItemRight
+    {
+        get; private set;
+    }
+
+    public ItemPickupState ItemPickupStateLeft
+    {
+        get; private set;
+    }
+
+    public ItemPickupState ItemPickupStateRight
+    {
+        get; private set;
+    }
+
+    public Transform HandTargetLeft
+    {
+        get; private set;
+    }
+
+    public Transform HandTargetRight
+    {
+        get; private set;
+    }
+
+    public Vector3 SpawnPoint
+    {
+        get; private set;
+    }
+
+    public IVibrationController Vibration
+    {
+        get; private set;
+    }
+
+    /// <summary>
+    /// The visual option is all the arrangement reads from a kill's character, to pick feather
+    /// colour.
+    /// </summary>
+    public FeatherArrangementManualTest_MockCharacter(IVisualOptionModel visualOption)
+    {
+        VisualOption = visualOption;
+    }
+}
+
+/// <summary>
+/// A stub damage record whose members all keep their default values.
+/// </summary>
+internal class FeatherArrangementManualTest_DamageInfo : IDamageInfo
+{
+    public int[] OriginPlayerId
+    {
+        get; private set;
+    }
+
+    public float Damage
+    {
+        get; set;
+    }
+
+    public float Slide
+    {
+        get; set;
+    }
+
+    public float Impact
+    {
+        get; private set;
+    }
+
+    public Collision Collision
+    {
+        get; private set;
+    }
+
+    public ContactPoint Contact
+    {
+        get; private set;
+    }
+
+    public Rigidbody OriginRigidbody
+    {
+        get; private set;
+    }
+
+    public IWeaponController OriginWeapon
+    {
+        get; private set;
+    }
+
+    public float Temperature
+    {
+        get; private set;
+    }
+
+    public float Fuel
+    {
+        get; private set;
+    }
+
+    public float Time
+    {
+        get; private set;
+    }
+}

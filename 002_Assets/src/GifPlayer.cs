@@ -1,0 +1,43 @@
+using System.Collections;
+using UnityEngine;
+
+class GifPlayer
+{
+    private bool _playing;
+    private Task _playTask;
+    readonly IGifDataStore _model;
+    readonly Renderer _view;
+
+    public GifPlayer(IGifDataStore model, Renderer view)
+    {
+        _model = model;
+        _view = view;
+    }
+
+    public void Play()
+    {
+        // Each call starts a new routine; a second Play before Stop runs two loops on the same
+        // renderer.
+        _playTask = new Task(PlayRoutine(), true);
+    }
+
+    private IEnumerator PlayRoutine()
+    {
+        _playing = true;
+
+        // Stop only takes effect at the next loop check, after the current frame wait ends.
+        while (_playing)
+        {
+            _view.material.mainTexture = _model.GetCurrentFrame();
+            _model.AdvanceFrame();
+            // Each frame lasts 1/FrameRate seconds, e.g. 0.1 seconds at 10; a rate of zero gives
+            // an infinite wait.
+            yield return new WaitForSeconds(1f / _model.FrameRate);
+        }
+    }
+
+    public void Stop()
+    {
+        _playing = false;
+    }
+}

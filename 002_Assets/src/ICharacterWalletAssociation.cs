@@ -1,0 +1,7 @@
+/// <summary>
+/// Pairs a character with its wallet.
+/// </summary>
+public interface ICharacterWalletAssociation {
+	ICharacterController Character { get; }
+	IWalletController Wallet { get; }
+}

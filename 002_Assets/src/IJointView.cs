@@ -1,0 +1,11 @@
+using UniRx;
+
+/// <summary>
+/// Reports the break force as a float.
+/// </summary>
+internal interface IJointView
+{
+    IObservable<float> WhenJointBroken { get; }
+
+    void DoDestroy();
+}

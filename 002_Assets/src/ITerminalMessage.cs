@@ -1,0 +1,4 @@
+public interface ITerminalMessage {
+    string Message { get; }
+    DebugType Type { get; }
+}

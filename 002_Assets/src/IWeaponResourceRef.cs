@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IWeaponResourceRef {
+    /// <summary>
+    /// Gives the prefab for one item type.
+    /// </summary>
+    GameObject GetWeaponPrefab(ItemType type);
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Takes wind changes from IWeatherEvents.WhenWindSet.
+/// </summary>
+public interface IWindChangeReceiver {
+    void SetWind(IWindChangeInfo info);
+}

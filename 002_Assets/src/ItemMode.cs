@@ -1,0 +1,9 @@
+/// <summary>
+/// Item life cycle, listed in order.
+/// </summary>
+public enum ItemMode {
+    Idle,
+    PickingUp,
+    Released,
+    InUse,
+}

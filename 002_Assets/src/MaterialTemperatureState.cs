@@ -1,0 +1,8 @@
+/// <summary>
+/// Heat stages, from coolest to hottest.
+/// </summary>
+public enum MaterialTemperatureState {
+    Normal,
+    Hot,
+    Fire
+}

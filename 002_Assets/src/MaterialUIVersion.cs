@@ -1,0 +1,7 @@
+/// <summary>
+/// Version string for the material UI.
+/// </summary>
+public static class MaterialUIVersion
+{
+	public const string currentVersion = "0.2.61";
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public  class OctopusArenaDeathmatchZone : DeathmatchZone
+{
+    /// <summary>
+    /// Three packs 14 out: north on the ground, east and west raised 5 up.
+    /// </summary>
+    public override void Setup()
+    {
+        var factory = Locator.WeaponFactory;
+        factory.CreateWeaponPack(null, Vector3.forward * 14f, Quaternion.identity);
+        factory.CreateWeaponPack(null, Vector3.right * 14f + Vector3.up * 5f, Quaternion.Euler(0f, 90f, 0f));
+        factory.CreateWeaponPack(null, Vector3.left * 14f + Vector3.up * 5f, Quaternion.Euler(0f, 270f, 0f));
+    }
+
+    /// <summary>
+    /// Has an empty body and is not called in the shown code.
+    /// </summary>
+    private void HandlePlayersOnSideB(UniRx.Unit value)
+    {
+
+	}
+}

@@ -1,0 +1,2 @@
+/// <summary>Delegate with graph as parameter</summary>
+public delegate void OnGraphDelegate (Pathfinding.NavGraph graph);

@@ -1,0 +1,2 @@
+/// <summary>Delegate for graph progress events</summary>
+public delegate void OnScanStatus (Pathfinding.Progress progress);

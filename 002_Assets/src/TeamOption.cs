@@ -1,0 +1,9 @@
+/// <summary>
+/// Null means no team.
+/// </summary>
+public enum TeamOption {
+    Null,
+
+    Green,
+    Purple
+}
