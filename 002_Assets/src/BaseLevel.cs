@@ -14,9 +14,9 @@ public abstract class BaseLevel : IBaseLevel, IMenuLocation
 	public bool CharacterDamageEnabled { get { return GetCharacterDamageAllowedState(); } }
 	public bool RequestsPlayerInput { get; protected set; }
 	public Transform OverviewCameraLocation { get { return ViewRef != null ? ViewRef.OverviewCameraLocation : null; } }
-	public UniRx.IObservable<IBaseLevel> WhenComplete { get { return _whenComplete; } }
-	public UniRx.IObservable<UniRx.Unit> WhenLevelStart { get { return _whenLevelStart; } }
-	public UniRx.IObservable<IBaseLevel> WhenLoaded { get { return _whenLoaded; } }
+	public IObservable<IBaseLevel> WhenComplete { get { return _whenComplete; } }
+	public IObservable<UniRx.Unit> WhenLevelStart { get { return _whenLevelStart; } }
+	public IObservable<IBaseLevel> WhenLoaded { get { return _whenLoaded; } }
 
 	protected IBaseLevelViewRef ViewRef;
 	protected bool LevelStarted;

@@ -89,67 +89,67 @@ internal class CharacterStatue : ICharacterController, ICharacterStateEvents, IC
         private set;
     }
 
-    public UniRx.IObservable<Unit> WhenReady
+    public IObservable<Unit> WhenReady
     {
         get { return _whenReady; }
     }
 
-    public UniRx.IObservable<ICharacterController> WhenSpawn
+    public IObservable<ICharacterController> WhenSpawn
     {
         get { return _whenSpawn; }
     }
 
-    public UniRx.IObservable<ICharacterDamageAssociation> WhenDamageTaken
+    public IObservable<ICharacterDamageAssociation> WhenDamageTaken
     {
         get { return _whenDamageTaken; }
     }
 
-    public UniRx.IObservable<ICharacterMoneyAssociation> WhenWalletUpdated
+    public IObservable<ICharacterMoneyAssociation> WhenWalletUpdated
     {
         get { return _whenWalletUpdated; }
     }
 
-    public UniRx.IObservable<ICharacterDamageAssociation> WhenDeath
+    public IObservable<ICharacterDamageAssociation> WhenDeath
     {
         get { return _whenDeath; }
     }
 
-    public UniRx.IObservable<ICharacterController> WhenRemove
+    public IObservable<ICharacterController> WhenRemove
     {
         get { return _whenRemove; }
     }
 
-    public UniRx.IObservable<IUsableItemController> WhenItemSet
+    public IObservable<IUsableItemController> WhenItemSet
     {
         get { return _whenItemSet; }
     }
 
-    public UniRx.IObservable<IUsableItemController> WhenItemReleased
+    public IObservable<IUsableItemController> WhenItemReleased
     {
         get { return _whenItemReleased; }
     }
 
-    public UniRx.IObservable<IUsableItemController> WhenItemTouched
+    public IObservable<IUsableItemController> WhenItemTouched
     {
         get { return _whenItemTouched; }
     }
 
-    public UniRx.IObservable<IUsableItemController> WhenItemExited
+    public IObservable<IUsableItemController> WhenItemExited
     {
         get { return _whenItemExited; }
     }
 
-    public UniRx.IObservable<Unit> WhenCoinCollected
+    public IObservable<Unit> WhenCoinCollected
     {
         get { return _whenCoinCollected; }
     }
 
-    public UniRx.IObservable<IVisualOptionModel> WhenVisualOptionSet
+    public IObservable<IVisualOptionModel> WhenVisualOptionSet
     {
         get { return _whenVisualOptionSet; }
     }
 
-    public UniRx.IObservable<Transform> WhenUpperRefPointSet
+    public IObservable<Transform> WhenUpperRefPointSet
     {
         get { return _whenUpperRefPointSet; }
     }

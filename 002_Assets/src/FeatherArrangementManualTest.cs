@@ -42,67 +42,67 @@ public class FeatherArrangementManualTest : MonoBehaviour
 /// </summary>
 internal class FeatherArrangementManualTest_MockCharacter : ICharacterController, ICharacterStateEvents, ICharacterEvents
 {
-    public UniRx.IObservable<UniRx.Unit> WhenReady
+    public IObservable<UniRx.Unit> WhenReady
     {
         get; private set;
     }
 
-    public UniRx.IObservable<ICharacterDamageAssociation> WhenDamageTaken
+    public IObservable<ICharacterDamageAssociation> WhenDamageTaken
     {
         get; private set;
     }
 
-    public UniRx.IObservable<ICharacterDamageAssociation> WhenDeath
+    public IObservable<ICharacterDamageAssociation> WhenDeath
     {
         get; private set;
     }
 
-    public UniRx.IObservable<IUsableItemController> WhenItemSet
+    public IObservable<IUsableItemController> WhenItemSet
     {
         get; private set;
     }
 
-    public UniRx.IObservable<IUsableItemController> WhenItemReleased
+    public IObservable<IUsableItemController> WhenItemReleased
     {
         get; private set;
     }
 
-    public UniRx.IObservable<IVisualOptionModel> WhenVisualOptionSet
+    public IObservable<IVisualOptionModel> WhenVisualOptionSet
     {
         get; private set;
     }
 
-    public UniRx.IObservable<ICharacterController> WhenSpawn
+    public IObservable<ICharacterController> WhenSpawn
     {
         get; private set;
     }
 
-    public UniRx.IObservable<ICharacterMoneyAssociation> WhenWalletUpdated
+    public IObservable<ICharacterMoneyAssociation> WhenWalletUpdated
     {
         get; private set;
     }
 
-    public UniRx.IObservable<IUsableItemController> WhenItemTouched
+    public IObservable<IUsableItemController> WhenItemTouched
     {
         get; private set;
     }
 
-    public UniRx.IObservable<IUsableItemController> WhenItemExited
+    public IObservable<IUsableItemController> WhenItemExited
     {
         get; private set;
     }
 
-    public UniRx.IObservable<UniRx.Unit> WhenCoinCollected
+    public IObservable<UniRx.Unit> WhenCoinCollected
     {
         get; private set;
     }
 
-    public UniRx.IObservable<ICharacterController> WhenRemove
+    public IObservable<ICharacterController> WhenRemove
     {
         get; private set;
     }
 
-    public UniRx.IObservable<Transform> WhenUpperRefPointSet
+    public IObservable<Transform> WhenUpperRefPointSet
     {
         get; private set;
     }

@@ -8,45 +8,45 @@ using Foundation.Databinding.Model;
 /// </summary>
 public interface IGameSettingsViewModel : IObservableModel
 {
-    UniRx.IObservable<UniRx.Unit> WhenSaveRequest { get; }
+    IObservable<UniRx.Unit> WhenSaveRequest { get; }
 
-    UniRx.IObservable<UniRx.Unit> WhenLoadRequest { get; }
+    IObservable<UniRx.Unit> WhenLoadRequest { get; }
 
-    UniRx.IObservable<float> WhenSfxVolumeSet { get; }
+    IObservable<float> WhenSfxVolumeSet { get; }
 
-    UniRx.IObservable<float> WhenMusicVolumeSet { get; }
+    IObservable<float> WhenMusicVolumeSet { get; }
 
     /// <summary>
     /// Quality is read-only, and the QualityLow, QualityMedium and QualityHigh flags act as radio
     /// options that set it.
     /// </summary>
-    UniRx.IObservable<GraphicsQuality> WhenQualitySet { get; }
+    IObservable<GraphicsQuality> WhenQualitySet { get; }
 
-    UniRx.IObservable<SwordyLevels> WhenLoadLevelRequest { get; }
+    IObservable<SwordyLevels> WhenLoadLevelRequest { get; }
 
-    UniRx.IObservable<UniRx.Unit> WhenResetLevelRequest { get; }
+    IObservable<UniRx.Unit> WhenResetLevelRequest { get; }
 
-    UniRx.IObservable<float> WhenRainParticleCountSet { get; }
+    IObservable<float> WhenRainParticleCountSet { get; }
 
     /// <summary>
     /// The weather override has separate enable and value streams, so the value can change while
     /// the override is off.
     /// </summary>
-    UniRx.IObservable<bool> WhenOverrideWeatherEnabled { get; }
+    IObservable<bool> WhenOverrideWeatherEnabled { get; }
 
-    UniRx.IObservable<float> WhenOverrideWeatherValueSet { get; }
+    IObservable<float> WhenOverrideWeatherValueSet { get; }
 
-    UniRx.IObservable<bool> WhenSlowmoEnabled { get; }
+    IObservable<bool> WhenSlowmoEnabled { get; }
 
-    UniRx.IObservable<float> WhenSlowmoValueSet { get; }
+    IObservable<float> WhenSlowmoValueSet { get; }
 
-    UniRx.IObservable<bool> WhenTutorialBubbleEnabled { get; }
+    IObservable<bool> WhenTutorialBubbleEnabled { get; }
 
-    UniRx.IObservable<bool> WhenHordeEnabled { get; }
+    IObservable<bool> WhenHordeEnabled { get; }
 
-    UniRx.IObservable<bool> WhenWeaponDamageDebugEnabled { get; }
+    IObservable<bool> WhenWeaponDamageDebugEnabled { get; }
 
-    UniRx.IObservable<bool> WhenElementalWeaponsEnabled { get; }
+    IObservable<bool> WhenElementalWeaponsEnabled { get; }
 
     float SfxVolume { get; set; }
 

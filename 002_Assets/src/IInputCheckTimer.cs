@@ -12,7 +12,7 @@ public interface IInputCheckTimer
     /// <summary>
     /// Fires once InputCounter reaches the timer value.
     /// </summary>
-    UniRx.IObservable<UniRx.Unit> WhenTimeout { get; }
+    IObservable<UniRx.Unit> WhenTimeout { get; }
 
     /// <summary>
     /// How many times InputReceived() has been called since last ResetCounter()

@@ -13,58 +13,58 @@ public interface IInputDeviceController {
     /// on a controller. Mainly used to allow new players to join
     /// by pressing any button.
     /// </summary>
-    UniRx.IObservable<IInputDeviceController> WhenAnyButtonDown { get; }
+    IObservable<IInputDeviceController> WhenAnyButtonDown { get; }
 
     /// <summary>
     /// Button streams carry the analog value of the button, not just pressed or released.
     /// </summary>
-    UniRx.IObservable<float> WhenStartPressed { get; }
+    IObservable<float> WhenStartPressed { get; }
 
-    UniRx.IObservable<float> WhenBackPressed { get; }
+    IObservable<float> WhenBackPressed { get; }
 
-    UniRx.IObservable<float> WhenActionOne { get; }
+    IObservable<float> WhenActionOne { get; }
 
-    UniRx.IObservable<float> WhenActionTwo { get; }
+    IObservable<float> WhenActionTwo { get; }
 
-    UniRx.IObservable<float> WhenActionThree { get; }
+    IObservable<float> WhenActionThree { get; }
 
-    UniRx.IObservable<float> WhenActionFour { get; }
+    IObservable<float> WhenActionFour { get; }
 
-    UniRx.IObservable<float> WhenLeftGrab { get; }
+    IObservable<float> WhenLeftGrab { get; }
 
     /// <summary>
     /// Action for swinging or pulling
     /// </summary>
-    UniRx.IObservable<float> WhenLeftAction { get; }
+    IObservable<float> WhenLeftAction { get; }
 
-    UniRx.IObservable<float> WhenRightGrab { get; }
+    IObservable<float> WhenRightGrab { get; }
 
-    UniRx.IObservable<float> WhenRightAction { get; }
+    IObservable<float> WhenRightAction { get; }
 
     /// <summary>
     /// Lower axis drives movement, and its action is the roll.
     /// </summary>
-    UniRx.IObservable<Vector2> WhenLowerAxis { get; }
+    IObservable<Vector2> WhenLowerAxis { get; }
 
     /// <summary>
     /// Use this to invoke a roll
     /// </summary>
-    UniRx.IObservable<float> WhenLowerAction { get; }
+    IObservable<float> WhenLowerAction { get; }
 
-    UniRx.IObservable<Vector2> WhenUpperAxis { get; }
+    IObservable<Vector2> WhenUpperAxis { get; }
 
     /// <summary>
     /// Use this to stop roll or neck cling
     /// </summary>
-    UniRx.IObservable<float> WhenUpperAction { get; }
+    IObservable<float> WhenUpperAction { get; }
 
-    UniRx.IObservable<float> WhenArrowLeft { get; }
+    IObservable<float> WhenArrowLeft { get; }
 
-    UniRx.IObservable<float> WhenArrowRight { get; }
+    IObservable<float> WhenArrowRight { get; }
 
-    UniRx.IObservable<float> WhenArrowUp { get; }
+    IObservable<float> WhenArrowUp { get; }
 
-    UniRx.IObservable<float> WhenArrowDown { get; }
+    IObservable<float> WhenArrowDown { get; }
 
     /// <summary>
     /// Id is unsigned, so it can never be negative.

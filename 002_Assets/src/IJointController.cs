@@ -5,7 +5,7 @@ public interface IJointController
     /// <summary>
     /// Sends the broken joint controller itself, so one handler can serve many joints.
     /// </summary>
-    UniRx.IObservable<IJointController> WhenJointBroken { get; }
+    IObservable<IJointController> WhenJointBroken { get; }
 
     /// <summary>
     /// Briefly keeps the joint from breaking.

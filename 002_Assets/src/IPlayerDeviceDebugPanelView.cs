@@ -6,11 +6,11 @@ using UnityEngine;
 /// </summary>
 public interface IPlayerDeviceDebugPanelView {
 
-    UniRx.IObservable<UniRx.Unit> WhenButtonPressedDevice { get; }
+    IObservable<UniRx.Unit> WhenButtonPressedDevice { get; }
 
-    UniRx.IObservable<UniRx.Unit> WhenButtonPressedPlayer { get; }
+    IObservable<UniRx.Unit> WhenButtonPressedPlayer { get; }
 
-    UniRx.IObservable<UniRx.Unit> WhenButtonPressedCharacter { get; }
+    IObservable<UniRx.Unit> WhenButtonPressedCharacter { get; }
 
     void SetVisiblePlayer(bool value);
 

@@ -13,12 +13,12 @@ public interface IPlayerManager : IPlayerManagerEvents
     /// </summary>
     int Count { get; }
 
-    UniRx.IObservable<UniRx.Unit> WhenReset { get; }
+    IObservable<UniRx.Unit> WhenReset { get; }
 
     /// <summary>
     /// Event when no one is pressing buttons receiving input
     /// </summary>
-    UniRx.IObservable<UniRx.Unit> WhenNoInput { get; }
+    IObservable<UniRx.Unit> WhenNoInput { get; }
 
     /// <summary>
     /// isHuman false creates a bot player.

@@ -8,45 +8,45 @@ public interface IPlayerManagerEvents
     /// <summary>
     /// The player is requesting the manager to spawn a character.
     /// </summary>
-    UniRx.IObservable<IPlayerController> WhenSpawn { get; }
+    IObservable<IPlayerController> WhenSpawn { get; }
 
     /// <summary>
     /// A player has changed their final life count.
     /// </summary>
-    UniRx.IObservable<IPlayerController> WhenLifeChange { get; }
+    IObservable<IPlayerController> WhenLifeChange { get; }
 
     /// <summary>
     /// A player's killstreak was complete.
     /// </summary>
-    UniRx.IObservable<IPlayerKillstreakAssociation> WhenKillStreakChange { get; }
+    IObservable<IPlayerKillstreakAssociation> WhenKillStreakChange { get; }
 
     /// <summary>
     /// A player's character has died.
     /// </summary>
-    UniRx.IObservable<IPlayerController> WhenCharacterDeath { get; }
+    IObservable<IPlayerController> WhenCharacterDeath { get; }
 
     /// <summary>
     /// A player has used all of their lives or has no remaining lives.
     /// </summary>
-    UniRx.IObservable<IPlayerController> WhenPlayerDeath { get; }
+    IObservable<IPlayerController> WhenPlayerDeath { get; }
 
     /// <summary>
     /// When a player has spawned a soul.
     /// </summary>
-    UniRx.IObservable<IPlayerSoulAssociation> WhenPlayerSoulSpawn { get; }
+    IObservable<IPlayerSoulAssociation> WhenPlayerSoulSpawn { get; }
 
     /// <summary>
     /// The player has pressed the start button resulting from some input communication.
     /// </summary>
-    UniRx.IObservable<IPlayerController> WhenStartPressed { get; }
+    IObservable<IPlayerController> WhenStartPressed { get; }
 
     /// <summary>
     /// Back button from a player's device.
     /// </summary>
-    UniRx.IObservable<IPlayerController> WhenBackPressed { get; }
+    IObservable<IPlayerController> WhenBackPressed { get; }
 
     /// <summary>
     /// Raised once for each player that is created.
     /// </summary>
-    UniRx.IObservable<IPlayerController> WhenNewPlayer { get; }
+    IObservable<IPlayerController> WhenNewPlayer { get; }
 }

@@ -8,15 +8,15 @@ public interface IPlayerStatisticsEvents
     /// <summary>
     /// Character spawned event.
     /// </summary>
-    UniRx.IObservable<ICharacterController> WhenSpawn { get; }
+    IObservable<ICharacterController> WhenSpawn { get; }
 
     /// <summary>
     /// Life update event.
     /// </summary>
-    UniRx.IObservable<int> WhenLifeUpdate { get; }
+    IObservable<int> WhenLifeUpdate { get; }
 
     /// <summary>
     /// KillStreak update event.
     /// </summary>
-    UniRx.IObservable<int> WhenKillStreak { get; }
+    IObservable<int> WhenKillStreak { get; }
 }

@@ -13,8 +13,8 @@ public interface IUsableItemView : IObjectView {
     /// <summary>
     /// Pickup trigger events, usable only while PickupTriggerSetEnabled is true.
     /// </summary>
-    UniRx.IObservable<Collider> WhenPickupTriggerEntered { get; }
-    UniRx.IObservable<Collider> WhenPickupTriggerExited { get; }
+    IObservable<Collider> WhenPickupTriggerEntered { get; }
+    IObservable<Collider> WhenPickupTriggerExited { get; }
 
     /// <summary>
     /// Clears the velocity so the item does not carry momentum into the hand.

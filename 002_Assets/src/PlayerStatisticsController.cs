@@ -3,26 +3,6 @@ using System.Linq;
 using UniRx;
 using UnityEngine;
 
-interface IPlayerStatisticsController
-{
-	int Lives { get; }
-	int KillTotal { get; }
-	int CoinTotal { get; }
-	List<List<ICharacterDamageAssociation>> KillsPerLife { get; }
-}
-
-interface IPlayerStatisticsEvents
-{
-	IObservable<ICharacterController> WhenSpawn { get; }
-	IObservable<int> WhenLifeUpdate { get; }
-	IObservable<int> WhenKillStreak { get; }
-    void AddKill(ICharacterDamageAssociation info);
-	void AddDeath(IDamageInfo info);
-	void SetLives(int value);
-	void AddCoin();
-	void Reset();
-}
-
 /// <summary>
 /// Thin wrapper over the model: it changes the counts and announces the changes through three
 /// subjects that never complete.

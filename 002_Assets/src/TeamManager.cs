@@ -3,13 +3,6 @@ using System.Linq;
 using UnityEngine;
 using System;
 
-interface ITeamManager
-{
-    ITeamOptionModel GetRandomAvailableOption(TeamOption team);
-    void UseOption(ITeamOptionModel option);
-    void UnuseOption(ITeamOptionModel option);
-}
-
 /// <summary>
 /// Keeps four looks per team and hands out those not marked InUse.
 /// </summary>
