@@ -51,11 +51,11 @@ public class BTAIPlayerBehaviorT12 : Tree
         Core.Init();
 
         ActiveCollection = collection;
-        ActiveContext = BLAIPlayerBehavior.RootContext;
+        ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
 
-        LastTickedAction = BLAIPlayerBehavior.NoAction;
-        LastTicked = BLAIPlayerBehavior.NoAction;
-        ActiveID = BLAIPlayerBehavior.NoAction;
+        LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Unknown;
+        LastTicked = (int)BLAIPlayerBehavior.ActionType.Unknown;
+        ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
         LastTickedDecorator = 62;
 
         ActiveComponent = -1;
@@ -94,7 +94,7 @@ public class BTAIPlayerBehaviorT12 : Tree
     }
 
 
-    private static int[] sa = new int[] {BLAIPlayerBehavior.DislodgeWeaponAction, BLAIPlayerBehavior.InitializeCleaveAction, BLAIPlayerBehavior.IsWeaponCleavedAction, BLAIPlayerBehavior.ReleaseWeaponAction};
+    private static int[] sa = new int[] {(int)BLAIPlayerBehavior.ActionType.DislodgeWeapon, (int)BLAIPlayerBehavior.ActionType.InitializeCleave, (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved, (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon};
 
     /// <summary>
     /// The enum used to store non-composites in this tree
@@ -270,10 +270,10 @@ public class BTAIPlayerBehaviorT12 : Tree
 
         // After the reset the last-ticked markers and the context go back to the values the full
         // constructor sets.
-        LastTickedAction = BLAIPlayerBehavior.NoAction;
-        LastTicked = BLAIPlayerBehavior.NoAction;
+        LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Unknown;
+        LastTicked = (int)BLAIPlayerBehavior.ActionType.Unknown;
         LastTickedDecorator = 62;
-        ActiveContext = BLAIPlayerBehavior.RootContext;
+        ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
     }
 
 
@@ -294,7 +294,7 @@ public class BTAIPlayerBehaviorT12 : Tree
         ActiveFloatParameter = floatParameter;
 		switch (id)
 		{
-		case BLAIPlayerBehavior.DislodgeWeaponAction:
+		case (int)BLAIPlayerBehavior.ActionType.DislodgeWeapon:
 		{
 			if(init)
 			{
@@ -317,7 +317,7 @@ public class BTAIPlayerBehaviorT12 : Tree
 			{returnValue = sender.ActiveAgent.Tick(sender);}
 			break;
 		}
-		case BLAIPlayerBehavior.InitializeCleaveAction:
+		case (int)BLAIPlayerBehavior.ActionType.InitializeCleave:
 		{
 			if(init)
 			{
@@ -340,7 +340,7 @@ public class BTAIPlayerBehaviorT12 : Tree
 			{returnValue = sender.ActiveAgent.Tick(sender);}
 			break;
 		}
-		case BLAIPlayerBehavior.IsWeaponCleavedAction:
+		case (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved:
 		{
 			if(init)
 			{
@@ -363,7 +363,7 @@ public class BTAIPlayerBehaviorT12 : Tree
 			{returnValue = sender.ActiveAgent.Tick(sender);}
 			break;
 		}
-		case BLAIPlayerBehavior.ReleaseWeaponAction:
+		case (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon:
 		{
 			if(init)
 			{
@@ -396,7 +396,7 @@ public class BTAIPlayerBehaviorT12 : Tree
 		}
         // The active id and the parameters only describe the call in progress, so they are cleared
         // before the method returns.
-        ActiveID = BLAIPlayerBehavior.NoAction;
+        ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
         ActiveStringParameter = string.Empty;
         ActiveFloatParameter = 0.00000f;
 
@@ -423,7 +423,7 @@ public class BTAIPlayerBehaviorT12 : Tree
         ActiveFloatParameter = floatParameter;
 		switch (id)
 		{
-		case BLAIPlayerBehavior.DislodgeWeaponAction:
+		case (int)BLAIPlayerBehavior.ActionType.DislodgeWeapon:
 		{
 			if(ARFDislodgeWeapon != null)
 			{ARFDislodgeWeapon(sender);}
@@ -433,7 +433,7 @@ public class BTAIPlayerBehaviorT12 : Tree
 			{sender.ActiveAgent.Reset(sender);}
 			break;
 		}
-		case BLAIPlayerBehavior.InitializeCleaveAction:
+		case (int)BLAIPlayerBehavior.ActionType.InitializeCleave:
 		{
 			if(ARFInitializeCleave != null)
 			{ARFInitializeCleave(sender);}
@@ -443,7 +443,7 @@ public class BTAIPlayerBehaviorT12 : Tree
 			{sender.ActiveAgent.Reset(sender);}
 			break;
 		}
-		case BLAIPlayerBehavior.IsWeaponCleavedAction:
+		case (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved:
 		{
 			if(ARFIsWeaponCleaved != null)
 			{ARFIsWeaponCleaved(sender);}
@@ -453,7 +453,7 @@ public class BTAIPlayerBehaviorT12 : Tree
 			{sender.ActiveAgent.Reset(sender);}
 			break;
 		}
-		case BLAIPlayerBehavior.ReleaseWeaponAction:
+		case (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon:
 		{
 			if(ARFReleaseWeapon != null)
 			{ARFReleaseWeapon(sender);}
@@ -464,7 +464,7 @@ public class BTAIPlayerBehaviorT12 : Tree
 			break;
 		}
 		}
-        ActiveID = BLAIPlayerBehavior.NoAction;
+        ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
         ActiveStringParameter = string.Empty;
         ActiveFloatParameter = 0.00000f;
     }
@@ -476,25 +476,25 @@ public class BTAIPlayerBehaviorT12 : Tree
     {
         switch(id)
         {
-            case BLAIPlayerBehavior.DislodgeWeaponAction:
+            case (int)BLAIPlayerBehavior.ActionType.DislodgeWeapon:
             {
                 AIFDislodgeWeapon = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.InitializeCleaveAction:
+            case (int)BLAIPlayerBehavior.ActionType.InitializeCleave:
             {
                 AIFInitializeCleave = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.IsWeaponCleavedAction:
+            case (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved:
             {
                 AIFIsWeaponCleaved = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.ReleaseWeaponAction:
+            case (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon:
             {
                 AIFReleaseWeapon = forward;
                 break;
@@ -512,25 +512,25 @@ public class BTAIPlayerBehaviorT12 : Tree
     {
         switch(id)
         {
-            case BLAIPlayerBehavior.DislodgeWeaponAction:
+            case (int)BLAIPlayerBehavior.ActionType.DislodgeWeapon:
             {
                 ATFDislodgeWeapon = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.InitializeCleaveAction:
+            case (int)BLAIPlayerBehavior.ActionType.InitializeCleave:
             {
                 ATFInitializeCleave = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.IsWeaponCleavedAction:
+            case (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved:
             {
                 ATFIsWeaponCleaved = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.ReleaseWeaponAction:
+            case (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon:
             {
                 ATFReleaseWeapon = forward;
                 break;
@@ -548,25 +548,25 @@ public class BTAIPlayerBehaviorT12 : Tree
     {
         switch(id)
         {
-            case BLAIPlayerBehavior.DislodgeWeaponAction:
+            case (int)BLAIPlayerBehavior.ActionType.DislodgeWeapon:
             {
                 ARFDislodgeWeapon = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.InitializeCleaveAction:
+            case (int)BLAIPlayerBehavior.ActionType.InitializeCleave:
             {
                 ARFInitializeCleave = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.IsWeaponCleavedAction:
+            case (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved:
             {
                 ARFIsWeaponCleaved = forward;
                 break;
             }
 
-            case BLAIPlayerBehavior.ReleaseWeaponAction:
+            case (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon:
             {
                 ARFReleaseWeapon = forward;
                 break;
@@ -613,10 +613,10 @@ public class BTAIPlayerBehaviorT12 : Tree
     {
         if (target != null)
         {
-        base.ReflectForwards(target, BLAIPlayerBehavior.DislodgeWeaponAction, "DislodgeWeaponAction");
-        base.ReflectForwards(target, BLAIPlayerBehavior.InitializeCleaveAction, "InitializeCleaveAction");
-        base.ReflectForwards(target, BLAIPlayerBehavior.IsWeaponCleavedAction, "IsWeaponCleavedAction");
-        base.ReflectForwards(target, BLAIPlayerBehavior.ReleaseWeaponAction, "ReleaseWeaponAction");
+        base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.DislodgeWeapon, "DislodgeWeaponAction");
+        base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.InitializeCleave, "InitializeCleaveAction");
+        base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved, "IsWeaponCleavedAction");
+        base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon, "ReleaseWeaponAction");
         }
     }
 
@@ -738,9 +738,9 @@ public class BTAIPlayerBehaviorT12 : Tree
         if (BreakRequested(sender, 2))
             return BehaveResult.Running;
 
-        BehaveResult result = sender.TickAgent(BLAIPlayerBehavior.InitializeCleaveAction, init2, sender, string.Empty, 0.00000f);
-        sender.LastTickedAction = BLAIPlayerBehavior.InitializeCleaveAction;
-        sender.LastTicked = BLAIPlayerBehavior.InitializeCleaveAction;
+        BehaveResult result = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.InitializeCleave, init2, sender, string.Empty, 0.00000f);
+        sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.InitializeCleave;
+        sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.InitializeCleave;
         // The init flag stays false only while the action keeps returning Running. The Init
         // callback therefore runs once at the start of each attempt, not on every pass.
         init2 = result != BehaveResult.Running;
@@ -764,7 +764,7 @@ public class BTAIPlayerBehaviorT12 : Tree
             return;
         // Reset2 restores the init flag, so the next tick of this action calls Init again.
         init2 = true;
-        sender.ResetAgent(BLAIPlayerBehavior.InitializeCleaveAction, sender, string.Empty, 0.00000f);
+        sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.InitializeCleave, sender, string.Empty, 0.00000f);
         rst2 = false;
     }
 
@@ -776,9 +776,9 @@ public class BTAIPlayerBehaviorT12 : Tree
         if (BreakRequested(sender, 3))
             return BehaveResult.Running;
 
-        BehaveResult result = sender.TickAgent(BLAIPlayerBehavior.DislodgeWeaponAction, init3, sender, string.Empty, 0.00000f);
-        sender.LastTickedAction = BLAIPlayerBehavior.DislodgeWeaponAction;
-        sender.LastTicked = BLAIPlayerBehavior.DislodgeWeaponAction;
+        BehaveResult result = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.DislodgeWeapon, init3, sender, string.Empty, 0.00000f);
+        sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.DislodgeWeapon;
+        sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.DislodgeWeapon;
         init3 = result != BehaveResult.Running;
 
         switch (result)
@@ -799,7 +799,7 @@ public class BTAIPlayerBehaviorT12 : Tree
         if (!rst3)
             return;
         init3 = true;
-        sender.ResetAgent(BLAIPlayerBehavior.DislodgeWeaponAction, sender, string.Empty, 0.00000f);
+        sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.DislodgeWeapon, sender, string.Empty, 0.00000f);
         rst3 = false;
     }
 
@@ -811,9 +811,9 @@ public class BTAIPlayerBehaviorT12 : Tree
         if (BreakRequested(sender, 4))
             return BehaveResult.Running;
 
-        BehaveResult result = sender.TickAgent(BLAIPlayerBehavior.ReleaseWeaponAction, init4, sender, string.Empty, 0.00000f);
-        sender.LastTickedAction = BLAIPlayerBehavior.ReleaseWeaponAction;
-        sender.LastTicked = BLAIPlayerBehavior.ReleaseWeaponAction;
+        BehaveResult result = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.ReleaseWeapon, init4, sender, string.Empty, 0.00000f);
+        sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon;
+        sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon;
         init4 = result != BehaveResult.Running;
 
         switch (result)
@@ -834,7 +834,7 @@ public class BTAIPlayerBehaviorT12 : Tree
         if (!rst4)
             return;
         init4 = true;
-        sender.ResetAgent(BLAIPlayerBehavior.ReleaseWeaponAction, sender, string.Empty, 0.00000f);
+        sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.ReleaseWeapon, sender, string.Empty, 0.00000f);
         rst4 = false;
     }
 
@@ -846,9 +846,9 @@ public class BTAIPlayerBehaviorT12 : Tree
         if (BreakRequested(sender, 5))
             return BehaveResult.Running;
 
-        BehaveResult result = sender.TickAgent(BLAIPlayerBehavior.IsWeaponCleavedAction, init5, sender, string.Empty, 0.00000f);
-        sender.LastTickedAction = BLAIPlayerBehavior.IsWeaponCleavedAction;
-        sender.LastTicked = BLAIPlayerBehavior.IsWeaponCleavedAction;
+        BehaveResult result = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved, init5, sender, string.Empty, 0.00000f);
+        sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved;
+        sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved;
         init5 = result != BehaveResult.Running;
 
         switch (result)
@@ -869,7 +869,7 @@ public class BTAIPlayerBehaviorT12 : Tree
         if (!rst5)
             return;
         init5 = true;
-        sender.ResetAgent(BLAIPlayerBehavior.IsWeaponCleavedAction, sender, string.Empty, 0.00000f);
+        sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.IsWeaponCleaved, sender, string.Empty, 0.00000f);
         rst5 = false;
     }
 

@@ -226,7 +226,7 @@ public class BTAIPlayerBehaviorT14 : Tree
         ActiveFloatParameter = floatParameter;
         switch ((BLAIPlayerBehavior.ActionType)id)
         {
-            case BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckChaseState:
                 // For each action, the init step runs only when init is true. A registered init
                 // callback is used first, then the blueprint agent's Init method. If neither
                 // applies, result stays Success and the tick step follows. An init Failure skips
@@ -249,7 +249,7 @@ public class BTAIPlayerBehaviorT14 : Tree
                     result = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickCheckChaseStateAction(sender);
                 else result = sender.ActiveAgent.Tick(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetState:
                 if (init)
                 {
                     if (AIFCheckRunFromTargetState != null)
@@ -265,7 +265,7 @@ public class BTAIPlayerBehaviorT14 : Tree
                     result = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickCheckRunFromTargetStateAction(sender);
                 else result = sender.ActiveAgent.Tick(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckStateGetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.CheckStateGetWeapon:
                 if (init)
                 {
                     if (AIFCheckStateGetWeapon != null)
@@ -281,7 +281,7 @@ public class BTAIPlayerBehaviorT14 : Tree
                     result = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickCheckStateGetWeaponAction(sender);
                 else result = sender.ActiveAgent.Tick(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.DropWeaponAction:
+            case BLAIPlayerBehavior.ActionType.DropWeapon:
                 if (init)
                 {
                     if (AIFDropWeapon != null)
@@ -297,7 +297,7 @@ public class BTAIPlayerBehaviorT14 : Tree
                     result = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickDropWeaponAction(sender);
                 else result = sender.ActiveAgent.Tick(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.IdleAction:
+            case BLAIPlayerBehavior.ActionType.Idle:
                 if (init)
                 {
                     if (AIFIdle != null)
@@ -313,7 +313,7 @@ public class BTAIPlayerBehaviorT14 : Tree
                     result = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickIdleAction(sender);
                 else result = sender.ActiveAgent.Tick(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.PickupWeaponAction:
+            case BLAIPlayerBehavior.ActionType.PickupWeapon:
                 if (init)
                 {
                     if (AIFPickupWeapon != null)
@@ -329,7 +329,7 @@ public class BTAIPlayerBehaviorT14 : Tree
                     result = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickPickupWeaponAction(sender);
                 else result = sender.ActiveAgent.Tick(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
                 if (init)
                 {
                     if (AIFRandomizeTargetMovePosition != null)
@@ -345,7 +345,7 @@ public class BTAIPlayerBehaviorT14 : Tree
                     result = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickRandomizeTargetMovePositionAction(sender);
                 else result = sender.ActiveAgent.Tick(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.RunFromTargetAction:
+            case BLAIPlayerBehavior.ActionType.RunFromTarget:
                 if (init)
                 {
                     if (AIFRunFromTarget != null)
@@ -361,7 +361,7 @@ public class BTAIPlayerBehaviorT14 : Tree
                     result = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickRunFromTargetAction(sender);
                 else result = sender.ActiveAgent.Tick(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.SetTargetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.SetTargetWeapon:
                 if (init)
                 {
                     if (AIFSetTargetWeapon != null)
@@ -412,63 +412,63 @@ public class BTAIPlayerBehaviorT14 : Tree
         // TickAgent.
         switch ((BLAIPlayerBehavior.ActionType)id)
         {
-            case BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckChaseState:
                 if (ARFCheckChaseState != null)
                     ARFCheckChaseState(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
                     ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetCheckChaseStateAction(sender);
                 else sender.ActiveAgent.Reset(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetState:
                 if (ARFCheckRunFromTargetState != null)
                     ARFCheckRunFromTargetState(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
                     ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetCheckRunFromTargetStateAction(sender);
                 else sender.ActiveAgent.Reset(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckStateGetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.CheckStateGetWeapon:
                 if (ARFCheckStateGetWeapon != null)
                     ARFCheckStateGetWeapon(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
                     ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetCheckStateGetWeaponAction(sender);
                 else sender.ActiveAgent.Reset(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.DropWeaponAction:
+            case BLAIPlayerBehavior.ActionType.DropWeapon:
                 if (ARFDropWeapon != null)
                     ARFDropWeapon(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
                     ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetDropWeaponAction(sender);
                 else sender.ActiveAgent.Reset(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.IdleAction:
+            case BLAIPlayerBehavior.ActionType.Idle:
                 if (ARFIdle != null)
                     ARFIdle(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
                     ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetIdleAction(sender);
                 else sender.ActiveAgent.Reset(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.PickupWeaponAction:
+            case BLAIPlayerBehavior.ActionType.PickupWeapon:
                 if (ARFPickupWeapon != null)
                     ARFPickupWeapon(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
                     ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetPickupWeaponAction(sender);
                 else sender.ActiveAgent.Reset(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
                 if (ARFRandomizeTargetMovePosition != null)
                     ARFRandomizeTargetMovePosition(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
                     ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetRandomizeTargetMovePositionAction(sender);
                 else sender.ActiveAgent.Reset(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.RunFromTargetAction:
+            case BLAIPlayerBehavior.ActionType.RunFromTarget:
                 if (ARFRunFromTarget != null)
                     ARFRunFromTarget(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
                     ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetRunFromTargetAction(sender);
                 else sender.ActiveAgent.Reset(sender);
                 break;
-            case BLAIPlayerBehavior.ActionType.SetTargetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.SetTargetWeapon:
                 if (ARFSetTargetWeapon != null)
                     ARFSetTargetWeapon(sender);
                 else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
@@ -491,31 +491,31 @@ public class BTAIPlayerBehaviorT14 : Tree
     {
         switch ((BLAIPlayerBehavior.ActionType)id)
         {
-            case BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckChaseState:
                 AIFCheckChaseState = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetState:
                 AIFCheckRunFromTargetState = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckStateGetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.CheckStateGetWeapon:
                 AIFCheckStateGetWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.DropWeaponAction:
+            case BLAIPlayerBehavior.ActionType.DropWeapon:
                 AIFDropWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.IdleAction:
+            case BLAIPlayerBehavior.ActionType.Idle:
                 AIFIdle = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.PickupWeaponAction:
+            case BLAIPlayerBehavior.ActionType.PickupWeapon:
                 AIFPickupWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
                 AIFRandomizeTargetMovePosition = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.RunFromTargetAction:
+            case BLAIPlayerBehavior.ActionType.RunFromTarget:
                 AIFRunFromTarget = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.SetTargetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.SetTargetWeapon:
                 AIFSetTargetWeapon = forward;
                 break;
             default:
@@ -529,31 +529,31 @@ public class BTAIPlayerBehaviorT14 : Tree
     {
         switch ((BLAIPlayerBehavior.ActionType)id)
         {
-            case BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckChaseState:
                 ATFCheckChaseState = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetState:
                 ATFCheckRunFromTargetState = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckStateGetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.CheckStateGetWeapon:
                 ATFCheckStateGetWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.DropWeaponAction:
+            case BLAIPlayerBehavior.ActionType.DropWeapon:
                 ATFDropWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.IdleAction:
+            case BLAIPlayerBehavior.ActionType.Idle:
                 ATFIdle = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.PickupWeaponAction:
+            case BLAIPlayerBehavior.ActionType.PickupWeapon:
                 ATFPickupWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
                 ATFRandomizeTargetMovePosition = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.RunFromTargetAction:
+            case BLAIPlayerBehavior.ActionType.RunFromTarget:
                 ATFRunFromTarget = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.SetTargetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.SetTargetWeapon:
                 ATFSetTargetWeapon = forward;
                 break;
             default:
@@ -567,31 +567,31 @@ public class BTAIPlayerBehaviorT14 : Tree
     {
         switch ((BLAIPlayerBehavior.ActionType)id)
         {
-            case BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckChaseState:
                 ARFCheckChaseState = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetStateAction:
+            case BLAIPlayerBehavior.ActionType.CheckRunFromTargetState:
                 ARFCheckRunFromTargetState = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.CheckStateGetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.CheckStateGetWeapon:
                 ARFCheckStateGetWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.DropWeaponAction:
+            case BLAIPlayerBehavior.ActionType.DropWeapon:
                 ARFDropWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.IdleAction:
+            case BLAIPlayerBehavior.ActionType.Idle:
                 ARFIdle = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.PickupWeaponAction:
+            case BLAIPlayerBehavior.ActionType.PickupWeapon:
                 ARFPickupWeapon = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+            case BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
                 ARFRandomizeTargetMovePosition = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.RunFromTargetAction:
+            case BLAIPlayerBehavior.ActionType.RunFromTarget:
                 ARFRunFromTarget = forward;
                 break;
-            case BLAIPlayerBehavior.ActionType.SetTargetWeaponAction:
+            case BLAIPlayerBehavior.ActionType.SetTargetWeapon:
                 ARFSetTargetWeapon = forward;
                 break;
             default:
@@ -645,15 +645,15 @@ public class BTAIPlayerBehaviorT14 : Tree
     public override void ReflectForwards(object target)
     {
         if (target == null) return;
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction, "CheckChaseStateAction");
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckRunFromTargetStateAction, "CheckRunFromTargetStateAction");
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckStateGetWeaponAction, "CheckStateGetWeaponAction");
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.DropWeaponAction, "DropWeaponAction");
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.IdleAction, "IdleAction");
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.PickupWeaponAction, "PickupWeaponAction");
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction, "RandomizeTargetMovePositionAction");
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.RunFromTargetAction, "RunFromTargetAction");
-        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.SetTargetWeaponAction, "SetTargetWeaponAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckChaseState, "CheckChaseStateAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckRunFromTargetState, "CheckRunFromTargetStateAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckStateGetWeapon, "CheckStateGetWeaponAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.DropWeapon, "DropWeaponAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.Idle, "IdleAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.PickupWeapon, "PickupWeaponAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition, "RandomizeTargetMovePositionAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.RunFromTarget, "RunFromTargetAction");
+        ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.SetTargetWeapon, "SetTargetWeaponAction");
     }
 
     /// <summary>
@@ -870,10 +870,10 @@ public class BTAIPlayerBehaviorT14 : Tree
 
         // Dispatch goes through sender rather than this, so a tree that references this one routes
         // the action through its own registered callbacks and agent.
-        var result4 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.IdleAction, init4, sender, string.Empty, 0);
+        var result4 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.Idle, init4, sender, string.Empty, 0);
         // The action is recorded as last ticked on the sender, not on this tree, because the
         // action runs through the sender's TickAgent.
-        sender.LastTicked = sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.IdleAction;
+        sender.LastTicked = sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Idle;
         // The init flag is true only when the previous tick of the idle action ended with Success
         // or Failure. The action's init step therefore runs once at its start and is skipped while
         // it keeps returning Running. Reset4 sets init4 back to true so that an interrupted idle
@@ -900,7 +900,7 @@ public class BTAIPlayerBehaviorT14 : Tree
     {
         if (!rst4) return;
         init4 = true;
-        sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.IdleAction, sender, string.Empty, 0);
+        sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.Idle, sender, string.Empty, 0);
         rst4 = false;
     }
 }

@@ -47,11 +47,11 @@ public class BTAIPlayerBehaviorT2 : Tree
 
     Behave.Runtime.Core.Init ();
     ActiveCollection = collection;
-    ActiveContext = (int) BLAIPlayerBehavior.ContextType.AIPlayerBehavior;
-    this.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.NULL;
+    ActiveContext = (int) BLAIPlayerBehavior.ContextType.Unknown;
+    this.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.Unknown;
     this.LastTicked = this.LastTickedAction;
     this.ActiveID = this.LastTickedAction;
-    this.LastTickedDecorator = (int) BLAIPlayerBehavior.DecoratorType.NULL;
+    this.LastTickedDecorator = (int) BLAIPlayerBehavior.DecoratorType.Unknown;
 
     this.ActiveComponent = -1;
 
@@ -97,7 +97,7 @@ public class BTAIPlayerBehaviorT2 : Tree
   /// Action ids this tree can forward. Each one needs a matching case in TickAgent, ResetAgent and
   /// the three Set*Forward methods.
   /// </summary>
-  private static Int32[] sa = new Int32[] { (int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction, (int) BLAIPlayerBehavior.ActionType.StartPunchingAction };
+  private static Int32[] sa = new Int32[] { (int) BLAIPlayerBehavior.ActionType.CheckStatePunching, (int) BLAIPlayerBehavior.ActionType.StartPunching };
   
   public override Type LibraryActions
   {
@@ -248,10 +248,10 @@ public class BTAIPlayerBehaviorT2 : Tree
     this.ActiveData = null;
     this.ActiveAgent = null;
 
-    this.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.NULL;
+    this.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.Unknown;
     this.LastTicked = this.LastTickedAction;
-    this.LastTickedDecorator = (int) BLAIPlayerBehavior.DecoratorType.NULL;
-    this.ActiveContext = (int) BLAIPlayerBehavior.ContextType.AIPlayerBehavior;
+    this.LastTickedDecorator = (int) BLAIPlayerBehavior.DecoratorType.Unknown;
+    this.ActiveContext = (int) BLAIPlayerBehavior.ContextType.Unknown;
   }
   
   /// <summary>
@@ -273,7 +273,7 @@ public class BTAIPlayerBehaviorT2 : Tree
     switch (id)
     {
       // **************************************************************
-      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunching:
       {
         if (init)
         {
@@ -311,7 +311,7 @@ public class BTAIPlayerBehaviorT2 : Tree
       }
       break;
       // **************************************************************
-      case (int) BLAIPlayerBehavior.ActionType.StartPunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.StartPunching:
       {
         if (init)
         {
@@ -353,7 +353,7 @@ public class BTAIPlayerBehaviorT2 : Tree
 
     // Per-call context is cleared before the override check, so an overridden result still leaves
     // no stale id behind.
-    this.ActiveID = (int) BLAIPlayerBehavior.ActionType.NULL;
+    this.ActiveID = (int) BLAIPlayerBehavior.ActionType.Unknown;
     this.ActiveStringParameter = String.Empty;
     this.ActiveFloatParameter = 0.0f;
 
@@ -381,7 +381,7 @@ public class BTAIPlayerBehaviorT2 : Tree
     switch (id)
     {
       // **************************************************************
-      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunching:
       {
         if (ARFCheckStatePunching != null)
         {
@@ -398,7 +398,7 @@ public class BTAIPlayerBehaviorT2 : Tree
       }
       break;
       // **************************************************************
-      case (int) BLAIPlayerBehavior.ActionType.StartPunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.StartPunching:
       {
         if (ARFStartPunching != null)
         {
@@ -417,7 +417,7 @@ public class BTAIPlayerBehaviorT2 : Tree
       // **************************************************************
     }
 
-    this.ActiveID = (int) BLAIPlayerBehavior.ActionType.NULL;
+    this.ActiveID = (int) BLAIPlayerBehavior.ActionType.Unknown;
     this.ActiveStringParameter = String.Empty;
     this.ActiveFloatParameter = 0.0f;
   }
@@ -426,12 +426,12 @@ public class BTAIPlayerBehaviorT2 : Tree
   {
     switch (id) 
     {
-      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunching:
       {
         AIFCheckStatePunching = forward;
         break;
       }
-      case (int) BLAIPlayerBehavior.ActionType.StartPunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.StartPunching:
       {
         AIFStartPunching = forward;
         break;
@@ -448,12 +448,12 @@ public class BTAIPlayerBehaviorT2 : Tree
   {
     switch (id) 
     {
-      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunching:
       {
         ATFCheckStatePunching = forward;
         break;
       }
-      case (int) BLAIPlayerBehavior.ActionType.StartPunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.StartPunching:
       {
         ATFStartPunching = forward;
         break;
@@ -470,12 +470,12 @@ public class BTAIPlayerBehaviorT2 : Tree
   {
     switch (id) 
     {
-      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStatePunching:
       {
         ARFCheckStatePunching = forward;
         break;
       }
-      case (int) BLAIPlayerBehavior.ActionType.StartPunchingAction:
+      case (int) BLAIPlayerBehavior.ActionType.StartPunching:
       {
         ARFStartPunching = forward;
         break;
@@ -507,8 +507,8 @@ public class BTAIPlayerBehaviorT2 : Tree
     {
       // The base binds agent methods by the action name. Renaming an enum member or the name
       // string breaks the binding.
-      base.ReflectForwards (target, (int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction, "CheckStatePunchingAction");
-      base.ReflectForwards (target, (int) BLAIPlayerBehavior.ActionType.StartPunchingAction, "StartPunchingAction");
+      base.ReflectForwards (target, (int) BLAIPlayerBehavior.ActionType.CheckStatePunching, "CheckStatePunchingAction");
+      base.ReflectForwards (target, (int) BLAIPlayerBehavior.ActionType.StartPunching, "StartPunchingAction");
     }
   }
 
@@ -532,9 +532,9 @@ public class BTAIPlayerBehaviorT2 : Tree
       }
     }
 
-    BehaveResult rslt = sender.TickAgent ((int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction, this.init0, sender, String.Empty, 0.0f);
+    BehaveResult rslt = sender.TickAgent ((int) BLAIPlayerBehavior.ActionType.CheckStatePunching, this.init0, sender, String.Empty, 0.0f);
 
-    sender.LastTicked = sender.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction;
+    sender.LastTicked = sender.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.CheckStatePunching;
 
     // init0 stays false only while the action is Running. Any finished result makes the next tick
     // start with init again.
@@ -563,7 +563,7 @@ public class BTAIPlayerBehaviorT2 : Tree
 
     this.init0 = true;
 
-    sender.ResetAgent ((int) BLAIPlayerBehavior.ActionType.CheckStatePunchingAction, sender, String.Empty, 0.0f);
+    sender.ResetAgent ((int) BLAIPlayerBehavior.ActionType.CheckStatePunching, sender, String.Empty, 0.0f);
 
     this.rst0 = false;
   }
@@ -586,9 +586,9 @@ public class BTAIPlayerBehaviorT2 : Tree
       }
     }
 
-    BehaveResult rslt = sender.TickAgent ((int) BLAIPlayerBehavior.ActionType.StartPunchingAction, this.init1, sender, String.Empty, 0.0f);
+    BehaveResult rslt = sender.TickAgent ((int) BLAIPlayerBehavior.ActionType.StartPunching, this.init1, sender, String.Empty, 0.0f);
 
-    sender.LastTicked = sender.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.StartPunchingAction;
+    sender.LastTicked = sender.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.StartPunching;
 
     this.init1 = !(rslt == BehaveResult.Running);
 
@@ -614,7 +614,7 @@ public class BTAIPlayerBehaviorT2 : Tree
 
     this.init1 = true;
 
-    sender.ResetAgent ((int) BLAIPlayerBehavior.ActionType.StartPunchingAction, sender, String.Empty, 0.0f);
+    sender.ResetAgent ((int) BLAIPlayerBehavior.ActionType.StartPunching, sender, String.Empty, 0.0f);
 
     this.rst1 = false;
   }

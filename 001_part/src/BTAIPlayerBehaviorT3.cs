@@ -42,11 +42,11 @@ public class BTAIPlayerBehaviorT3 : Tree
 
     Behave.Runtime.Core.Init ();
     ActiveCollection = collection;
-    ActiveContext = (int) BLAIPlayerBehavior.ContextType.AIPlayerBehavior;
-    this.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.NULL;
+    ActiveContext = (int) BLAIPlayerBehavior.ContextType.Unknown;
+    this.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.Unknown;
     this.LastTicked = this.LastTickedAction;
     this.ActiveID = this.LastTickedAction;
-    this.LastTickedDecorator = (int) BLAIPlayerBehavior.DecoratorType.NULL;
+    this.LastTickedDecorator = (int) BLAIPlayerBehavior.DecoratorType.Unknown;
 
     this.ActiveComponent = -1;
 
@@ -92,7 +92,7 @@ public class BTAIPlayerBehaviorT3 : Tree
   /// Action ids this tree forwards. They must match the cases in TickAgent, ResetAgent and the
   /// Set*Forward methods.
   /// </summary>
-  private static Int32[] sa = new Int32[] { (int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction, (int) BLAIPlayerBehavior.ActionType.PirouetteAction };
+  private static Int32[] sa = new Int32[] { (int) BLAIPlayerBehavior.ActionType.CheckStateSwinging, (int) BLAIPlayerBehavior.ActionType.Pirouette };
   
   public override Type LibraryActions
   {
@@ -238,10 +238,10 @@ public class BTAIPlayerBehaviorT3 : Tree
     this.ActiveData = null;
     this.ActiveAgent = null;
 
-    this.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.NULL;
+    this.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.Unknown;
     this.LastTicked = this.LastTickedAction;
-    this.LastTickedDecorator = (int) BLAIPlayerBehavior.DecoratorType.NULL;
-    this.ActiveContext = (int) BLAIPlayerBehavior.ContextType.AIPlayerBehavior;
+    this.LastTickedDecorator = (int) BLAIPlayerBehavior.DecoratorType.Unknown;
+    this.ActiveContext = (int) BLAIPlayerBehavior.ContextType.Unknown;
   }
   
   /// <summary>
@@ -262,7 +262,7 @@ public class BTAIPlayerBehaviorT3 : Tree
     switch (id)
     {
       // **************************************************************
-      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwinging:
       {
         if (init)
         {
@@ -298,7 +298,7 @@ public class BTAIPlayerBehaviorT3 : Tree
       }
       break;
       // **************************************************************
-      case (int) BLAIPlayerBehavior.ActionType.PirouetteAction:
+      case (int) BLAIPlayerBehavior.ActionType.Pirouette:
       {
         if (init)
         {
@@ -338,7 +338,7 @@ public class BTAIPlayerBehaviorT3 : Tree
         break;
     }
 
-    this.ActiveID = (int) BLAIPlayerBehavior.ActionType.NULL;
+    this.ActiveID = (int) BLAIPlayerBehavior.ActionType.Unknown;
     this.ActiveStringParameter = String.Empty;
     this.ActiveFloatParameter = 0.0f;
 
@@ -365,7 +365,7 @@ public class BTAIPlayerBehaviorT3 : Tree
     switch (id)
     {
       // **************************************************************
-      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwinging:
       {
         if (ARFCheckStateSwinging != null)
         {
@@ -382,7 +382,7 @@ public class BTAIPlayerBehaviorT3 : Tree
       }
       break;
       // **************************************************************
-      case (int) BLAIPlayerBehavior.ActionType.PirouetteAction:
+      case (int) BLAIPlayerBehavior.ActionType.Pirouette:
       {
         if (ARFPirouette != null)
         {
@@ -401,7 +401,7 @@ public class BTAIPlayerBehaviorT3 : Tree
       // **************************************************************
     }
 
-    this.ActiveID = (int) BLAIPlayerBehavior.ActionType.NULL;
+    this.ActiveID = (int) BLAIPlayerBehavior.ActionType.Unknown;
     this.ActiveStringParameter = String.Empty;
     this.ActiveFloatParameter = 0.0f;
   }
@@ -410,12 +410,12 @@ public class BTAIPlayerBehaviorT3 : Tree
   {
     switch (id) 
     {
-      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwinging:
       {
         AIFCheckStateSwinging = forward;
         break;
       }
-      case (int) BLAIPlayerBehavior.ActionType.PirouetteAction:
+      case (int) BLAIPlayerBehavior.ActionType.Pirouette:
       {
         AIFPirouette = forward;
         break;
@@ -432,12 +432,12 @@ public class BTAIPlayerBehaviorT3 : Tree
   {
     switch (id) 
     {
-      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwinging:
       {
         ATFCheckStateSwinging = forward;
         break;
       }
-      case (int) BLAIPlayerBehavior.ActionType.PirouetteAction:
+      case (int) BLAIPlayerBehavior.ActionType.Pirouette:
       {
         ATFPirouette = forward;
         break;
@@ -454,12 +454,12 @@ public class BTAIPlayerBehaviorT3 : Tree
   {
     switch (id) 
     {
-      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction:
+      case (int) BLAIPlayerBehavior.ActionType.CheckStateSwinging:
       {
         ARFCheckStateSwinging = forward;
         break;
       }
-      case (int) BLAIPlayerBehavior.ActionType.PirouetteAction:
+      case (int) BLAIPlayerBehavior.ActionType.Pirouette:
       {
         ARFPirouette = forward;
         break;
@@ -490,8 +490,8 @@ public class BTAIPlayerBehaviorT3 : Tree
     if (target != null)
     {
       // Binding is by name, so these strings must match the enum member names.
-      base.ReflectForwards (target, (int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction, "CheckStateSwingingAction");
-      base.ReflectForwards (target, (int) BLAIPlayerBehavior.ActionType.PirouetteAction, "PirouetteAction");
+      base.ReflectForwards (target, (int) BLAIPlayerBehavior.ActionType.CheckStateSwinging, "CheckStateSwingingAction");
+      base.ReflectForwards (target, (int) BLAIPlayerBehavior.ActionType.Pirouette, "PirouetteAction");
     }
   }
 
@@ -515,9 +515,9 @@ public class BTAIPlayerBehaviorT3 : Tree
       }
     }
 
-    BehaveResult rslt = sender.TickAgent ((int) BLAIPlayerBehavior.ActionType.PirouetteAction, this.init0, sender, String.Empty, 0.0f);
+    BehaveResult rslt = sender.TickAgent ((int) BLAIPlayerBehavior.ActionType.Pirouette, this.init0, sender, String.Empty, 0.0f);
 
-    sender.LastTicked = sender.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.PirouetteAction;
+    sender.LastTicked = sender.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.Pirouette;
 
     // Init is requested again after any non-Running result.
     this.init0 = !(rslt == BehaveResult.Running);
@@ -545,7 +545,7 @@ public class BTAIPlayerBehaviorT3 : Tree
 
     this.init0 = true;
 
-    sender.ResetAgent ((int) BLAIPlayerBehavior.ActionType.PirouetteAction, sender, String.Empty, 0.0f);
+    sender.ResetAgent ((int) BLAIPlayerBehavior.ActionType.Pirouette, sender, String.Empty, 0.0f);
 
     this.rst0 = false;
   }
@@ -642,9 +642,9 @@ public class BTAIPlayerBehaviorT3 : Tree
       }
     }
 
-    BehaveResult rslt = sender.TickAgent ((int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction, this.init2, sender, String.Empty, 0.0f);
+    BehaveResult rslt = sender.TickAgent ((int) BLAIPlayerBehavior.ActionType.CheckStateSwinging, this.init2, sender, String.Empty, 0.0f);
 
-    sender.LastTicked = sender.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction;
+    sender.LastTicked = sender.LastTickedAction = (int) BLAIPlayerBehavior.ActionType.CheckStateSwinging;
 
     // Same init rule as Tick0: init stays false only while Running.
     this.init2 = !(rslt == BehaveResult.Running);
@@ -671,7 +671,7 @@ public class BTAIPlayerBehaviorT3 : Tree
 
     this.init2 = true;
 
-    sender.ResetAgent ((int) BLAIPlayerBehavior.ActionType.CheckStateSwingingAction, sender, String.Empty, 0.0f);
+    sender.ResetAgent ((int) BLAIPlayerBehavior.ActionType.CheckStateSwinging, sender, String.Empty, 0.0f);
 
     this.rst2 = false;
   }

@@ -21,11 +21,11 @@ public class BTAIPlayerBehaviorT4 : Tree {
 
 		ActiveCollection = collection;
 		
-		ActiveContext = (int)BHParallelT4Child.SideEffectChild;
-		LastTickedAction = (int)BLAIPlayerBehavior.ActionType.EvaluateModAction;
-		LastTicked = (int)BLAIPlayerBehavior.ActionType.EvaluateModAction;
-		ActiveID = (int)BLAIPlayerBehavior.ActionType.EvaluateModAction;
-		LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.StillLoadingDecorator;
+		ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
+		LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		LastTicked = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 		ActiveComponent = -1;
 		TickInit = false;
 		TickActive = false;
@@ -66,7 +66,7 @@ public class BTAIPlayerBehaviorT4 : Tree {
 	/// Order matches the action IDs this tree accepts through SetInitForward, SetTickForward and
 	/// SetResetForward; other IDs are rejected.
 	/// </summary>
-	private static readonly int[] sa = new int[2] { (int)BLAIPlayerBehavior.ActionType.CheckStateThrowAction, (int)BLAIPlayerBehavior.ActionType.ReleaseWeaponAction, };
+	private static readonly int[] sa = new int[2] { (int)BLAIPlayerBehavior.ActionType.CheckStateThrow, (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon, };
 	public override Type LibraryActions { get { return typeof(BLAIPlayerBehavior.ActionType); } }
 	public override int[] SupportedActions { get { return sa; } }
 
@@ -139,10 +139,10 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 		Reset2(sender);
 		ActiveData = null;
 		ActiveAgent = null;
-		LastTickedAction = (int)BLAIPlayerBehavior.ActionType.EvaluateModAction;
-		LastTicked = (int)BLAIPlayerBehavior.ActionType.EvaluateModAction;
-		LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.StillLoadingDecorator;
-		ActiveContext = (int)BHParallelT4Child.SideEffectChild;
+		LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		LastTicked = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
+		ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
 	}
 	public override BehaveResult TickAgent (int id, bool init, Tree sender, string stringParameter, float floatParameter)
 	{
@@ -154,7 +154,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 
 		switch((BLAIPlayerBehavior.ActionType)id)
 		{
-			case BLAIPlayerBehavior.ActionType.CheckStateThrowAction:
+			case BLAIPlayerBehavior.ActionType.CheckStateThrow:
 				if (init)
 				{
 					// Resolution order for each hook: an assigned forward delegate, then the typed
@@ -175,7 +175,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 					? ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickCheckStateThrowAction(sender)
 					: sender.ActiveAgent.Tick(sender));
 				break;
-			case BLAIPlayerBehavior.ActionType.ReleaseWeaponAction:
+			case BLAIPlayerBehavior.ActionType.ReleaseWeapon:
 				if (init)
 				{
 					result = AIFReleaseWeapon!= null
@@ -200,7 +200,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 		}
 		// Active ID and parameters are restored to their idle values so the debugger does not show
 		// a stale action after the call.
-		ActiveID = (int)BLAIPlayerBehavior.ActionType.EvaluateModAction;
+		ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		ActiveStringParameter = String.Empty;
 		ActiveFloatParameter = 0f;
 		//Apply debugger result overrides
@@ -220,7 +220,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 
 		switch((BLAIPlayerBehavior.ActionType)id)
 		{
-			case BLAIPlayerBehavior.ActionType.CheckStateThrowAction:
+			case BLAIPlayerBehavior.ActionType.CheckStateThrow:
 				if (ARFCheckStateThrow != null)
 					ARFCheckStateThrow(sender);
 				else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
@@ -228,7 +228,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 				else
 					sender.ActiveAgent.Reset(sender);
 				break;
-			case BLAIPlayerBehavior.ActionType.ReleaseWeaponAction:
+			case BLAIPlayerBehavior.ActionType.ReleaseWeapon:
 				if (ARFReleaseWeapon != null)
 					ARFReleaseWeapon(sender);
 				else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint)
@@ -237,7 +237,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 					sender.ActiveAgent.Reset(sender);
 				break;
 		}
-		ActiveID = (int)BLAIPlayerBehavior.ActionType.EvaluateModAction;
+		ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		ActiveStringParameter = String.Empty;
 		ActiveFloatParameter = 0f;
 	}
@@ -250,10 +250,10 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 	{
 		switch((BLAIPlayerBehavior.ActionType)id)
 		{
-			case BLAIPlayerBehavior.ActionType.CheckStateThrowAction:
+			case BLAIPlayerBehavior.ActionType.CheckStateThrow:
 				AIFCheckStateThrow = forward;
 				break;
-			case BLAIPlayerBehavior.ActionType.ReleaseWeaponAction:
+			case BLAIPlayerBehavior.ActionType.ReleaseWeapon:
 				AIFReleaseWeapon = forward;
 				break;
 			default:
@@ -265,10 +265,10 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 	{
 		switch((BLAIPlayerBehavior.ActionType)id)
 		{
-			case BLAIPlayerBehavior.ActionType.CheckStateThrowAction:
+			case BLAIPlayerBehavior.ActionType.CheckStateThrow:
 				ATFCheckStateThrow = forward;
 				break;
-			case BLAIPlayerBehavior.ActionType.ReleaseWeaponAction:
+			case BLAIPlayerBehavior.ActionType.ReleaseWeapon:
 				ATFReleaseWeapon = forward;
 				break;
 			default:
@@ -280,10 +280,10 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 	{
 		switch((BLAIPlayerBehavior.ActionType)id)
 		{
-			case BLAIPlayerBehavior.ActionType.CheckStateThrowAction:
+			case BLAIPlayerBehavior.ActionType.CheckStateThrow:
 				ARFCheckStateThrow = forward;
 				break;
-			case BLAIPlayerBehavior.ActionType.ReleaseWeaponAction:
+			case BLAIPlayerBehavior.ActionType.ReleaseWeapon:
 				ARFReleaseWeapon = forward;
 				break;
 			default:
@@ -308,8 +308,8 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 	{
 		if (target != null)
 		{
-			ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckStateThrowAction, "CheckStateThrowAction");
-			ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.ReleaseWeaponAction, "ReleaseWeaponAction");
+			ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckStateThrow, "CheckStateThrowAction");
+			ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon, "ReleaseWeaponAction");
 		}
 	}
 	
@@ -347,8 +347,8 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 			}
 		}
 		
-		BehaveResult result0 = sender.TickAgent ((int)BLAIPlayerBehavior.ActionType.CheckStateThrowAction, (init0), sender, string.Empty, 0f);
-		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CheckStateThrowAction; sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.CheckStateThrowAction;
+		BehaveResult result0 = sender.TickAgent ((int)BLAIPlayerBehavior.ActionType.CheckStateThrow, (init0), sender, string.Empty, 0f);
+		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CheckStateThrow; sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.CheckStateThrow;
 		// The init flag stays false only while the action keeps returning Running, so the agent's
 		// Init hook runs once per activation, not on every tick.
 		init0 = !(result0 == BehaveResult.Running);
@@ -367,7 +367,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 		// ran does not call the agent's reset hook.
 		if (!rst0) return;
 		init0 = true;
-		sender.ResetAgent ((int)BLAIPlayerBehavior.ActionType.CheckStateThrowAction, sender, string.Empty, 0f);
+		sender.ResetAgent ((int)BLAIPlayerBehavior.ActionType.CheckStateThrow, sender, string.Empty, 0f);
 		rst0 = false;
 	}
 
@@ -388,8 +388,8 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 			}
 		}
 		
-		BehaveResult result1 = sender.TickAgent ((int)BLAIPlayerBehavior.ActionType.ReleaseWeaponAction, (init1), sender, string.Empty, 0f);
-		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.ReleaseWeaponAction; sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.ReleaseWeaponAction;
+		BehaveResult result1 = sender.TickAgent ((int)BLAIPlayerBehavior.ActionType.ReleaseWeapon, (init1), sender, string.Empty, 0f);
+		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon; sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.ReleaseWeapon;
 		init1 = !(result1 == BehaveResult.Running);
 		
 		switch (result1)
@@ -404,7 +404,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 	{
 		if (!rst1) return;
 		init1 = true;
-		sender.ResetAgent ((int)BLAIPlayerBehavior.ActionType.ReleaseWeaponAction, sender, string.Empty, 0f);
+		sender.ResetAgent ((int)BLAIPlayerBehavior.ActionType.ReleaseWeapon, sender, string.Empty, 0f);
 		rst1 = false;
 	}
 

@@ -58,9 +58,9 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 		this.ActiveCollection = collection;
 		this.ActiveContext = 0x16;
 
-		var id = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTickedAction = id;
-		id = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		id = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTicked = id;
 		this.ActiveID = id;
 		this.LastTickedDecorator = 0x3E;
@@ -194,7 +194,7 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 		this.ActiveData = null;
 		this.ActiveAgent = null;
 
-		var id = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
         this.LastTickedAction = id;
         this.LastTicked = id;
         this.LastTickedDecorator = 0x3E;
@@ -218,7 +218,7 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.JumpAction:
+		case (int)BLAIPlayerBehavior.ActionType.Jump:
 			if(init)
 			{
 				if(this.AIFJump != null) result = this.AIFJump(sender);
@@ -232,7 +232,7 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 			else if(sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) result = (sender.ActiveAgent as BAAIPlayerBehavior_AIPlayerBotBlueprint).TickJumpAction(sender);
 			else result = sender.ActiveAgent.Tick(sender);
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RollForSuccessAction:
+		case (int)BLAIPlayerBehavior.ActionType.RollForSuccess:
 			if(init)
 			{
 				if(this.AIFRollForSuccess != null) result = this.AIFRollForSuccess(sender);
@@ -251,7 +251,7 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 		break;
 		}
 
-		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.ActiveStringParameter = string.Empty;
 		this.ActiveFloatParameter = 0;
 	
@@ -278,19 +278,19 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.JumpAction:
+		case (int)BLAIPlayerBehavior.ActionType.Jump:
 			if(this.ARFJump != null) this.ARFJump(sender);
 			else if(sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) (sender.ActiveAgent as BAAIPlayerBehavior_AIPlayerBotBlueprint).ResetJumpAction(sender);
 			else sender.ActiveAgent.Reset(sender);
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RollForSuccessAction:
+		case (int)BLAIPlayerBehavior.ActionType.RollForSuccess:
 			if(this.ARFRollForSuccess != null) this.ARFRollForSuccess(sender);
 			else if(sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) (sender.ActiveAgent as BAAIPlayerBehavior_AIPlayerBotBlueprint).ResetRollForSuccessAction(sender);
 			else sender.ActiveAgent.Reset(sender);
 		break;
 		}
 	
-		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.ActiveStringParameter = string.Empty;
 		this.ActiveFloatParameter = 0;
 	}
@@ -299,10 +299,10 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 	{
 		switch(id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.JumpAction:
+		case (int)BLAIPlayerBehavior.ActionType.Jump:
 			this.AIFJump = forward;
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RollForSuccessAction:
+		case (int)BLAIPlayerBehavior.ActionType.RollForSuccess:
 			this.AIFRollForSuccess = forward;
 		break;
 		default:
@@ -314,10 +314,10 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 	{
 		switch(id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.JumpAction:
+		case (int)BLAIPlayerBehavior.ActionType.Jump:
 			this.ATFJump = forward;
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RollForSuccessAction:
+		case (int)BLAIPlayerBehavior.ActionType.RollForSuccess:
 			this.ATFRollForSuccess = forward;
 		break;
 		default:
@@ -329,10 +329,10 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 	{
 		switch(id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.JumpAction:
+		case (int)BLAIPlayerBehavior.ActionType.Jump:
 			this.ARFJump = forward;
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RollForSuccessAction:
+		case (int)BLAIPlayerBehavior.ActionType.RollForSuccess:
 			this.ARFRollForSuccess = forward;
 		break;
 		default:
@@ -357,8 +357,8 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 	{
 		if(target == null) return;
 
-		this.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.JumpAction, "JumpAction");
-		this.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.RollForSuccessAction, "RollForSuccessAction");
+		this.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.Jump, "JumpAction");
+		this.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.RollForSuccess, "RollForSuccessAction");
 	}
 	
 
@@ -381,9 +381,9 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 			}
 		}
 		// 100f is the float parameter handed to the roll action, and it is passed again on reset.
-		var r85B4FC1E9C7D1942FC888759CE56C1B0 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.RollForSuccessAction, this.init0, sender, string.Empty, 100f);
-		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.RollForSuccessAction;
-		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.RollForSuccessAction;
+		var r85B4FC1E9C7D1942FC888759CE56C1B0 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.RollForSuccess, this.init0, sender, string.Empty, 100f);
+		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.RollForSuccess;
+		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.RollForSuccess;
 		// Init runs again on the next tick unless the action is still Running. This way a
 		// long-running action is initialised only once.
 		this.init0 = r85B4FC1E9C7D1942FC888759CE56C1B0 != Behave.Runtime.BehaveResult.Running;
@@ -399,7 +399,7 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 	{
 		if (!this.rst0) return;
 		this.init0 = true;
-		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.RollForSuccessAction, sender, string.Empty, 100f);
+		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.RollForSuccess, sender, string.Empty, 100f);
 		this.rst0 = false;
 	}
     private bool rst1 = false;
@@ -414,9 +414,9 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 				if(p) return BehaveResult.Running;
 			}
 		}
-		var r46C1A04090A83960292A10D0A9CFDB66 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.JumpAction, this.init1, sender, string.Empty, 0f);
-		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.JumpAction;
-		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.JumpAction;
+		var r46C1A04090A83960292A10D0A9CFDB66 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.Jump, this.init1, sender, string.Empty, 0f);
+		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Jump;
+		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.Jump;
 		this.init1 = r46C1A04090A83960292A10D0A9CFDB66 != Behave.Runtime.BehaveResult.Running;
 		switch(r46C1A04090A83960292A10D0A9CFDB66)
 		{
@@ -430,7 +430,7 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 	{
 		if (!this.rst1) return;
 		this.init1 = true;
-		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.JumpAction, sender, string.Empty, 0f);
+		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.Jump, sender, string.Empty, 0f);
 		this.rst1 = false;
 	}
     private bool rst2 = false;

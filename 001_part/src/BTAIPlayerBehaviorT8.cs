@@ -54,9 +54,9 @@ public class BTAIPlayerBehaviorT8 : Behave.Runtime.Tree
 		this.ActiveCollection = collection;
 		this.ActiveContext = 0x16;
 
-		var id = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTickedAction = id;
-		id = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		id = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTicked = id;
 		this.ActiveID = id;
 		this.LastTickedDecorator = 0x3E;
@@ -163,7 +163,7 @@ public class BTAIPlayerBehaviorT8 : Behave.Runtime.Tree
 		this.ActiveData = null;
 		this.ActiveAgent = null;
 
-		var id = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
         this.LastTickedAction = id;
         this.LastTicked = id;
         this.LastTickedDecorator = 0x3E;
@@ -184,7 +184,7 @@ c0p0 = 3.5E+00f;
 
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+		case (int)BLAIPlayerBehavior.ActionType.CheckChaseState:
 			if(init)
 			{
 				if(this.AIFCheckChaseState != null) result = this.AIFCheckChaseState(sender);
@@ -196,7 +196,7 @@ c0p0 = 3.5E+00f;
 			else if(sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) result = (sender.ActiveAgent as BAAIPlayerBehavior_AIPlayerBotBlueprint).TickCheckChaseStateAction(sender);
 			else result = sender.ActiveAgent.Tick(sender);
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
 			if(init)
 			{
 				if(this.AIFRandomizeTargetMovePosition != null) result = this.AIFRandomizeTargetMovePosition(sender);
@@ -215,7 +215,7 @@ c0p0 = 3.5E+00f;
 		break;
 		}
 
-		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.ActiveStringParameter = string.Empty;
 		this.ActiveFloatParameter = 0;
 	
@@ -237,19 +237,19 @@ c0p0 = 3.5E+00f;
 
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+		case (int)BLAIPlayerBehavior.ActionType.CheckChaseState:
 			if(this.ARFCheckChaseState != null) this.ARFCheckChaseState(sender);
 			else if(sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) (sender.ActiveAgent as BAAIPlayerBehavior_AIPlayerBotBlueprint).ResetCheckChaseStateAction(sender);
 			else sender.ActiveAgent.Reset(sender);
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
 			if(this.ARFRandomizeTargetMovePosition != null) this.ARFRandomizeTargetMovePosition(sender);
 			else if(sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) (sender.ActiveAgent as BAAIPlayerBehavior_AIPlayerBotBlueprint).ResetRandomizeTargetMovePositionAction(sender);
 			else sender.ActiveAgent.Reset(sender);
 		break;
 		}
 	
-		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Excluded;
+		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.ActiveStringParameter = string.Empty;
 		this.ActiveFloatParameter = 0;
 	}
@@ -258,10 +258,10 @@ c0p0 = 3.5E+00f;
 	{
 		switch(id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+		case (int)BLAIPlayerBehavior.ActionType.CheckChaseState:
 			this.AIFCheckChaseState = forward;
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
 			this.AIFRandomizeTargetMovePosition = forward;
 		break;
 		default:
@@ -273,10 +273,10 @@ c0p0 = 3.5E+00f;
 	{
 		switch(id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+		case (int)BLAIPlayerBehavior.ActionType.CheckChaseState:
 			this.ATFCheckChaseState = forward;
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
 			this.ATFRandomizeTargetMovePosition = forward;
 		break;
 		default:
@@ -288,10 +288,10 @@ c0p0 = 3.5E+00f;
 	{
 		switch(id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction:
+		case (int)BLAIPlayerBehavior.ActionType.CheckChaseState:
 			this.ARFCheckChaseState = forward;
 		break;
-		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction:
+		case (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition:
 			this.ARFRandomizeTargetMovePosition = forward;
 		break;
 		default:
@@ -312,8 +312,8 @@ c0p0 = 3.5E+00f;
 	{
 		if(target == null) return;
 
-		this.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction, "CheckChaseStateAction");
-		this.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction, "RandomizeTargetMovePositionAction");
+		this.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckChaseState, "CheckChaseStateAction");
+		this.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition, "RandomizeTargetMovePositionAction");
 	}
 	
 
@@ -338,9 +338,9 @@ c0p0 = 3.5E+00f;
 		}
 		// The current c0p0 is read on every tick, so a change made mid-run takes effect on the
 		// next frame.
-		var r384B08F12EC0082BAFC797C70A9EFB3E = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction, this.init0, sender, string.Empty, this.c0p0);
-		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction;
-		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction;
+		var r384B08F12EC0082BAFC797C70A9EFB3E = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition, this.init0, sender, string.Empty, this.c0p0);
+		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition;
+		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition;
 		this.init0 = r384B08F12EC0082BAFC797C70A9EFB3E != Behave.Runtime.BehaveResult.Running;
 		switch(r384B08F12EC0082BAFC797C70A9EFB3E)
 		{
@@ -354,7 +354,7 @@ c0p0 = 3.5E+00f;
 	{
 		if (!this.rst0) return;
 		this.init0 = true;
-		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePositionAction, sender, string.Empty, this.c0p0);
+		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition, sender, string.Empty, this.c0p0);
 		this.rst0 = false;
 	}
     /// <summary>
@@ -427,9 +427,9 @@ c0p0 = 3.5E+00f;
 				if(p) return BehaveResult.Running;
 			}
 		}
-		var rD94B1C393BBA1817E7AC8ED8FE469527 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction, this.init2, sender, string.Empty, 0f);
-		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction;
-		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction;
+		var rD94B1C393BBA1817E7AC8ED8FE469527 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.CheckChaseState, this.init2, sender, string.Empty, 0f);
+		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CheckChaseState;
+		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.CheckChaseState;
 		this.init2 = rD94B1C393BBA1817E7AC8ED8FE469527 != Behave.Runtime.BehaveResult.Running;
 		switch(rD94B1C393BBA1817E7AC8ED8FE469527)
 		{
@@ -443,7 +443,7 @@ c0p0 = 3.5E+00f;
 	{
 		if (!this.rst2) return;
 		this.init2 = true;
-		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.CheckChaseStateAction, sender, string.Empty, 0f);
+		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.CheckChaseState, sender, string.Empty, 0f);
 		this.rst2 = false;
 	}
 }

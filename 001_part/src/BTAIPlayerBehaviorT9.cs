@@ -38,9 +38,9 @@ public class  BTAIPlayerBehaviorT9 : Tree
 		ActiveCollection = collection;
 		// The same context value is restored on every Reset.
 		ActiveContext = 22;
-		// Last-ticked and active ids start at __LAST__, which means nothing has been ticked yet.
-		LastTickedAction = LastTicked = ActiveID = (int)BLAIPlayerBehavior.ActionType.__LAST__;
-		LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.__LAST__;
+		// Last-ticked and active ids start at Unknown, which means nothing has been ticked yet.
+		LastTickedAction = LastTicked = ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 		ActiveComponent = -1;
 		TickInit = TickActive = false;
 		
@@ -155,8 +155,8 @@ public class  BTAIPlayerBehaviorT9 : Tree
 		ActiveData = null;
 		ActiveAgent = null;
 
-		LastTickedAction = LastTicked = (int)BLAIPlayerBehavior.ActionType.__LAST__;
-		LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.__LAST__;
+		LastTickedAction = LastTicked = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 		ActiveContext = 22;
 	}
 	
@@ -169,7 +169,7 @@ public class  BTAIPlayerBehaviorT9 : Tree
 		ActiveFloatParameter = floatParameter;
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction:
+		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo:
 			// Dispatch order: an assigned forward delegate first, then the bot blueprint's typed
 			// method, then the agent's generic Tick. If init fails, the tick call is skipped and
 			// Failure is returned.
@@ -183,7 +183,7 @@ public class  BTAIPlayerBehaviorT9 : Tree
 			else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) _r = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickCheckDistanceToTargetLessThanOrEqualToAction(sender);
 			else _r = sender.ActiveAgent.Tick(sender);
 			break;
-		case (int)BLAIPlayerBehavior.ActionType.CircleTargetAction:
+		case (int)BLAIPlayerBehavior.ActionType.CircleTarget:
 			if (init)
 			{
 				if (AIFCircleTarget != null) _r = AIFCircleTarget(sender);
@@ -194,7 +194,7 @@ public class  BTAIPlayerBehaviorT9 : Tree
 			else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) _r = ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).TickCircleTargetAction(sender);
 			else _r = sender.ActiveAgent.Tick(sender);
 			break;
-		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction:
+		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer:
 			if (init)
 			{
 				if (AIFSetTargetToNearestPlayer != null) _r = AIFSetTargetToNearestPlayer(sender);
@@ -211,9 +211,9 @@ public class  BTAIPlayerBehaviorT9 : Tree
 			_r = BehaveResult.Failure;
 			break;
 		}
-		// __LAST__ marks "no active action". The parameters are cleared so no value leaks into the
+		// Unknown marks "no active action". The parameters are cleared so no value leaks into the
 		// next call.
-		ActiveID = (int)BLAIPlayerBehavior.ActionType.__LAST__;
+		ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		ActiveStringParameter = string.Empty;
 		ActiveFloatParameter = 0;
 
@@ -234,23 +234,23 @@ public class  BTAIPlayerBehaviorT9 : Tree
 		ActiveFloatParameter = floatParameter;
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction:
+		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo:
 			if (ARFCheckDistanceToTargetLessThanOrEqualTo != null) ARFCheckDistanceToTargetLessThanOrEqualTo(sender);
 			else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetCheckDistanceToTargetLessThanOrEqualToAction(sender);
 			else sender.ActiveAgent.Reset(sender);
 			break;
-		case (int)BLAIPlayerBehavior.ActionType.CircleTargetAction:
+		case (int)BLAIPlayerBehavior.ActionType.CircleTarget:
 			if (ARFCircleTarget != null) ARFCircleTarget(sender);
 			else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetCircleTargetAction(sender);
 			else sender.ActiveAgent.Reset(sender);
 			break;
-		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction:
+		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer:
 			if (ARFSetTargetToNearestPlayer != null) ARFSetTargetToNearestPlayer(sender);
 			else if (sender.ActiveAgent is BAAIPlayerBehavior_AIPlayerBotBlueprint) ((BAAIPlayerBehavior_AIPlayerBotBlueprint)sender.ActiveAgent).ResetSetTargetToNearestPlayerAction(sender);
 			else sender.ActiveAgent.Reset(sender);
 			break;
 		}
-		ActiveID = (int)BLAIPlayerBehavior.ActionType.__LAST__;
+		ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		ActiveStringParameter = string.Empty;
 		ActiveFloatParameter = 0;
 	}
@@ -262,9 +262,9 @@ public class  BTAIPlayerBehaviorT9 : Tree
 	{
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction: AIFCheckDistanceToTargetLessThanOrEqualTo = forward; break;
-		case (int)BLAIPlayerBehavior.ActionType.CircleTargetAction: AIFCircleTarget = forward; break;
-		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction: AIFSetTargetToNearestPlayer = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo: AIFCheckDistanceToTargetLessThanOrEqualTo = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.CircleTarget: AIFCircleTarget = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer: AIFSetTargetToNearestPlayer = forward; break;
 		default: return false;
 		}
 		return true;
@@ -274,9 +274,9 @@ public class  BTAIPlayerBehaviorT9 : Tree
 	{
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction: ATFCheckDistanceToTargetLessThanOrEqualTo = forward; break;
-		case (int)BLAIPlayerBehavior.ActionType.CircleTargetAction: ATFCircleTarget = forward; break;
-		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction: ATFSetTargetToNearestPlayer = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo: ATFCheckDistanceToTargetLessThanOrEqualTo = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.CircleTarget: ATFCircleTarget = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer: ATFSetTargetToNearestPlayer = forward; break;
 		default: return false;
 		}
 		return true;
@@ -286,9 +286,9 @@ public class  BTAIPlayerBehaviorT9 : Tree
 	{
 		switch (id)
 		{
-		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction: ARFCheckDistanceToTargetLessThanOrEqualTo = forward; break;
-		case (int)BLAIPlayerBehavior.ActionType.CircleTargetAction: ARFCircleTarget = forward; break;
-		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction: ARFSetTargetToNearestPlayer = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo: ARFCheckDistanceToTargetLessThanOrEqualTo = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.CircleTarget: ARFCircleTarget = forward; break;
+		case (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer: ARFSetTargetToNearestPlayer = forward; break;
 		default: return false;
 		}
 		return true;
@@ -315,9 +315,9 @@ public class  BTAIPlayerBehaviorT9 : Tree
 		// A null target leaves the existing forwards unchanged.
 		if (target != null)
 		{
-			base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction, "CheckDistanceToTargetLessThanOrEqualToAction");
-			base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CircleTargetAction, "CircleTargetAction");
-			base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction, "SetTargetToNearestPlayerAction");
+			base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo, "CheckDistanceToTargetLessThanOrEqualToAction");
+			base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.CircleTarget, "CircleTargetAction");
+			base.ReflectForwards(target, (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer, "SetTargetToNearestPlayerAction");
 		}
 	}
 	
@@ -334,8 +334,8 @@ public class  BTAIPlayerBehaviorT9 : Tree
 			if (p) return BehaveResult.Running;
 		}
 		// Step 0 picks the target that steps 1 and 2 rely on. That is why it runs first.
-		BehaveResult _r = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction, init0, sender, string.Empty, 0);
-		sender.LastTicked = sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction;
+		BehaveResult _r = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer, init0, sender, string.Empty, 0);
+		sender.LastTicked = sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer;
 		// The init callback runs only on the first tick of an action run. While the action returns
 		// Running, init stays false, so later ticks skip it. Success or Failure sets it true
 		// again.
@@ -357,7 +357,7 @@ public class  BTAIPlayerBehaviorT9 : Tree
 	{
 		if (!rst0) return;
 		init0 = true;
-		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayerAction, sender, string.Empty, 0);
+		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.SetTargetToNearestPlayer, sender, string.Empty, 0);
 		rst0 = false;
 	}
 	
@@ -373,8 +373,8 @@ public class  BTAIPlayerBehaviorT9 : Tree
 		}
 		// 7 is passed as the float parameter, and it is the distance limit the check compares the
 		// target against. The same value is passed on reset.
-		BehaveResult _r = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction, init1, sender, string.Empty, 7);
-		sender.LastTicked = sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction;
+		BehaveResult _r = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo, init1, sender, string.Empty, 7);
+		sender.LastTicked = sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo;
 		init1 = _r != BehaveResult.Running;
 		switch (_r)
 		{
@@ -389,7 +389,7 @@ public class  BTAIPlayerBehaviorT9 : Tree
 	{
 		if (!rst1) return;
 		init1 = true;
-		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualToAction, sender, string.Empty, 7);
+		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.CheckDistanceToTargetLessThanOrEqualTo, sender, string.Empty, 7);
 		rst1 = false;
 	}
 	
@@ -404,8 +404,8 @@ public class  BTAIPlayerBehaviorT9 : Tree
 			if (p) return BehaveResult.Running;
 		}
 		// 5 is the circling distance given to the circle action.
-		BehaveResult _r = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.CircleTargetAction, init2, sender, string.Empty, 5);
-		sender.LastTicked = sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CircleTargetAction;
+		BehaveResult _r = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.CircleTarget, init2, sender, string.Empty, 5);
+		sender.LastTicked = sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CircleTarget;
 		init2 = _r != BehaveResult.Running;
 		switch (_r)
 		{
@@ -420,7 +420,7 @@ public class  BTAIPlayerBehaviorT9 : Tree
 	{
 		if (!rst2) return;
 		init2 = true;
-		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.CircleTargetAction, sender, string.Empty, 5);
+		sender.ResetAgent((int)BLAIPlayerBehavior.ActionType.CircleTarget, sender, string.Empty, 5);
 		rst2 = false;
 	}
 	

@@ -27,7 +27,7 @@ public class AIPlayerBotBehavior : BAAIPlayerBehavior_AIPlayerBotBlueprint {
     public AIPlayerBotBehavior(EnemyAgent agent, ICharacterController character) {
         this._agent = agent;
         this._character = character;
-        this._tree = BLAIPlayerBehavior.InstantiateTree(BLAIPlayerBehavior.TreeType.AIPlayerBot, this);
+        this._tree = BLAIPlayerBehavior.InstantiateTree(BLAIPlayerBehavior.TreeType.Character_Player_BasicBehavior, this);
     }
 
     // Switch characters.

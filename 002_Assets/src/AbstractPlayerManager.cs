@@ -36,6 +36,10 @@ public abstract class AbstractPlayerManager : IPlayerManagerEvents, ISoulList, I
     public virtual IVisualOptionManager VisualOptions { get; protected set; }
     public abstract IEnumerable<ISoulController> Souls { get; }
 
+    public abstract IPlayerController NewPlayer(IInputDeviceController device, bool isHuman = true);
+
+    public abstract void ResetAllPlayers();
+
     public virtual int Count { get { return Players.Count; } }
 
     public IObservable<Unit> WhenReset { get { return _whenReset; } }

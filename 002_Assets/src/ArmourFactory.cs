@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 /// <summary>
 /// Makes armour from the prefabs held by ResourceDumpMB, either picked at random or one fixed

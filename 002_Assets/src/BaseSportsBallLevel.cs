@@ -157,7 +157,7 @@ public class BaseSportsballLevel : BaseLevel
     /// </summary>
     private void HandleNextMode(IPlayerController player)
     {
-        if (_mode == SportsballModes.MatchIntro)
+        if (_mode == SportsballModes.Setup)
         {
             _mode = SportsballModes.TeamSelection;
             Debug.Log("Do team selection");

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// One body part's hit box on a bone, plus a slightly larger trigger volume and a debug cube that

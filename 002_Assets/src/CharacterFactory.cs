@@ -28,9 +28,9 @@ class CharacterFactory : ICharacterFactory
     /// </summary>
     public ICharacterController CreateStandardHuman(ICharacterModel model)
     {
-        IInputReceiver inputReceiver = new ControlsInputReceiver();
-        ICharacterView view = new CharacterViewStandard(model);
-        ICharacterMovementController movement = new CharacterMovementController(model);
+        IControlsInputReceiver inputReceiver = new ControlsInputReceiver();
+        ICharacterViewController view = new CharacterViewStandard(model);
+        ICharacterMovement movement = new CharacterMovementController(model);
         ICharacterStatisticsController stats = new CharacterStatisticsController(model.CharacterStatistics);
         ITemperatureStateManager temperature = new TemperatureStateManager(_materialRef,model);
         // Each character gets its own wallet built with 1.
@@ -38,7 +38,7 @@ class CharacterFactory : ICharacterFactory
         IEquipmentManager equipment = new EquipmentManager();
         // Every character gets a fresh pickup manager and fist factory; none are shared between
         // characters.
-        IItemPickupManager itemPickupManager = new CharacterItemManager((GetPickupScheme(_pickupScheme)));
+        ICharacterItemManager itemPickupManager = new CharacterItemManager((GetPickupScheme(_pickupScheme)));
 
         CharacterControllerStandard character = new CharacterControllerStandard(model, view, inputReceiver, movement, stats, temperature, wallet, equipment, itemPickupManager);
         _whenNewWalletCreated.OnNext(new CharacterWalletAssociation(character, wallet));
@@ -47,7 +47,7 @@ class CharacterFactory : ICharacterFactory
 
     public ICharacterController CreateStatue(ICharacterModel model)
     {
-        IInputReceiver inputReceiver = new ControlsInputReceiver();
+        IControlsInputReceiver inputReceiver = new ControlsInputReceiver();
         ICharacterStatisticsController stats = new CharacterStatisticsController(model.CharacterStatistics);
 
         CharacterStatue character = new CharacterStatue(model, new CharacterStatueView(), inputReceiver, stats);
@@ -57,14 +57,14 @@ class CharacterFactory : ICharacterFactory
 
     public ICharacterController CreateEnemyAgent(ICharacterModel model)
     {
-        IInputReceiver inputReceiver = new ControlsInputReceiver();
-        ICharacterView view = new CharacterViewStandard(model);
-        ICharacterMovementController movement = new CharacterMovementController(model);
+        IControlsInputReceiver inputReceiver = new ControlsInputReceiver();
+        ICharacterViewController view = new CharacterViewStandard(model);
+        ICharacterMovement movement = new CharacterMovementController(model);
         ICharacterStatisticsController stats = new CharacterStatisticsController(model.CharacterStatistics);
         ITemperatureStateManager temperature = new TemperatureStateManager(_materialRef, model);
         IWalletController wallet = new WalletController(1);
         IEquipmentManager equipment = new EquipmentManager();
-        IItemPickupManager itemPickupManager = new CharacterItemManager((GetPickupScheme(_pickupScheme)));
+        ICharacterItemManager itemPickupManager = new CharacterItemManager((GetPickupScheme(_pickupScheme)));
 
         CharacterControllerStandard character = new CharacterControllerStandard(model, view, inputReceiver, movement, stats, temperature, wallet, equipment, itemPickupManager);
 
@@ -77,7 +77,7 @@ class CharacterFactory : ICharacterFactory
     /// </summary>
     private IItemPickupManager GetPickupScheme(PickupScheme type)
     {
-        if (_pickupScheme == PickupScheme.HoldButton)
+        if (_pickupScheme == PickupScheme.TouchPickup)
         {
             // The fist is fetched lazily through the factory each time FistManager asks for one.
             return new PickupManagerTouchPickup(new FistManager(() => _weaponFactory.GetWeapon(ItemType.Fist, Vector3.zero)));

@@ -213,9 +213,9 @@ public class CharacterManager : ICharacterManager, ICharacterManagerEvents
 
         _subscriptions.Remove(args.Character);
 
-        // Kills are only credited in free-for-all, and only to the first origin id that matches a
+        // Kills are only credited in MostKills matches, and only to the first origin id that matches a
         // tracked human.
-        if (Locator.GameState.DeathmatchType == DeathmatchType.FreeForAll)
+        if (Locator.GameState.DeathmatchType == DeathmatchType.MostKills)
         {
             if (args.Damage != null && args.Damage.OriginPlayerId != null && args.Damage.OriginPlayerId.Length > 0)
             {

@@ -12,14 +12,24 @@ internal class CharacterVelocityPrection : MonoBehaviour
     public void Awake()
     {
         _rigidbody = GetComponent<Rigidbody>();
-        Transform = new GameObject("CharacterVelocityPredict").transform;
+        Transform = new GameObject(MarkerName).transform;
         Transform.parent = transform;
     }
 
     public void Update()
     {
-        var targetPosition = _rigidbody.position + (_rigidbody.velocity * Multiplier);
+        var targetPosition = TargetPosition();
         // Eases 2% of the way each frame, so the marker trails sudden velocity changes.
         Transform.position = Vector3.Lerp(Transform.position, targetPosition, 0.02f);
+    }
+
+    protected virtual string MarkerName
+    {
+        get { return "CharacterVelocityPredict"; }
+    }
+
+    protected virtual Vector3 TargetPosition()
+    {
+        return _rigidbody.position + (_rigidbody.velocity * Multiplier);
     }
 }

@@ -161,7 +161,7 @@ public class ColliderManager : MonoBehaviour {
         }
     }
 
-    public void AddColliders(Collider[] value)
+    public void AddColliders(params Collider[] value)
     {
         if(Colliders.Length == 0)
         {

@@ -16,7 +16,7 @@ public class CompoundTrigger : TriggerController
     /// Replaces the list and subscribes to it. Subscriptions made to earlier triggers stay in
     /// place.
     /// </summary>
-    public void SetupTriggers(TriggerController[] value)
+    public void SetupTriggers(params TriggerController[] value)
     {
         Triggers = value;
         Awake();

@@ -127,7 +127,7 @@ public class CrystalColourChanger : MonoBehaviour, IWorldInteraction {
                 CharacterVisualOptions temp = player.VisualOption.Name;
 
                 // Releasing the current colour lets the player pick it again while pointing.
-                if (player.VisualOption.Name != CharacterVisualOptions.None) {
+                if (player.VisualOption.Name != CharacterVisualOptions.Null) {
                     GameManager.Instance.MyPlayerManager.VisualOptions.UnuseOption(player.VisualOption.Name);
                     player.SetVisualOption(GameManager.Instance.MyPlayerManager.VisualOptions.BlankOption);
                 }

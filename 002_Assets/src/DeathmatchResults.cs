@@ -109,9 +109,9 @@ public class DeathmatchResults : IMatchResults
         // never appears.
         if (_allPlayers.Length > 0)
         {
-            // In Bounty matches dead losers get a statue character first, so PlaceAllCharacters
+            // In MostKills matches dead losers get a statue character first, so PlaceAllCharacters
             // finds a character and moves it instead of spawning.
-            if (Locator.GameState.DeathmatchType == DeathmatchType.Bounty)
+            if (Locator.GameState.DeathmatchType == DeathmatchType.MostKills)
             {
                 SetupStatues(losers);
             }
@@ -157,7 +157,8 @@ public class DeathmatchResults : IMatchResults
                     GameConfig.CharacterTag,
                     players[index].Statistics,
                     players[index].VisualOption,
-                    new CharacterStatisticsModel()
+                    new CharacterStatisticsModel(),
+                    false, players[index].IsHuman
                 );
 
                 ICharacterController statue = _statueFac.CreateCharacter(model, CharacterType.Statue);

@@ -207,6 +207,38 @@ internal class FeatherArrangementManualTest_MockCharacter : ICharacterController
         get; private set;
     }
 
+    public void SetVibration(IVibrationController value) { }
+
+    public void InstantKill() { }
+
+    public void Remove() { }
+
+    public void HandleKillStreakUpdate(int value) { }
+
+    public void MoveTo(Transform value) { }
+
+    public void GiveEquipment(IEquipmentController value) { }
+
+    public void GiveItem(IUsableItemController item) { }
+
+    public void GiveTribeMask(ITribeMaskController value) { }
+
+    public void RemoveTribeMask() { }
+
+    public void Drop(IUsableItemController item) { }
+
+    public void SetIgnoreInput(bool value) { }
+
+    public void FaceToward(Transform target) { }
+
+    public void Spawn(Vector3 spawnPosition) { }
+
+    public void SetVisualOption(IVisualOptionModel value) { }
+
+    public void ReceiveAward(GameObject value) { }
+
+    public void ReceiveResultsFeathers(Transform value) { }
+
     /// <summary>
     /// The visual option is all the arrangement reads from a kill's character, to pick feather
     /// colour.

@@ -48,9 +48,10 @@ public interface IItemPickupManager
     void HandleDeath();
 
     /// <summary>
-    /// enableFist turns the bare hand into a fist once the item is gone.
+    /// enableFist turns the bare hand into a fist once the item is gone. soundPlay is the pickup
+    /// schemes' wish for a release sound; the hands play none.
     /// </summary>
-    void DetachItem(CharacterArm side, bool enableFist);
+    void DetachItem(CharacterArm side, bool enableFist = true, bool soundPlay = true);
 
     /// <summary>
     /// Check to see if that item match the last dropped by this pickup after it has been recently dropped.
@@ -64,7 +65,7 @@ public interface IItemPickupManager
 
     void ItemPickupExited(IUsableItemController value);
 
-    void PickupItem(CharacterArm side, IUsableItemController value, bool forcePickup = false);
+    void PickupItem(CharacterArm side, IUsableItemController value, bool forcePickup = false, bool soundPlay = true);
 
     /// <summary>
     /// Defaults to Both, which gives the item to both hands at once.

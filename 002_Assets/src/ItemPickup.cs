@@ -1,5 +1,6 @@
 using UniRx;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Handles one hand's hold point: starts a pickup through a retriever, holds the item on a spring
@@ -112,9 +113,9 @@ public class ItemPickup : IItemPickup {
                 Item.Drop(_character);
                 CurrentState = ItemPickupState.Drop;
             }
-            // Only one-handed items start the grace period, so two-handed items can be picked up
-            // again at once.
-            if (Item.HeldType == HoldType.OneHand) {
+            // Only items held as objects start the grace period, so hand items such as fists can
+            // be taken again at once.
+            if (Item.HeldType == HeldType.Held) {
                 _timeItemDropped = Time.time;
                 _prevHeldItem = Item;
             }

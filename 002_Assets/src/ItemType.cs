@@ -35,7 +35,11 @@ public enum ItemType {
     TwoHandedSword = 1048576,
     LightSaber = 2097152,
     /// <summary>
-    /// Add new types at the next power of two, 8388608.
+    /// Add new types at the next power of two, 16777216.
     /// </summary>
     Cleaver = 4194304,
+    /// <summary>
+    /// Damage that no weapon dealt (hazards, falls).
+    /// </summary>
+    Osha = 8388608,
 }

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UniRx;
 
 /// <summary>

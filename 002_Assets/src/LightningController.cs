@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Random = UnityEngine.Random;
 
 /// <summary>
 /// Builds up charge at a pace scaled by the lightning level, then flashes at a random spot, plays

@@ -189,7 +189,7 @@ internal abstract class PickupManagerBase : IItemPickupManager
     /// With Both and two different items, each side is detached on its own and fists are always
     /// re-enabled, whatever enableFist says.
     /// </summary>
-    public void DetachItem(CharacterArm side, bool enableFist)
+    public void DetachItem(CharacterArm side, bool enableFist = true, bool soundPlay = true)
     {
         IUsableItemController item;
         
@@ -218,9 +218,9 @@ internal abstract class PickupManagerBase : IItemPickupManager
         // directly and never uses this one.
         IItemPickup itemPickup = side == CharacterArm.Left ? ItemPickupLeft : ItemPickupRight;
 
-        // Only HeldType.Both items reach the drop path; any other item, or an empty hand, just
+        // Only HeldType.Held items reach the drop path; any other item, or an empty hand, just
         // gets its fist turned back on and keeps what it holds.
-        if (item != null && item.HeldType == HeldType.Both)
+        if (item != null && item.HeldType == HeldType.Held)
         {
             IItemPickup otherItemPickup;
             CharacterArm oppositeSide;
@@ -295,7 +295,7 @@ internal abstract class PickupManagerBase : IItemPickupManager
     /// Items moving faster than the limit are refused unless forcePickup is set, and the subclass
     /// hook is called instead.
     /// </summary>
-    public void PickupItem(CharacterArm side, IUsableItemController item, bool forcePickup = false)
+    public void PickupItem(CharacterArm side, IUsableItemController item, bool forcePickup = false, bool soundPlay = true)
     {
         IItemPickup itemPickup;
         IUsableItemController otherItem;
@@ -309,10 +309,10 @@ internal abstract class PickupManagerBase : IItemPickupManager
             // secondary grip.
             if (side == CharacterArm.Both)
             {
-                if (ItemPickupLeft.Item != null && ItemPickupLeft.Item.HeldType == HeldType.Both)
+                if (ItemPickupLeft.Item != null && ItemPickupLeft.Item.HeldType == HeldType.Held)
                     ItemPickupLeft.DetachItem(true);
 
-                if (ItemPickupRight.Item != null && ItemPickupRight.Item.HeldType == HeldType.Both)
+                if (ItemPickupRight.Item != null && ItemPickupRight.Item.HeldType == HeldType.Held)
                     ItemPickupRight.DetachItem(true);
 
                 _fistManager.SetEnabled(false, side);
@@ -334,8 +334,8 @@ internal abstract class PickupManagerBase : IItemPickupManager
                 otherItem = side == CharacterArm.Left ? ItemRight : ItemLeft;
                 oppositeSide = side == CharacterArm.Left ? CharacterArm.Right : CharacterArm.Left;
                 
-                // Drops any HeldType.Both item already in this hand before taking the new one.
-                if (itemPickup.Item != null && itemPickup.Item.HeldType == HeldType.Both)
+                // Drops any HeldType.Held item already in this hand before taking the new one.
+                if (itemPickup.Item != null && itemPickup.Item.HeldType == HeldType.Held)
                 {
                     itemPickup.DetachItem(true);
                 }

@@ -116,7 +116,7 @@ internal class PickupManagerGrabbyHandsV2 : PickupManagerBase
 
             // A two-handed item the other hand has only just grabbed pulls this hand onto it,
             // unless it is an item one of the hands just dropped.
-            if (tempHeldOtherItem != null && tempHeldOtherItem.HeldType == HeldType.Both
+            if (tempHeldOtherItem != null && tempHeldOtherItem.HeldType == HeldType.Held
                         && tempOtherItemPickup.TimeItemPickupStarted > (Time.time - DoubleGrabSameWeaponWindow) 
                         && tempHeldOtherItem != _justDroppedItemLeft && tempHeldOtherItem != _justDroppedItemRight)
             {

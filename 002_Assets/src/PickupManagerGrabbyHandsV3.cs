@@ -156,7 +156,7 @@ class PickupManagerGrabbyHandsV3 : PickupManagerBase
 	protected override void HandlePickupItemTooFar( CharacterArm side )
 	{
 		// Drop whatever is in the other hand as well.
-		if (m_state == ghv3State.Normal)
+		if (m_state == ghv3State.PickupSingle)
 		{
 			if (side == CharacterArm.Left)
 			{

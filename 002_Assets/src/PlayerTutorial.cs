@@ -95,11 +95,11 @@ internal class PlayerTutorial : IPlayerTutorial
         if (_rightStick.Active && !_leftStickShowing && !_bumperShowing && _curItem != null)
             _rightStick.HandleUpdate(Time.deltaTime);
 
-        // Under the Tap scheme, mashing other buttons while holding an item shows the bumper hint.
+        // Under the TouchPickup scheme, mashing other buttons while holding an item shows the bumper hint.
         // A total above 1.0 is required, so one press of 1.0 is not enough. The total then drains
         // at 10 per second. At 60 fps one frame removes about 0.17, so a second press within
         // roughly 0.1 s pushes it over.
-        if (Locator.GlobalSettings.PickupScheme == PickupScheme.Tap)
+        if (Locator.GlobalSettings.PickupScheme == PickupScheme.TouchPickup)
         {
             if (_bumper.Active && !_dropUsed && _randomButtonTotal > 0)
             {
@@ -163,12 +163,12 @@ internal class PlayerTutorial : IPlayerTutorial
     private Task _pickupBumperShowTask;
     private int _accessibleItemsTracked;
     /// <summary>
-    /// This applies only to non-Tap schemes. _accessibleItemsTracked counts items currently in
+    /// This applies only to non-TouchPickup schemes. _accessibleItemsTracked counts items currently in
     /// reach. At most one delayed bumper check is pending at a time.
     /// </summary>
     public void HandleItemTouched(IUsableItemController value)
     {
-        if (Locator.GlobalSettings.PickupScheme != PickupScheme.Tap)
+        if (Locator.GlobalSettings.PickupScheme != PickupScheme.TouchPickup)
         {
             _accessibleItemsTracked++;
 
@@ -179,7 +179,7 @@ internal class PlayerTutorial : IPlayerTutorial
 
     public void HandleItemExited(IUsableItemController value)
     {
-        if (Locator.GlobalSettings.PickupScheme != PickupScheme.Tap)
+        if (Locator.GlobalSettings.PickupScheme != PickupScheme.TouchPickup)
             _accessibleItemsTracked--;
     }
 

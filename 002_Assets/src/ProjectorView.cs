@@ -1,6 +1,7 @@
 using System.Collections;
 using UniRx;
 using UnityEngine;
+using Random = UnityEngine.Random;
 
 /// <summary>
 /// Projected splat. The cutoff goes from 1 to _cutoffMin over the fade-in, back to 1 over the

@@ -23,7 +23,7 @@ internal class SpawnPlatformController : ISpawnLocation, ISpawnPlatformControlle
 
         // Only the live counter for the current deathmatch type is subscribed; other types get no
         // light updates.
-        if (Locator.GameState.DeathmatchType == DeathmatchType.Lives)
+        if (Locator.GameState.DeathmatchType == DeathmatchType.LastManStanding)
         {
             _subs.Add(_player.Statistics.WhenLifeUpdate.Subscribe(HandleLifeChange));
             _lives = _player.Statistics.Lives;
@@ -90,7 +90,7 @@ internal class SpawnPlatformController : ISpawnLocation, ISpawnPlatformControlle
         {
             // Any beam still running is stopped before the new fly-in starts.
             _view.Clear();
-            if (Locator.GameState.DeathmatchType == DeathmatchType.Lives)
+            if (Locator.GameState.DeathmatchType == DeathmatchType.LastManStanding)
             {
                 _view.HandleSoulFlyIn(_player.Soul.MyTransform, LightsSection.Inner, _player.VisualOption.Color, _lives);
             }

@@ -51,7 +51,7 @@ public class SpawnPlatformView : MonoBehaviour, ISpawnPlatformView
             valueCount -= 1;
         }
 
-        if(Locator.GameState.DeathmatchType == DeathmatchType.Lives)
+        if(Locator.GameState.DeathmatchType == DeathmatchType.LastManStanding)
         {
             // In lives mode the beam rises from the light for the current life; in other modes it
             // rises at the platform centre.

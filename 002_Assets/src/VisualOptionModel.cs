@@ -42,7 +42,7 @@ public class VisualOptionModel : IVisualOptionModel
 	public void SetTeam(ITeamOptionModel team)
 	{
 		Team = team;
-		if (team.Team != TeamOption.None)
+		if (team.Team != TeamOption.Null)
 		{
 			Name = team.VisualName;
 			Color = team.Color;

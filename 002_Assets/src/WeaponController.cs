@@ -1,6 +1,7 @@
 using System.Collections;
 using UniRx;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Base for held weapons: caps rigidbody speed each physics step, routes collisions into a

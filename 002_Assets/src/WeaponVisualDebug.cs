@@ -1,4 +1,5 @@
 using UnityEngine;
+using Object = UnityEngine.Object;
 /// <summary>
 /// Spawns markers on the weapon: green or red for damage and slide state, yellow or black during a
 /// damage check.

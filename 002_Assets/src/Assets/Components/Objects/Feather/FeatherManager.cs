@@ -118,9 +118,9 @@ namespace Assets.Components.Objects.Feather
         public void Reset()
         {
             // Return all currently active feathers to pool.
-            for (int a = 0; a < _pool.ActiveObjects.Count; a++)
+            for (int a = _pool.ActiveObjects.Count - 1; a >= 0; a--)
             {
-                IFeatherController feather = _pool.ActiveObjects[a];
+                IFeatherController feather = (IFeatherController)_pool.ActiveObjects[a];
                 feather.DoDestroy();
             }
 

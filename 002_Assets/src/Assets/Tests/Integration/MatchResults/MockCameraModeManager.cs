@@ -24,6 +24,16 @@ namespace Assets.Tests.Integration.MatchResults
             throw new System.NotImplementedException();
         }
 
+        public void HandleUpdate()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public void GoToPreviousMode()
+        {
+            throw new System.NotImplementedException();
+        }
+
         public void ZoomInOpening()
         {
             throw new System.NotImplementedException();

@@ -1,6 +1,7 @@
 using Assets.Components.Objects.PickupItems.UsableItems.Items.ItemTypes;
 using System.Collections.Generic;
 using UnityEngine;
+using Object = UnityEngine.Object;
 namespace Assets.Components.Objects.PickupItems.UsableItems.Items {
 	/// <summary>
 	/// Builds drums and levers and keeps every one it makes, so Reset can destroy them all in one

@@ -1,0 +1,6 @@
+/// <summary>
+/// One character's kill streak.
+/// </summary>
+internal interface IKillStreakState
+{
+}

@@ -1,0 +1,101 @@
+// Stands in for Steamworks.NET (Steam platform service) and its SteamManager script: no Steam client;
+// the stats and achievements set are kept here for a test to read.
+using System.Collections.Generic;
+
+namespace Steamworks
+{
+    public static class SteamUserStats
+    {
+        public static readonly Dictionary<string, float> Stats = new Dictionary<string, float>();
+        public static readonly HashSet<string> Achievements = new HashSet<string>();
+
+        public static bool RequestCurrentStats()
+        {
+            return true;
+        }
+
+        public static bool SetStat(string name, int data)
+        {
+            Stats[name] = data;
+            return true;
+        }
+
+        public static bool SetStat(string name, float data)
+        {
+            Stats[name] = data;
+            return true;
+        }
+
+        public static bool SetAchievement(string name)
+        {
+            Achievements.Add(name);
+            return true;
+        }
+
+        public static bool StoreStats()
+        {
+            return true;
+        }
+
+        public static bool ResetAllStats(bool achievementsToo)
+        {
+            Stats.Clear();
+            if (achievementsToo) Achievements.Clear();
+            return true;
+        }
+    }
+
+    public static class SteamFriends
+    {
+        public static string PersonaName = "Player";
+
+        public static string GetPersonaName()
+        {
+            return PersonaName;
+        }
+    }
+
+    public struct GameOverlayActivated_t
+    {
+        public byte m_bActive;
+    }
+
+    /// <summary>
+    /// A registered handler of the Steam callback T; Dispatch plays the Steam client sending one.
+    /// </summary>
+    public class Callback<T>
+    {
+        public delegate void DispatchDelegate(T param);
+
+        static readonly List<Callback<T>> _registered = new List<Callback<T>>();
+        readonly DispatchDelegate _func;
+
+        Callback(DispatchDelegate func)
+        {
+            _func = func;
+        }
+
+        public static Callback<T> Create(DispatchDelegate func)
+        {
+            Callback<T> callback = new Callback<T>(func);
+            _registered.Add(callback);
+            return callback;
+        }
+
+        public static void Dispatch(T param)
+        {
+            foreach (Callback<T> callback in _registered.ToArray())
+            {
+                callback._func(param);
+            }
+        }
+    }
+}
+
+/// <summary>
+/// Steam is not running here: Initialized stays false unless a test sets it.
+/// </summary>
+public static class SteamManager
+{
+    public static bool Initialized { get; set; }
+}

@@ -1,0 +1,38 @@
+// Stands in for the Unity engine: Matrix4x4, a column-vector transform (fields mRowColumn, as in Unity).
+namespace UnityEngine
+{
+    public struct Matrix4x4
+    {
+        public float m00, m10, m20, m30;
+        public float m01, m11, m21, m31;
+        public float m02, m12, m22, m32;
+        public float m03, m13, m23, m33;
+
+        public static Matrix4x4 identity
+        {
+            get
+            {
+                var m = new Matrix4x4();
+                m.m00 = m.m11 = m.m22 = m.m33 = 1f;
+                return m;
+            }
+        }
+
+        /// <summary>
+        /// Translation times rotation times scale: scales first, then rotates, then moves.
+        /// </summary>
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        {
+            Vector3 right = q * new Vector3(s.x, 0f, 0f);
+            Vector3 up = q * new Vector3(0f, s.y, 0f);
+            Vector3 forward = q * new Vector3(0f, 0f, s.z);
+            var m = new Matrix4x4();
+            m.m00 = right.x; m.m10 = right.y; m.m20 = right.z;
+            m.m01 = up.x; m.m11 = up.y; m.m21 = up.z;
+            m.m02 = forward.x; m.m12 = forward.y; m.m22 = forward.z;
+            m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
+            m.m33 = 1f;
+            return m;
+        }
+    }
+}

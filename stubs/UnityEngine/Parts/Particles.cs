@@ -1,0 +1,89 @@
+// Stands in for the Unity engine: particle systems. No particle is simulated; the system keeps the values set on it,
+// and counts emitted particles alive for their start lifetime.
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        bool _emissionEnabled = true;
+        float _aliveUntil;
+
+        public float emissionRate = 10;
+        public float startSpeed = 5;
+        public float startLifetime = 5;
+        public Color startColor = Color.white;
+
+        public bool isPlaying { get; private set; }
+
+        /// <summary>
+        /// Writes through to its particle system, as Unity's module does.
+        /// </summary>
+        public struct EmissionModule
+        {
+            readonly ParticleSystem _system;
+
+            internal EmissionModule(ParticleSystem system)
+            {
+                _system = system;
+            }
+
+            public bool enabled
+            {
+                get { return _system._emissionEnabled; }
+                set { _system._emissionEnabled = value; }
+            }
+        }
+
+        public EmissionModule emission
+        {
+            get { return new EmissionModule(this); }
+        }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+
+        public void Emit(int count)
+        {
+            _aliveUntil = Mathf.Max(_aliveUntil, Time.time + startLifetime);
+        }
+
+        /// <summary>
+        /// True while playing or while emitted particles live, here or (withChildren) on a child's system.
+        /// </summary>
+        public bool IsAlive(bool withChildren)
+        {
+            if (isPlaying || Time.time < _aliveUntil) return true;
+            if (!withChildren) return false;
+            foreach (var child in GetComponentsInChildren<ParticleSystem>())
+            {
+                if (child != this && child.IsAlive(false)) return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// No particle ever collides here.
+        /// </summary>
+        public int GetSafeCollisionEventSize()
+        {
+            return 0;
+        }
+
+        public int GetCollisionEvents(GameObject go, ParticleCollisionEvent[] collisionEvents)
+        {
+            return 0;
+        }
+    }
+
+    public struct ParticleCollisionEvent
+    {
+        public Vector3 intersection { get; set; }
+        public Vector3 normal { get; set; }
+    }
+}
