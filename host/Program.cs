@@ -1,13 +1,20 @@
 using System;
+using UnityEngine;
 
 namespace Host
 {
-    // The start: it will load the "Base" scene and run frames once the game is in the build.
+    /// <summary>
+    /// The start: runs the game from the "Base" scene on scripted input.
+    /// </summary>
     public static class Program
     {
         public static int Main(string[] args)
         {
-            Console.WriteLine("host: the game is not yet in the build");
+            if (args.Length > 0 && args[0] == "smartglass") return SmartGlassExample.Run(args);
+            HostGame.Start(SwordyLevels.OctopusArena);
+            HostGame.Run(120);
+            HostGame.AttachPad();
+            HostGame.Run(60);
             return 0;
         }
     }

@@ -62,10 +62,12 @@ public class TaskManager : MonoBehaviour
 
         /// <summary>
         /// Steps the task's coroutine and hands each yielded value to Unity, so waits and nested
-        /// coroutines behave as they do in a plain coroutine.
+        /// coroutines behave as they do in a plain coroutine. The first step waits for the next
+        /// frame: the game starts tasks (WeaponFactory's settings poll) before what they read is set.
         /// </summary>
         IEnumerator Run()
         {
+            yield return null;
             while (Running)
             {
                 if (Paused)

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using InControl;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// Plays Unity's part for the game: registers the scenes, loads "Base" (whose GameManager is the
+    /// game's entry point), and runs frames with the scripted input.
+    /// </summary>
+    public static class HostGame
+    {
+        /// <summary>
+        /// Level scenes by the names the game loads them under (BaseLevelModel.cs), with the level
+        /// view and the zone each one holds.
+        /// </summary>
+        public static readonly Dictionary<string, Type[]> LevelScenes = new Dictionary<string, Type[]>
+        {
+            { "OctopusArena", new[] { typeof(DeathmatchLevelViewRefMB), typeof(OctopusArenaDeathmatchZone) } },
+            { "BlackPeakArena", new[] { typeof(DeathmatchLevelViewRefMB), typeof(PeakArenaDeathmatchZone) } },
+            { "WhitePeakArena", new[] { typeof(DeathmatchLevelViewRefMB), typeof(PeakArenaDeathmatchZone) } },
+            { "LudusArena", new[] { typeof(DeathmatchLevelViewRefMB), typeof(LudusArenaDeathmatchZone) } },
+            { "GuardiansArena", new[] { typeof(DeathmatchLevelViewRefMB), typeof(GuardiansArenaDeathmatchZone) } },
+            { "UndergroundArena", new[] { typeof(DeathmatchLevelViewRefMB), typeof(UndergroundArenaDeathmatchZone) } },
+            { "DesertRuinArena", new[] { typeof(DeathmatchLevelViewRefMB), typeof(DeathmatchZone) } },
+            { "OasisFallsArena", new[] { typeof(DeathmatchLevelViewRefMB), typeof(DeathmatchZone) } },
+            { "OctopusArenaHordeTest", new[] { typeof(DeathmatchLevelViewRefMB), typeof(OctopusArenaDeathmatchZone) } },
+            { "ForrestSportsball", new[] { typeof(SportsballLevelViewRefMB), typeof(SportsballZone) } },
+            { "ForrestCamp", new[] { typeof(CampLevelViewRefMB), typeof(CampLevelZone) } },
+            { "KeepArena", new[] { typeof(CaptureTheFlagLevelViewRefMB), typeof(KeepArenaCTFZone) } },
+            { "OverworldMap", new[] { typeof(MapLevelViewRefMB), typeof(MapZone) } },
+            { "TestLevel", new[] { typeof(TestLevelViewRefMB), typeof(DeathmatchZone) } },
+        };
+
+        /// <summary>
+        /// Pads attached by the script, in the order they were attached.
+        /// </summary>
+        public static readonly List<InputDevice> Pads = new List<InputDevice>();
+
+        /// <summary>
+        /// Starts the game afresh: a clean engine, every scene registered, "Base" loaded, and the
+        /// level to start on handed to GameManager before its Start runs. Null keeps the game's
+        /// own first level (GlobalSettings.FirstLevelToLoad).
+        /// </summary>
+        public static void Start(SwordyLevels? level)
+        {
+            Engine.Reset();
+            InputManager.Reset();
+            Pads.Clear();
+
+            Engine.RegisterScene("Base", BaseScene.Build);
+            foreach (var scene in LevelScenes)
+            {
+                var types = scene.Value;
+                var name = scene.Key;
+                Engine.RegisterScene(name, () => LevelScene.Build(name, types[0], types[1]));
+            }
+            Engine.RegisterScene(SwordyLevels.Video_Trailer.ToString(), () => { });
+            Engine.RegisterScene(SwordyLevels.Video_Gameplay.ToString(), () => { });
+
+            Engine.LoadScene("Base");
+            if (level.HasValue)
+            {
+                GameManager.Instance.OverrideLevelLoad(level.Value);
+            }
+        }
+
+        /// <summary>
+        /// Attaches a new pad, as plugging one in would.
+        /// </summary>
+        public static InputDevice AttachPad()
+        {
+            var pad = new InputDevice("Pad " + (Pads.Count + 1));
+            Pads.Add(pad);
+            InputManager.AttachDevice(pad);
+            return pad;
+        }
+
+        public static void Run(int frames)
+        {
+            Engine.Run(frames);
+        }
+    }
+}

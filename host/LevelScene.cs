@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// A level scene as blank placeholders: its level view with the zone, eight spawn platforms in a
+    /// ring, and the places the level reads.
+    /// </summary>
+    public static class LevelScene
+    {
+        public const int SpawnPlatformCount = 8;
+
+        public static void Build(string name, Type viewType, Type zoneType)
+        {
+            var root = new GameObject(name);
+            var zone = (LevelZone)Placeholders.Add(Placeholders.Child(root.transform, "Zone"), zoneType);
+            var standardZone = zone as StandardLevelZone;
+            if (standardZone != null)
+            {
+                standardZone.SpawnPlatforms.SpawnPlatforms = new SpawnPlatformView[SpawnPlatformCount];
+                for (int i = 0; i < SpawnPlatformCount; i++)
+                {
+                    var platform = Placeholders.Child(standardZone.SpawnPlatforms.transform, "SpawnPlatform" + i, typeof(SpawnPlatformView));
+                    platform.transform.position = Quaternion.Euler(0f, i * 360f / SpawnPlatformCount, 0f) * Vector3.forward * 10f;
+                    standardZone.SpawnPlatforms.SpawnPlatforms[i] = platform.GetComponent<SpawnPlatformView>();
+                }
+            }
+
+            var view = (BaseLevelViewRefMB)root.AddComponent(viewType);
+            view.StandardLevelZoneRef = zone;
+            Placeholders.Add<BaseLevelMusicMB>(root);
+            // Grass, ocean, cloth, wind and sun are scenery a level may lack; the level checks them.
+            Placeholders.Fill(view, 3, "GrassRef", "OceanRef", "ClothRef", "WindRef", "SunRef");
+        }
+    }
+}
