@@ -17,6 +17,7 @@ namespace Host
             // The registry's Awake runs before GameManager's, which reads it.
             var dump = Placeholders.Child(root.transform, "ResourceDump").AddComponent<ResourceDumpMB>();
             dump.MainCamera = MainCamera(root.transform);
+            Placeholders.Child(dump.transform, "HumanTextures", typeof(HumanTextures));
             Prefabs.Fill(dump);
             Placeholders.Fill(dump);
 
@@ -30,6 +31,7 @@ namespace Host
             Placeholders.Add<CurrentGameStateMB>(root);
             Placeholders.Add<EventSystem>(root);
             Placeholders.Add<HordeManager>(root);
+            Placeholders.Add<SteamIntegration>(root);
             var gameManager = Placeholders.Add<GameManager>(root);
             Placeholders.Set(gameManager, "_loadingVisual", loading);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using InControl;
+using UniRx;
 using UnityEngine;
 
 namespace Host
@@ -38,6 +39,8 @@ namespace Host
         /// </summary>
         public static readonly List<InputDevice> Pads = new List<InputDevice>();
 
+        static AbstractPlayerManager _watchedPlayers;
+
         /// <summary>
         /// Starts the game afresh: a clean engine, every scene registered, "Base" loaded, and the
         /// level to start on handed to GameManager before its Start runs. Null keeps the game's
@@ -49,15 +52,17 @@ namespace Host
             InputManager.Reset();
             Pads.Clear();
 
-            Engine.RegisterScene("Base", BaseScene.Build);
+            _watchedPlayers = null;
+
+            Register("Base", BaseScene.Build);
             foreach (var scene in LevelScenes)
             {
                 var types = scene.Value;
                 var name = scene.Key;
-                Engine.RegisterScene(name, () => LevelScene.Build(name, types[0], types[1]));
+                Register(name, () => LevelScene.Build(name, types[0], types[1]));
             }
-            Engine.RegisterScene(SwordyLevels.Video_Trailer.ToString(), () => { });
-            Engine.RegisterScene(SwordyLevels.Video_Gameplay.ToString(), () => { });
+            Register(SwordyLevels.Video_Trailer.ToString(), () => { });
+            Register(SwordyLevels.Video_Gameplay.ToString(), () => { });
 
             Engine.LoadScene("Base");
             if (level.HasValue)
@@ -79,7 +84,39 @@ namespace Host
 
         public static void Run(int frames)
         {
-            Engine.Run(frames);
+            for (int i = 0; i < frames; i++)
+            {
+                Engine.Step();
+                WatchPlayers();
+            }
+        }
+
+        static void Register(string name, Action build)
+        {
+            Engine.RegisterScene(name, () =>
+            {
+                build();
+                Console.WriteLine("host: scene " + name + " loaded");
+            });
+        }
+
+        /// <summary>
+        /// Prints the joins and the spawns once the game has made its player manager.
+        /// </summary>
+        static void WatchPlayers()
+        {
+            var gameManager = GameManager.Instance;
+            var players = gameManager == null ? null : gameManager.MyPlayerManager;
+            if (players == null || players == _watchedPlayers)
+            {
+                return;
+            }
+            _watchedPlayers = players;
+            players.WhenNewPlayer.Subscribe(player =>
+            {
+                Console.WriteLine("host: player " + player.Id + " joined (" + (player.IsHuman ? "human" : "bot") + ")");
+                player.WhenCharacterSpawn.Subscribe(p => Console.WriteLine("host: player " + p.Id + " character spawned at " + p.Character.MyTransform.position));
+            });
         }
     }
 }

@@ -70,6 +70,11 @@ namespace Host
                 go.AddComponent<RectTransform>();
             }
             var component = go.GetComponent(type) ?? go.AddComponent(type);
+            if (type == typeof(ParticleSystem) && go.GetComponent<Renderer>() == null)
+            {
+                // A particle system comes with its renderer.
+                go.AddComponent<MeshRenderer>();
+            }
             Fill(component, depth);
             return component;
         }
@@ -273,6 +278,14 @@ namespace Host
                 }
             }
 
+            // A scene object is seen through its renderer.
+            if (componentType == null)
+            {
+                if (go.GetComponent<Renderer>() == null)
+                {
+                    go.AddComponent<MeshRenderer>();
+                }
+            }
             if (componentType == null)
             {
                 return go;
@@ -281,8 +294,7 @@ namespace Host
         }
 
         /// <summary>
-        /// An abstract component type stands for its one concrete subclass in the game, when there is
-        /// exactly one.
+        /// An abstract component type stands for a concrete subclass in the game (the first by name).
         /// </summary>
         static Type Concrete(Type type)
         {
@@ -290,8 +302,8 @@ namespace Host
             {
                 return type;
             }
-            var concrete = GameTypes.Where(t => !t.IsAbstract && type.IsAssignableFrom(t)).ToList();
-            return concrete.Count == 1 ? concrete[0] : type;
+            var concrete = GameTypes.Where(t => !t.IsAbstract && type.IsAssignableFrom(t)).OrderBy(t => t.Name).FirstOrDefault();
+            return concrete ?? type;
         }
     }
 }

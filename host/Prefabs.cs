@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -19,6 +20,31 @@ namespace Host
             }
             dump.DrumPrefab = Item("DrumPrefab", ItemType.Drum, typeof(DrumViewRefMB));
             dump.LeverPrefab = Item("LeverPrefab", ItemType.Lever, typeof(InputProducerViewRefMB));
+
+            dump.CharacterPrefabStandardHuman = Character("CharacterPrefabStandardHuman", typeof(CharacterCorpseHuman), typeof(CharacterMaterialControllerStandardHuman));
+            dump.CharacterPrefabDrone = Character("CharacterPrefabDrone", typeof(CharacterCorpseDrone), typeof(CharacterMaterialControllerDrone));
+            dump.CharacterPrefabTf2Heavy = Character("CharacterPrefabTf2Heavy", typeof(CharacterCorpseHuman), typeof(CharacterMaterialControllerStandardHuman));
+
+            dump.SoulPrefab = Prefab("SoulPrefab", typeof(SoulView));
+            dump.MenuBubblePrefab = Prefab("MenuBubblePrefab", typeof(MenuBubbleVisual3DMB));
+            dump.GoldCoinPrefab = Prefab("GoldCoinPrefab", typeof(Rigidbody), typeof(GoldCoinViewRef));
+            dump.BloodSplashPrefab = Prefab("BloodSplashPrefab", typeof(ParticleSystem));
+            dump.BloodDripsPrefab = Prefab("BloodDripsPrefab", typeof(ParticleSystem), typeof(Assets.Components.Effects.Blood.ParticleCollisionMB));
+            dump.BloodDripPuddlePrefab = Prefab("BloodDripPuddlePrefab", typeof(MeshRenderer));
+            dump.TerminalDebugTextPrefab = Prefab("TerminalDebugTextPrefab", typeof(Text));
+            dump.DevConsoleDevMenuCameraPrefab = Prefab("DevConsoleDevMenuCameraPrefab", typeof(DevConsoleViewRefMB));
+            dump.CrownEquipmentPrefab = Prefab("CrownEquipmentPrefab", typeof(Rigidbody), typeof(CrownModel), typeof(EquipmentController));
+        }
+
+        public static GameObject Prefab(string name, params Type[] components)
+        {
+            return Engine.Prefab(name, go =>
+            {
+                foreach (var type in components)
+                {
+                    Placeholders.Add(go, type);
+                }
+            });
         }
 
         /// <summary>
@@ -31,6 +57,24 @@ namespace Host
                 go.AddComponent<Rigidbody>();
                 var view = (UsableItemViewRefMB)Placeholders.Add(go, viewType);
                 Placeholders.Set(view, "_itemType", type);
+            });
+        }
+
+        /// <summary>
+        /// A character: its view with the corpse and material controller of its kind, the parts the
+        /// view reads, and a rigidbody.
+        /// </summary>
+        static GameObject Character(string name, Type corpse, Type material)
+        {
+            return Engine.Prefab(name, go =>
+            {
+                go.AddComponent<Rigidbody>();
+                Placeholders.Add(go, corpse);
+                Placeholders.Add(go, material);
+                Placeholders.Add<CharacterRotate>(go);
+                Placeholders.Add<CharacterLean>(go);
+                Placeholders.Add<AbstractCharacterAnimatorMB>(go);
+                Placeholders.Add<CharacterViewRef>(go);
             });
         }
     }
