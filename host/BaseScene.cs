@@ -21,7 +21,8 @@ namespace Host
             Prefabs.Fill(dump);
             Placeholders.Fill(dump);
 
-            Placeholders.Child(root.transform, "SwordyCanvas", typeof(SwordyCanvas));
+            var canvas = Placeholders.Child(root.transform, "SwordyCanvas", typeof(SwordyCanvas));
+            MenuScene.Build(canvas.GetComponent<SwordyCanvas>(), dump);
 
             var loading = Placeholders.Child(root.transform, "LoadingVisual");
             loading.SetActive(false);
@@ -36,6 +37,7 @@ namespace Host
             Placeholders.Set(gameManager, "_loadingVisual", loading);
 
             SetWorkingValues(root, dump);
+            PresentationScene.Base(root, dump);
         }
 
         /// <summary>

@@ -44,9 +44,10 @@ namespace Host
         /// <summary>
         /// Starts the game afresh: a clean engine, every scene registered, "Base" loaded, and the
         /// level to start on handed to GameManager before its Start runs. Null keeps the game's
-        /// own first level (GlobalSettings.FirstLevelToLoad).
+        /// own first level (GlobalSettings.FirstLevelToLoad). A scene other than "Base" opens that
+        /// scene first, as opening it in the editor would.
         /// </summary>
-        public static void Start(SwordyLevels? level)
+        public static void Start(SwordyLevels? level, string firstScene = "Base")
         {
             Engine.Reset();
             InputManager.Reset();
@@ -61,10 +62,10 @@ namespace Host
                 var name = scene.Key;
                 Register(name, () => LevelScene.Build(name, types[0], types[1]));
             }
-            Register(SwordyLevels.Video_Trailer.ToString(), () => { });
-            Register(SwordyLevels.Video_Gameplay.ToString(), () => { });
+            Register(SwordyLevels.Video_Trailer.ToString(), () => LevelParts.Video(SwordyLevels.Video_Trailer.ToString()));
+            Register(SwordyLevels.Video_Gameplay.ToString(), () => LevelParts.Video(SwordyLevels.Video_Gameplay.ToString()));
 
-            Engine.LoadScene("Base");
+            Engine.LoadScene(firstScene);
             if (level.HasValue)
             {
                 GameManager.Instance.OverrideLevelLoad(level.Value);
@@ -88,6 +89,9 @@ namespace Host
             {
                 Engine.Step();
                 WatchPlayers();
+                BotWatch.Watch();
+                MenuScene.Watch();
+                ItemScene.Watch();
             }
         }
 

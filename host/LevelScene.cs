@@ -21,7 +21,7 @@ namespace Host
                 standardZone.SpawnPlatforms.SpawnPlatforms = new SpawnPlatformView[SpawnPlatformCount];
                 for (int i = 0; i < SpawnPlatformCount; i++)
                 {
-                    var platform = Placeholders.Child(standardZone.SpawnPlatforms.transform, "SpawnPlatform" + i, typeof(SpawnPlatformView));
+                    var platform = Placeholders.Child(standardZone.SpawnPlatforms.transform, "SpawnPlatform" + i, typeof(SpawnPlatformView), typeof(SpawnPlatformAura));
                     platform.transform.position = Quaternion.Euler(0f, i * 360f / SpawnPlatformCount, 0f) * Vector3.forward * 10f;
                     standardZone.SpawnPlatforms.SpawnPlatforms[i] = platform.GetComponent<SpawnPlatformView>();
                 }
@@ -30,6 +30,8 @@ namespace Host
             var view = (BaseLevelViewRefMB)root.AddComponent(viewType);
             view.StandardLevelZoneRef = zone;
             Placeholders.Add<BaseLevelMusicMB>(root);
+            LevelParts.Build(root, view);
+            PresentationScene.Level(name, root, view);
             // Grass, ocean, cloth, wind and sun are scenery a level may lack; the level checks them.
             Placeholders.Fill(view, 3, "GrassRef", "OceanRef", "ClothRef", "WindRef", "SunRef");
         }

@@ -34,6 +34,11 @@ namespace Host
             dump.TerminalDebugTextPrefab = Prefab("TerminalDebugTextPrefab", typeof(Text));
             dump.DevConsoleDevMenuCameraPrefab = Prefab("DevConsoleDevMenuCameraPrefab", typeof(DevConsoleViewRefMB));
             dump.CrownEquipmentPrefab = Prefab("CrownEquipmentPrefab", typeof(Rigidbody), typeof(CrownModel), typeof(EquipmentController));
+            // The sportsball team mask is worn on the head, as a helmet is.
+            dump.TribeMaskChicken = Placeholders.Child(dump.transform, "TribeMaskChicken").AddComponent<TribeMaskResources>();
+            dump.TribeMaskChicken.MaskPrefab = Prefab("TribeMaskPrefab", typeof(HelmetModel), typeof(TribeMaskControllerMB)).GetComponent<TribeMaskControllerMB>();
+            Placeholders.Fill(dump.TribeMaskChicken);
+            CombatPrefabs.Fill(dump);
         }
 
         public static GameObject Prefab(string name, params Type[] components)
@@ -57,6 +62,7 @@ namespace Host
                 go.AddComponent<Rigidbody>();
                 var view = (UsableItemViewRefMB)Placeholders.Add(go, viewType);
                 Placeholders.Set(view, "_itemType", type);
+                CombatPrefabs.Weapon(go, type);
             });
         }
 
@@ -66,16 +72,7 @@ namespace Host
         /// </summary>
         static GameObject Character(string name, Type corpse, Type material)
         {
-            return Engine.Prefab(name, go =>
-            {
-                go.AddComponent<Rigidbody>();
-                Placeholders.Add(go, corpse);
-                Placeholders.Add(go, material);
-                Placeholders.Add<CharacterRotate>(go);
-                Placeholders.Add<CharacterLean>(go);
-                Placeholders.Add<AbstractCharacterAnimatorMB>(go);
-                Placeholders.Add<CharacterViewRef>(go);
-            });
+            return CharacterPrefab.Build(name, corpse, material);
         }
     }
 }

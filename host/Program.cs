@@ -9,14 +9,32 @@ namespace Host
     /// <summary>
     /// The start: runs the game from the "Base" scene on scripted input.
     ///
-    ///   dotnet run --project host -- [--level NAME] [--frames N] [--seed N] [EVENT ...]
+    ///   dotnet run --project host -- [--level NAME] [--frames N] [--seed N] [--editor] [--bots N] [--gif] [EVENT ...]
+    ///
+    /// --editor runs as in the editor's play mode (Application.isEditor); --bots N sets the GameManager's
+    /// DebugBotsAutoJoin, the bots the editor adds at each level start; --gif sets GifShadowRecord (the pause
+    /// menu plays the shadow recording).
     ///
     /// EVENT is FRAME:WHAT, done before that frame runs:
     ///   120:pad                     attach a new pad (pads are numbered 1, 2, ... in attach order)
     ///   130:press:1:Action1[:10]    pad 1 holds a control (InControl's InputControlType) for 10 frames (default 5)
     ///   140:stick:1:LeftStickRight:0.8[:30]   pad 1 holds a control at a value
     ///   400:detach:1                unplug pad 1
+    ///   460:attach:1                plug pad 1 back in
     ///   200:key:Escape[:5]          a keyboard key (KeyCode) held for 5 frames
+    ///   300:click:Restart[:0.5]     a mouse click on the active UI control of that name (a slider is set to the value)
+    ///   320:setting:QualityLow:true a setting set through the dev console's binding (needs --dev-console)
+    ///
+    /// --dev-console switches on the GameManager's DevConsole (the ` key shows it).
+    /// --debug-keys switches on its DebugKeyboardCommands (F1 slow time, F2 normal, F3 freeze, F4 reset, F5 kill all,
+    /// F6 push player 1, F7 infinite lives, F8 starting lives); --weapon-debug its weapon damage and slide markers.
+    /// --open NAME opens a level scene directly (as opening it in the editor), which loads "Base" itself.
+    /// --expo switches on the GameManager's ExpoMode (the show-floor cycle).
+    /// --scene NAME loads a developer's scene (host/TestScenes.cs) beside the game once its level has started.
+    /// --pickup SCHEME sets the pickup scheme (PickupScheme: TouchPickup, GrabbyHandsV2LeftGrabOffhand, GrabbyHandsV3Hold,
+    /// GrabbyHandsV4FaceButton); --auto-throw switches on GrabActionAutoThrow (V3: grabbing while swinging throws).
+    /// The item events (host/ItemScene.cs): 300:item:1:Sword lays an item before pad 1's character, touching it;
+    /// 500:pull:25 turns the last lever placed to 25 degrees.
     /// </summary>
     public static class Program
     {
@@ -26,6 +44,17 @@ namespace Host
 
             SwordyLevels? level = null;
             int frames = 600;
+            bool devConsole = false;
+            int bots = 0;
+            bool editor = false;
+            bool gif = false;
+            bool debugKeys = false;
+            bool weaponDebug = false;
+            string scene = null;
+            string open = null;
+            bool expo = false;
+            PickupScheme? pickup = null;
+            bool autoThrow = false;
             var script = new Script();
             for (int i = 0; i < args.Length; i++)
             {
@@ -37,8 +66,41 @@ namespace Host
                     case "--frames":
                         frames = int.Parse(args[++i]);
                         break;
+                    case "--gif":
+                        gif = true;
+                        break;
+                    case "--editor":
+                        editor = true;
+                        break;
+                    case "--bots":
+                        bots = int.Parse(args[++i]);
+                        break;
+                    case "--dev-console":
+                        devConsole = true;
+                        break;
                     case "--seed":
                         UnityEngine.Random.InitState(int.Parse(args[++i]));
+                        break;
+                    case "--debug-keys":
+                        debugKeys = true;
+                        break;
+                    case "--weapon-debug":
+                        weaponDebug = true;
+                        break;
+                    case "--scene":
+                        scene = args[++i];
+                        break;
+                    case "--open":
+                        open = args[++i];
+                        break;
+                    case "--expo":
+                        expo = true;
+                        break;
+                    case "--pickup":
+                        pickup = (PickupScheme)Enum.Parse(typeof(PickupScheme), args[++i]);
+                        break;
+                    case "--auto-throw":
+                        autoThrow = true;
                         break;
                     default:
                         script.Add(args[i]);
@@ -46,7 +108,19 @@ namespace Host
                 }
             }
 
-            HostGame.Start(level);
+            HostGame.Start(level, open ?? "Base");
+            if (open != null) HostGame.Run(1);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_expoMode", expo);
+            Engine.Editor = editor;
+            GameManager.Instance.GetComponent<GlobalGameSettingsMB>().DebugBotsAutoJoin = bots;
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_gifShadowRecord", gif);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_devConsole", devConsole);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_debugKeyboardCommands", debugKeys);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_weaponDebugDamage", weaponDebug);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_weaponDebugSlide", weaponDebug);
+            if (pickup.HasValue) Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_pickupScheme", pickup.Value);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_grabActionAutoThrow", autoThrow);
+            if (scene != null) TestScenes.Start(scene);
             script.Run(frames);
             Console.WriteLine("host: ran " + frames + " frames, " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s of game time");
             return 0;
@@ -71,6 +145,19 @@ namespace Host
                     break;
                 case "detach":
                     At(frame, () => InputManager.DetachDevice(Pad(parts[2])));
+                    break;
+                case "click":
+                    At(frame, () => MenuScene.Click(parts[2], parts.Length > 3 ? float.Parse(parts[3], CultureInfo.InvariantCulture) : 0f));
+                    break;
+                case "setting":
+                    At(frame, () => MenuScene.Setting(parts[2], parts[3]));
+                    break;
+                case "item":
+                case "pull":
+                    At(frame, () => ItemScene.Do(parts));
+                    break;
+                case "attach":
+                    At(frame, () => InputManager.AttachDevice(Pad(parts[2])));
                     break;
                 case "press":
                     Hold(frame, parts, 3, 1f, parts.Length > 4 ? int.Parse(parts[4]) : 5);

@@ -32,6 +32,7 @@ public class BaseHordeModeLevel : BaseLevel
 		{
 			Locator.GameState.SetUsingLives(true);
 			Subs.Add(_winScreen.WhenReset.Subscribe(HandleLevelComplete));
+			Subs.Add(HordeManager.instance.WhenHordeComplete.Subscribe(HandleHordeModeComplete));
 			GameManager.Instance.MyCameraModeManager.Overview(OverviewCameraLocation);
 			_whenLevelStart.OnNext(Unit.Default);
 		}

@@ -213,9 +213,9 @@ public class CharacterManager : ICharacterManager, ICharacterManagerEvents
 
         _subscriptions.Remove(args.Character);
 
-        // Kills are only credited in MostKills matches, and only to the first origin id that matches a
-        // tracked human.
-        if (Locator.GameState.DeathmatchType == DeathmatchType.MostKills)
+        // Kills are credited here in last-man-standing matches (in MostKills the feather that flies
+        // to the killer credits it), and only to the first origin id that matches a tracked human.
+        if (Locator.GameState.DeathmatchType == DeathmatchType.LastManStanding)
         {
             if (args.Damage != null && args.Damage.OriginPlayerId != null && args.Damage.OriginPlayerId.Length > 0)
             {

@@ -60,7 +60,7 @@ public class CrownManager : ICrownManager {
     }
 
     public void SetEnabled(bool value) {
-        if (value) {
+        if (!value) {
             if (_subCheckWallets != null) {
                 _subCheckWallets.Dispose();
                 _subCheckWallets = null;

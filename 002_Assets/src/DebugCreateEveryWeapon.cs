@@ -66,9 +66,8 @@ public class DebugCreateEveryWeapon : MonoBehaviour
     {
         var found = false;
 
-        // Reads before the bounds check, so a call after completion with the index past the end
-        // throws.
-        var curWeaponType = (ItemType)_weaponTypes.GetValue(_currentIndex);
+        // Past the end reads as None, so the loop below ends the list.
+        var curWeaponType = _currentIndex < _weaponTypes.Length ? (ItemType)_weaponTypes.GetValue(_currentIndex) : ItemType.None;
 
         // found only means the list ran out; it is not a weapon found.
         while (!found && (curWeaponType == ItemType.None || curWeaponType == ItemType.Fist))

@@ -248,6 +248,7 @@ class GameManager : MonoBehaviour
         // _gameState was assigned inside SetupLocator; calling this before SetupLocator would pass
         // null.
         _playerManager = new PlayerManager(_inputDeviceManager, new VisualOptionManager(), _playerStatistics, _gameState, _characterTutorialManager, _featherManager);
+        _playerManager.WhenNoInput.Subscribe(HandleNoInputAfterTime);
         SetupCameraModeManager();
 
         _menuManager = new MenuManager(_playerManager, _pauseMenu, new ExpoModeControlsMenuController());

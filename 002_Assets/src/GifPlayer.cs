@@ -32,7 +32,7 @@ class GifPlayer
             _model.AdvanceFrame();
             // Each frame lasts 1/FrameRate seconds, e.g. 0.1 seconds at 10; a rate of zero gives
             // an infinite wait.
-            yield return new WaitForSeconds(1f / _model.FrameRate);
+            yield return new WaitForSecondsRealtime(1f / _model.FrameRate);
         }
     }
 

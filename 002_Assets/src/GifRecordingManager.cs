@@ -17,9 +17,14 @@ internal class GifRecordingManager : MonoBehaviour, IGifRecordingManager
 
     public static GifRecordingManager Instance { get; private set; }
 
+    /// <summary>
+    /// The first recorder stays: the one the "Base" scene brings again on each reset is destroyed with
+    /// its duplicate GameManager.
+    /// </summary>
     private void Awake()
     {
-        Instance = this;
+        if (Instance == null)
+            Instance = this;
     }
 
     /// <summary>

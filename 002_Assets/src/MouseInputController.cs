@@ -18,8 +18,7 @@ public class MouseInputController : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-		// With mouse disallowed, checks stop and the cursor is hidden for good, since the second
-		// argument is passed as the hidden flag.
+		// With mouse disallowed, checks stop and the cursor is hidden for good.
 		if (!_allowMouse)
         {
             SetMouseCheckEnabled(false, false);
@@ -52,13 +51,10 @@ public class MouseInputController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The second parameter is forwarded as the hidden state, so true hides the cursor.
-    /// </summary>
     public void SetMouseCheckEnabled(bool checkValue, bool mouseShown)
     {
         _mouseCheckEnabled = checkValue;
-        SetMouseHidden(mouseShown);
+        SetMouseHidden(!mouseShown);
     }
 
     private void SetMouseHidden(bool value)

@@ -67,6 +67,9 @@ internal class PlayerManager : AbstractPlayerManager
                     }));
 
         Subs.Add(Locator.UnityEvents.WhenLateUpdate.Subscribe(HandleLateUpdate));
+        // The wait for no input counts from the manager's creation too, so a game restarted after
+        // the idle video does not go straight back to it.
+        _timeLastAnyPlayerAnyInput = Time.time;
     }
 
     #endregion

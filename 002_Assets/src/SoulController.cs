@@ -175,6 +175,12 @@ internal class SoulController : ISoulController
         if (_view != null)
         {
             _view.SetMoveTarget(spawnPoint);
+            // A soul whose spawn animation ended before it had a target (one waiting on the expo
+            // controls menu) starts its move now.
+            if (_view.Spawned)
+            {
+                _view.DoMove();
+            }
         }
     }
 

@@ -259,6 +259,7 @@ public class UsableItemController : IActionReceiverItem, IObjectController, IMat
             if (_itemInUseComponents) {
                 _itemInUseComponents.SetInUse(false);
             }
+            _whenDropped.OnNext(Unit.Default);
         } else if (Owners.Count == 1 && Model.HeldType != HeldType.Hand) {
             SetIgnoreCollision(Owners[0].MyCollider, true);
         }

@@ -79,13 +79,14 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>
-    /// A new tween replaces a running one of the same kind on the same object.
+    /// A new tween replaces a running one of the same kind on the same object; value tweens only
+    /// when they feed the same "onupdate" (a logo runs several at once, one per value).
     /// </summary>
     static iTween Launch(GameObject target, Hashtable args, Kind kind)
     {
         foreach (iTween running in target.GetComponents<iTween>())
         {
-            if (running.enabled && running._kind == kind) running.Finish();
+            if (running.enabled && running._kind == kind && (kind != Kind.Value || Equals(running._args["onupdate"], args["onupdate"]))) running.Finish();
         }
         iTween tween = target.AddComponent<iTween>();
         tween._kind = kind;

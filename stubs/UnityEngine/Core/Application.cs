@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public static bool isPlaying { get { return true; } }
 
-        public static bool isEditor { get { return false; } }
+        public static bool isEditor { get { return Engine.Editor; } }
 
         /// <summary>A folder for files the game keeps between runs: UnityStandIn in the user's application-data folder.</summary>
         public static string persistentDataPath

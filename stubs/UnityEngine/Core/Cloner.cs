@@ -112,7 +112,7 @@ namespace UnityEngine
                 foreach (var item in (IList)value) list.Add(CopyValue(item, map));
                 return list;
             }
-            if (type.IsPrimitive || type.IsEnum || (type.IsValueType && IsEngineType(type)) || !IsSerializable(type)) return value;
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || (type.IsValueType && IsEngineType(type)) || !IsSerializable(type)) return value;
             var copy = type.IsValueType || type.GetConstructor(Fields, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(type, true)
                 : RuntimeHelpers.GetUninitializedObject(type);

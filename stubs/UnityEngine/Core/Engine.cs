@@ -5,7 +5,7 @@
 //                        not yet started; FixedUpdate once per whole Time.fixedDeltaTime of game time that has
 //                        passed (each followed by WaitForFixedUpdate coroutines), so some frames have none; Start
 //                        again for scripts made in FixedUpdate; Update; coroutines waiting on null, WaitForSeconds or
-//                        WaitForSecondsRealtime; LateUpdate; WaitForEndOfFrame coroutines; the destroys that are due
+//                        WaitForSecondsRealtime; LateUpdate; WaitForEndOfFrame coroutines; OnGUI; the destroys that are due
 //                        (OnDisable, OnDestroy); then the scene loads asked for during the frame.
 //   Engine.Run(frames)   Step that many times.
 //   Engine.FrameDelta    unscaled seconds per frame, default 1/60.
@@ -29,8 +29,10 @@
 //   Input.SetAxis(name, value), Input.mousePosition = position.
 //   GetKey/GetButton/GetMouseButton read the state as set; GetKeyDown/Up (and the Button and MouseButton forms)
 //   are true during the one Step that follows a change.
+//   GUI.Press(label): the GUI.Button with that label answers true in the next Step's OnGUI.
 // Other
 //   Engine.QuitRequested  set once Application.Quit was called.
+//   Engine.Editor         the game runs as in the editor's play mode: Application.isEditor is true (default false).
 //   PlayerPrefs.FilePath  the prefs file (default: $PLAYERPREFS_PATH, else Application.persistentDataPath/PlayerPrefs.json).
 //   Resources.Folder      where Resources.Load reads (default: Resources/ beside the running program).
 //   Engine.Reset()        marks every live object destroyed (sending nothing) and forgets scenes, coroutines,
@@ -54,6 +56,9 @@ namespace UnityEngine
         public static float FrameDelta = 1f / 60f;
 
         public static bool QuitRequested { get; internal set; }
+
+        /// <summary>Runs the game as in the editor's play mode: Application.isEditor answers true.</summary>
+        public static bool Editor;
 
         internal static readonly List<GameObject> _objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
@@ -89,6 +94,8 @@ namespace UnityEngine
                     || (c._wait == Wait.Realtime && Time._realtime >= c._resumeAt)));
             Broadcast("LateUpdate");
             Resume(c => c._wait == Wait.EndOfFrame);
+            Broadcast("OnGUI");
+            GUI._pressed = null;
             RunDestroys();
             RunLoads();
         }
@@ -146,9 +153,11 @@ namespace UnityEngine
             _sceneName = "";
             _sceneIndex = -1;
             QuitRequested = false;
+            Editor = false;
             FrameDelta = 1f / 60f;
             Time.Reset();
             Input.Reset();
+            GUI._pressed = null;
         }
 
         // ---- Messages ----
@@ -239,12 +248,23 @@ namespace UnityEngine
                 any = false;
                 foreach (var behaviour in _behaviours.ToArray())
                 {
-                    if (behaviour._started || !behaviour._awoken || behaviour._destroyed || !behaviour.isActiveAndEnabled) continue;
+                    if (behaviour._started || !behaviour._awoken || behaviour._destroyed || !behaviour.isActiveAndEnabled || DestroyDue(behaviour)) continue;
                     behaviour._started = true;
                     any = true;
                     Send(behaviour, "Start");
                 }
             }
+        }
+
+        /// <summary>A script destroyed before its first frame (e.g. in its Awake) gets no Start, as in Unity.</summary>
+        static bool DestroyDue(MonoBehaviour behaviour)
+        {
+            if (_destroys.Count == 0) return false;
+            for (var t = behaviour.transform; !(t is null); t = t._parent)
+            {
+                if (_destroys.Any(d => d.Value <= Time._time && ReferenceEquals(d.Key, t.gameObject))) return true;
+            }
+            return _destroys.Any(d => d.Value <= Time._time && ReferenceEquals(d.Key, behaviour));
         }
 
         // ---- Life cycle ----
@@ -542,6 +562,8 @@ namespace UnityEngine
                 var load = _loads[0];
                 _loads.RemoveAt(0);
                 Load(load.Name, load.Mode, true);
+                // What the new scene's Awakes destroyed goes with the loading frame, before any Start.
+                RunDestroys();
                 load.Operation.Complete();
             }
         }

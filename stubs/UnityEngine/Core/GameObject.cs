@@ -69,8 +69,15 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
+        /// <summary>
+        /// Adds first the components the class requires (RequireComponent) that are not here yet, as Unity does.
+        /// </summary>
         public Component AddComponent(Type componentType)
         {
+            foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (!require.m_Type0.IsAbstract && GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);
+            }
             var component = (Component)Activator.CreateInstance(componentType, true);
             Attach(component);
             Engine.Awaken(component);

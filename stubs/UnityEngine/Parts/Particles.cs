@@ -1,11 +1,15 @@
 // Stands in for the Unity engine: particle systems. No particle is simulated; the system keeps the values set on it,
-// and counts emitted particles alive for their start lifetime.
+// and counts emitted particles alive for their start lifetime. A particle's collision is reported by the host or a
+// test through Collide (not Unity API), as the physics engine would report it.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
         bool _emissionEnabled = true;
         float _aliveUntil;
+        readonly List<KeyValuePair<GameObject, ParticleCollisionEvent>> _collisions = new List<KeyValuePair<GameObject, ParticleCollisionEvent>>();
 
         public float emissionRate = 10;
         public float startSpeed = 5;
@@ -68,16 +72,32 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// No particle ever collides here.
+        /// Not Unity API: a particle of this system hit other. The event is held while OnParticleCollision(other)
+        /// is sent to this system's object, as the physics engine does.
         /// </summary>
+        public void Collide(GameObject other, ParticleCollisionEvent collision)
+        {
+            _collisions.Add(new KeyValuePair<GameObject, ParticleCollisionEvent>(other, collision));
+            gameObject.SendMessage("OnParticleCollision", other, SendMessageOptions.DontRequireReceiver);
+            _collisions.Clear();
+        }
+
         public int GetSafeCollisionEventSize()
         {
-            return 0;
+            return _collisions.Count;
         }
 
         public int GetCollisionEvents(GameObject go, ParticleCollisionEvent[] collisionEvents)
         {
-            return 0;
+            int count = 0;
+            foreach (var collision in _collisions)
+            {
+                if (collision.Key == go && count < collisionEvents.Length)
+                {
+                    collisionEvents[count++] = collision.Value;
+                }
+            }
+            return count;
         }
     }
 

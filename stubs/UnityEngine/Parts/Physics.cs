@@ -91,7 +91,16 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public PhysicMaterial material;
+        PhysicMaterial _material;
+
+        /// <summary>
+        /// Never null, as in Unity: a collider given none has a blank material of its own.
+        /// </summary>
+        public PhysicMaterial material
+        {
+            get { return _material ?? (_material = new PhysicMaterial()); }
+            set { _material = value; }
+        }
     }
 
     public class BoxCollider : Collider
@@ -117,9 +126,12 @@ namespace UnityEngine
         public Vector3 relativeVelocity { get; set; }
         public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
 
+        /// <summary>
+        /// The object hit: the other body's object when it has a rigidbody, else the collider's.
+        /// </summary>
         public GameObject gameObject
         {
-            get { return collider != null ? collider.gameObject : null; }
+            get { return rigidbody != null ? rigidbody.gameObject : collider != null ? collider.gameObject : null; }
         }
     }
 
@@ -187,8 +199,32 @@ namespace UnityEngine
     {
         public Rigidbody connectedBody;
         public Vector3 anchor;
-        public Vector3 connectedAnchor;
-        public bool autoConfigureConnectedAnchor = true;
+        Vector3 _connectedAnchor;
+        bool _autoConfigureConnectedAnchor = true;
+
+        /// <summary>
+        /// While auto-configured, the point of the connected body where the anchor lies now; turning
+        /// auto-configure off keeps that point.
+        /// </summary>
+        public Vector3 connectedAnchor
+        {
+            get { return _autoConfigureConnectedAnchor && connectedBody != null ? connectedBody.transform.InverseTransformPoint(transform.TransformPoint(anchor)) : _connectedAnchor; }
+            set { _connectedAnchor = value; }
+        }
+
+        public bool autoConfigureConnectedAnchor
+        {
+            get { return _autoConfigureConnectedAnchor; }
+            set
+            {
+                if (_autoConfigureConnectedAnchor && !value)
+                {
+                    _connectedAnchor = connectedAnchor;
+                }
+                _autoConfigureConnectedAnchor = value;
+            }
+        }
+
         public Vector3 axis = Vector3.right;
         public float breakForce = float.PositiveInfinity;
         public float breakTorque = float.PositiveInfinity;

@@ -433,13 +433,21 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Immediate-mode GUI: nothing is drawn, so no button is ever pressed.
+    /// Immediate-mode GUI: nothing is drawn; a button is pressed only when the host names its label (Press).
     /// </summary>
     public static class GUI
     {
+        internal static string _pressed;
+
+        /// <summary>Not Unity API: the button with this label answers true during the next Step's OnGUI.</summary>
+        public static void Press(string text)
+        {
+            _pressed = text;
+        }
+
         public static bool Button(Rect position, string text)
         {
-            return false;
+            return text == _pressed;
         }
     }
 }

@@ -29,6 +29,7 @@ namespace Assets.Tests.Integration.MatchResults
 
         public void CreateView()
         {
+            ShowCalled = true;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 	internal class CallsCameraFadeIn : MonoBehaviour
 	{
 		/// <summary>
-		/// Nothing shown assigns _results, so it must be set before Awake calls SetLocator on it.
+		/// Made in Awake from the mock camera and view, before SetLocator is called on it.
 		/// </summary>
 		private IMatchResults _results;
 		
@@ -31,11 +31,10 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 
 		private void Awake ()
 		{
-			// The mock camera and view are created here but never handed to _results in this
-			// class.
 			_mockCamera = new MockCamera();
 			_view		= new MockMatchResultsView();
 			
+			_results = new DeathmatchResults(_view, Substitute.For<ICharacterManager>(), _mockCamera, Substitute.For<ICharacterTutorialManager>(), Substitute.For<ICrownManager>());
 			_resultsLocator = new GameObject("ResultsLocator").transform;
 			_results.SetLocator(_resultsLocator);
 		}

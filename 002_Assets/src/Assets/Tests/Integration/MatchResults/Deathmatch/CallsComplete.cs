@@ -15,7 +15,7 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 	internal class CallsComplete : MonoBehaviour
 	{
 		/// <summary>
-		/// This must be assigned before Awake runs SetLocator.
+		/// Made in Awake from the mock camera and view, before SetLocator is called on it.
 		/// </summary>
 		private IMatchResults _results;
 		
@@ -35,6 +35,7 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 			_mockCamera = new MockCamera();
 			_view		= new MockMatchResultsView();
 			
+			_results = new DeathmatchResults(_view, Substitute.For<ICharacterManager>(), _mockCamera, Substitute.For<ICharacterTutorialManager>(), Substitute.For<ICrownManager>());
 			_resultsLocator = new GameObject("ResultsLocator").transform;
 			_results.SetLocator(_resultsLocator);
 		}

@@ -14,7 +14,7 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 	internal class CallsViewShow : MonoBehaviour
 	{
 		/// <summary>
-		/// This must be assigned before Awake uses it.
+		/// Made in Awake from the mock camera and view, before SetLocator is called on it.
 		/// </summary>
 		private IMatchResults _results;
 		
@@ -39,6 +39,7 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 			_mockCamera = new MockCamera();
 			_view		= new MockMatchResultsView();
 			
+			_results = new DeathmatchResults(_view, Substitute.For<ICharacterManager>(), _mockCamera, Substitute.For<ICharacterTutorialManager>(), Substitute.For<ICrownManager>());
 			_resultsLocator = new GameObject("ResultsLocator").transform;
 			_results.SetLocator(_resultsLocator);
 		}

@@ -30,7 +30,7 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 		protected IPlayerController[] PlayersBlank = new IPlayerController[0];
 		
 		/// <summary>
-		/// Nothing in this class assigns Results, so subclasses or setup must set it before Start.
+		/// Made in Awake from the mocks and the view.
 		/// </summary>
 		protected IMatchResults Results;
 		
@@ -58,6 +58,7 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 			_mockFeatherArrangement = new MockFeatherKillArrangementManager();
 			_mockCamera				= new MockCamera();
 			_view					= new MatchResultsView(_mockFeatherArrangement);
+			Results					= new DeathmatchResults(_view, Substitute.For<ICharacterManager>(), _mockCamera, Substitute.For<ICharacterTutorialManager>(), Substitute.For<ICrownManager>());
 			
 			_resultsLocator = new GameObject("ResultsLocator").transform;
 			// The locator goes to the view here, not to Results.

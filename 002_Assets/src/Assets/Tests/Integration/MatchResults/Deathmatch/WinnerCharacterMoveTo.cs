@@ -1,5 +1,6 @@
 using System;
 using Assets.Components.Objects.Feather;
+using NSubstitute;
 using UnityEngine;
 using UniRx;
 
@@ -54,6 +55,7 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
             _mockCamera = new MockCamera();
             _mockFeatherArrangement = new MockFeatherKillArrangementManager();
             _view = new MatchResultsView(_mockFeatherArrangement);
+            _results = new DeathmatchResults(_view, Substitute.For<ICharacterManager>(), _mockCamera, Substitute.For<ICharacterTutorialManager>(), Substitute.For<ICrownManager>());
 
             _resultsLocator = new GameObject("ResultsLocator").transform;
             _view.SetLocator(_resultsLocator);
@@ -61,8 +63,6 @@ namespace Assets.Tests.Integration.MatchResults.Deathmatch
 
         private void Start()
         {
-            // _results is never assigned in the code shown, so this line needs it set beforehand
-            // or it throws.
             _sub = _results.WhenComplete.Subscribe(HandleResultsComplete);
             // A new empty array goes in the first slot; winners go in the middle and losers last.
             _results.HandleMatchComplete(new IPlayerController[0], _winners, _losers);

@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Tests.Integration.MatchResults.Deathmatch;
+using Assets.Tests.Integration.Weapon;
+using UniRx;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityStandardAssets.ImageEffects;
+
+namespace Host
+{
+    /// <summary>
+    /// The scenes the developers built around single components: the debug weapon spawners, the
+    /// integration tests (run as Unity's test runner would, each in a scene of its own, their results
+    /// read from IntegrationTest.Results) and the scene and art helpers. Each is built as blank
+    /// placeholders and loaded beside the running game once its level has started, since the
+    /// components use the game's services (Locator, ResourceDumpMB, GameManager). Where the editor's
+    /// physics would send a trigger message, the host sends it.
+    /// </summary>
+    public static class TestScenes
+    {
+        public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
+        {
+            { "DebugCreateWeapon", DebugCreateWeapon },
+            { "TestCreateEveryWeapon", TestCreateEveryWeapon },
+            { "TestPickupEveryWeapon", TestPickupEveryWeapon },
+            { "CallsCameraFadeIn", () => Test<CallsCameraFadeIn>() },
+            { "CallsCameraFadeOut", () => Test<CallsCameraFadeOut>() },
+            { "CallsComplete", () => Test<CallsComplete>() },
+            { "CallsViewShow", () => Test<CallsViewShow>() },
+            { "CharacterMoveTo_Winner", () => Test<CharacterMoveTo_Winner>().MainPlayersCount = 2 },
+            { "CharacterMoveTo_Loser", () => Test<CharacterMoveTo_Loser>().MainPlayersCount = 2 },
+            { "WinnerCharacterMoveTo", () => Test<WinnerCharacterMoveTo>().WinnerKillCount = new[] { 3, 1 } },
+            { "ViewObjectExists", () => Test<ViewObjectExists>() },
+            { "FeatherArrangementManualTest", () => Test<FeatherArrangementManualTest>() },
+            { "LoadBase", () => Test<LoadBase>() },
+            { "TimedLogoScene", TimedLogoScene },
+            { "IntroCameraSelector", () => Test<IntroCameraSelector>() },
+            { "Rotate", () => Placeholders.Set(Test<Rotate>(), "_speed", new Vector3(0f, 90f, 0f)) },
+            { "TiltWindow", () => Test<TiltWindow>() },
+            { "CausticShadow", CausticShadow },
+            { "CameraTargetLerpAnimateController", CameraTargetLerp },
+            { "DevlogIntroAnimationController", DevlogIntro },
+            { "SkinnedMeshUpdater", SkinnedMeshUpdater },
+            { "ItemsController", ItemsController },
+            { "LogoContoller", Logo },
+            { "logo_cooldownEATrailer", () => Test<logo_cooldownEATrailer>().SwordyLogo.AddComponent<MeshRenderer>() },
+            { "LogoBloodController", LogoBlood },
+            { "MouseInputController", () => Test<MouseInputController>() },
+            { "ApplicationManager", () => Test<ApplicationManager>() },
+            { "ResolutionAndroid", () => Test<ResolutionAndroid>() },
+            { "PlayVideo", PlayVideo },
+            { "MeshSwapTest", () => Test<MeshSwapTest>() },
+        };
+
+        /// <summary>
+        /// Starts the game (HostGame.Start must have run) and loads the scene beside it once the
+        /// level has started.
+        /// </summary>
+        public static void Start(string name)
+        {
+            if (!Scenes.ContainsKey(name))
+            {
+                throw new ArgumentException("unknown scene " + name + "; scenes: " + string.Join(", ", Scenes.Keys));
+            }
+            foreach (var scene in Scenes)
+            {
+                var build = scene.Value;
+                var sceneName = scene.Key;
+                Engine.RegisterScene(sceneName, () =>
+                {
+                    build();
+                    Console.WriteLine("host: scene " + sceneName + " loaded");
+                });
+            }
+            for (int frame = 0; frame < 600 && GameManager.Instance.MyLevelManager == null; frame++)
+            {
+                HostGame.Run(1);
+            }
+            IDisposable started = null;
+            started = GameManager.Instance.MyLevelManager.WhenLevelStarted.Subscribe(x =>
+            {
+                started.Dispose();
+                SceneManager.LoadScene(name, LoadSceneMode.Additive);
+            });
+        }
+
+        static T Test<T>() where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            return (T)Placeholders.Add(go, typeof(T));
+        }
+
+        /// <summary>
+        /// The logo scene: its loading object, and Base (build index 0) to load after two seconds.
+        /// </summary>
+        static void TimedLogoScene()
+        {
+            var logo = Test<TimedLogoScene>();
+            logo.Time = 2f;
+            logo.SceneToLoad = 0;
+            logo.LoadingObject.SetActive(false);
+        }
+
+        /// <summary>
+        /// A floating object under the weather's sun, with its two caustic spot lights.
+        /// </summary>
+        static void CausticShadow()
+        {
+            var shadow = Test<CausticShadow>();
+            shadow.ParentObject.position = new Vector3(0f, 2f, 0f);
+            shadow.Offset = 0.5f;
+            shadow.DualCausticOffset = 1f;
+            shadow.Light = null;
+        }
+
+        static void CameraTargetLerp()
+        {
+            var lerp = Test<CameraTargetLerpAnimateController>();
+            lerp.AnimationTime = 1f;
+            lerp.PositionEnd.position = new Vector3(0f, 0f, 10f);
+            lerp.LookTarget.position = new Vector3(0f, 0f, 20f);
+            lerp.EaseOutCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+        }
+
+        static void DevlogIntro()
+        {
+            var intro = Test<DevlogIntroAnimationController>();
+            intro.animationTime = 1f;
+            intro.cameraTarget2.position = new Vector3(0f, 0f, 10f);
+            intro.cameraLookAt.position = new Vector3(0f, 0f, 20f);
+            intro.EaseOutCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+            intro.EaseInCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+            intro.Subtitle.gameObject.AddComponent<MeshRenderer>();
+        }
+
+        /// <summary>
+        /// A rig of two bones with its skinned mesh, and a renderer of another mesh skinned to bones
+        /// of the same names.
+        /// </summary>
+        static GameObject Rig(string name, out SkinnedMeshRenderer skinned)
+        {
+            var rig = new GameObject(name);
+            var hips = Placeholders.Child(rig.transform, "Hips");
+            var spine = Placeholders.Child(hips.transform, "Spine");
+            skinned = Placeholders.Child(rig.transform, "Body").AddComponent<SkinnedMeshRenderer>();
+            skinned.sharedMesh = new Mesh { name = name + "Mesh" };
+            skinned.rootBone = hips.transform;
+            skinned.bones = new[] { hips.transform, spine.transform };
+            return rig;
+        }
+
+        static void SkinnedMeshUpdater()
+        {
+            SkinnedMeshRenderer current, original;
+            var rig = Rig("Character", out current);
+            Rig("Original", out original);
+            original.bones = new[] { original.bones[1], original.bones[0] };
+            Placeholders.Set(rig.AddComponent<SkinnedMeshUpdater>(), "original", original);
+        }
+
+        static void ItemsController()
+        {
+            SkinnedMeshRenderer body, hat;
+            var rig = Rig("Character", out body);
+            rig.AddComponent<ItemsController>().newItem = Engine.Prefab("Hat", go => Rig("Hat", out hat).transform.SetParent(go.transform));
+        }
+
+        /// <summary>
+        /// The logo with its heated material, its particles and lights, and a bloom on the main camera.
+        /// </summary>
+        static void Logo()
+        {
+            if (Camera.main.GetComponent<Bloom>() == null)
+            {
+                Camera.main.gameObject.AddComponent<Bloom>();
+            }
+            var go = new GameObject("Logo");
+            var logo = go.AddComponent<LogoContoller>();
+            Placeholders.Fill(logo);
+            logo.SwordyLogo.AddComponent<MeshRenderer>();
+            go.AddComponent<MouseTriggerLogoFire>();
+        }
+
+        static void LogoBlood()
+        {
+            var blood = Test<LogoBloodController>();
+            blood.Splatter.gameObject.AddComponent<Projector>().material = new Material((Shader)null);
+        }
+
+        static void PlayVideo()
+        {
+            var video = new GameObject("PlayVideo");
+            video.AddComponent<MeshRenderer>().material.mainTexture = new MovieTexture();
+            Placeholders.Add<PlayVideo>(video);
+        }
+
+        static void DebugCreateWeapon()
+        {
+            var spawner = new GameObject("DebugCreateWeapon").AddComponent<DebugCreateWeapon>();
+            spawner.WeaponsRef = ResourceDumpMB.Instance.WeaponResources;
+            spawner.MaterialsRef = ResourceDumpMB.Instance.MaterialResources;
+            spawner.Type = ItemType.Sword;
+        }
+
+        static DebugCreateEveryWeapon EveryWeapon(Transform parent)
+        {
+            var factory = Placeholders.Child(parent, "WeaponFactory").AddComponent<DebugCreateEveryWeapon>();
+            factory.WeaponsRef = ResourceDumpMB.Instance.WeaponResources;
+            factory.MaterialsRef = ResourceDumpMB.Instance.MaterialResources;
+            return factory;
+        }
+
+        /// <summary>
+        /// The test, its success trigger under the spot where the weapons appear, and the factory.
+        /// Each weapon falls into the trigger on the fixed step after it appears.
+        /// </summary>
+        static void TestCreateEveryWeapon()
+        {
+            var root = new GameObject("TestCreateEveryWeapon");
+            var trigger = Placeholders.Child(root.transform, "SuccessTrigger", typeof(BoxCollider), typeof(TriggerController));
+            trigger.GetComponent<BoxCollider>().isTrigger = true;
+            var test = root.AddComponent<TestCreateEveryWeapon>();
+            test.SuccessTrigger = trigger.GetComponent<TriggerController>();
+            test.WeaponFac = EveryWeapon(root.transform);
+            Fall(root, weapon => trigger.SendMessage("OnTriggerEnter", weapon.GetComponentInChildren<Collider>()));
+        }
+
+        /// <summary>
+        /// The test, its factory and the template character: a mock character with a hold point and
+        /// a collider on the character interaction layer. Each weapon falls onto the current copy,
+        /// whose collider enters the weapon's pickup trigger.
+        /// </summary>
+        static void TestPickupEveryWeapon()
+        {
+            var root = new GameObject("TestPickupEveryWeapon");
+            var test = root.AddComponent<TestPickupEveryWeapon>();
+            test.WeaponFac = EveryWeapon(root.transform);
+
+            var character = new GameObject("Character");
+            character.layer = GameConfig.CharacterInteractionLayer;
+            character.AddComponent<CapsuleCollider>();
+            var mock = Placeholders.Add<MockCharacterController>(character);
+            mock.MyRigidbodyRef = character.AddComponent<Rigidbody>();
+            var pickup = Placeholders.Add<DebugPickupItem>(character);
+            pickup.MockCharacter = mock;
+            test.MockCharacterRef = character;
+
+            Fall(root, weapon =>
+            {
+                var copy = UnityEngine.Object.FindObjectsOfType<DebugPickupItem>().First();
+                weapon.PickupTrigger.SendMessage("OnTriggerEnter", copy.GetComponent<Collider>());
+            });
+        }
+
+        /// <summary>
+        /// Plays the physics of a weapon test: each weapon that appears while the test object lives
+        /// lands on the fixed step after it appears.
+        /// </summary>
+        static void Fall(GameObject test, Action<UsableItemViewRefMB> land)
+        {
+            var before = new HashSet<UsableItemViewRefMB>(UnityEngine.Object.FindObjectsOfType<UsableItemViewRefMB>());
+            IDisposable sub = null;
+            sub = Locator.UnityEvents.WhenFixedUpdate.Subscribe(x =>
+            {
+                if (test == null)
+                {
+                    sub.Dispose();
+                    return;
+                }
+                foreach (var weapon in UnityEngine.Object.FindObjectsOfType<UsableItemViewRefMB>())
+                {
+                    if (before.Add(weapon))
+                    {
+                        land(weapon);
+                        return;
+                    }
+                }
+            });
+        }
+    }
+}

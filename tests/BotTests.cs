@@ -1,0 +1,134 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class BotTests : GameTest
+    {
+        static IPlayerController[] Bots()
+        {
+            return GameManager.Instance.MyPlayerManager.GetPlayerList().Where(p => !p.IsHuman).ToArray();
+        }
+
+        static IPlayerController Human()
+        {
+            return GameManager.Instance.MyPlayerManager.GetPlayerList().First(p => p.IsHuman);
+        }
+
+        static Blackboard.CharacterBoard Board(EnemyAgent agent)
+        {
+            return Blackboard.GetCharacter(agent.BlackboardKey);
+        }
+
+        /// <summary>
+        /// Starts the game afresh: the blackboard is static and keeps the boards of the objects
+        /// an earlier test left behind.
+        /// </summary>
+        static void Start(SwordyLevels level)
+        {
+            Blackboard.Table.Clear();
+            Blackboard.CharacterKeys.Clear();
+            Blackboard.ItemKeys.Clear();
+            HostGame.Start(level);
+        }
+
+        /// <summary>
+        /// Starts the level as the editor does, with that many bots to add at its start, and pad 1
+        /// joins.
+        /// </summary>
+        static void StartWithBots(SwordyLevels level, int bots, int seed = 0)
+        {
+            Start(level);
+            Random.InitState(seed);
+            Engine.Editor = true;
+            GameManager.Instance.GetComponent<GlobalGameSettingsMB>().DebugBotsAutoJoin = bots;
+            Play.Run(400, "20:pad", "30:press:1:Action1");
+        }
+
+        [Fact]
+        public void MapAddsBotsUpToFourAndRemovesThem()
+        {
+            Start(SwordyLevels.OverworldMap);
+            Play.Run(150, "60:pad", "70:press:1:Action4");
+            Assert.Single(Bots());
+            Play.Run(500, "0:press:1:Action4", "100:press:1:Action4", "200:press:1:Action4", "300:press:1:Action4");
+            Assert.Equal(4, Bots().Length);
+            Play.Run(100, "0:press:1:Action3");
+            Assert.Equal(3, Bots().Length);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void EditorAddsTheDebugBotsAtLevelStartAndTheirTreesDriveThem()
+        {
+            StartWithBots(SwordyLevels.OctopusArena, 1, 1);
+            var bot = Bots().Single().Character;
+            var agent = bot.MyGameObject.GetComponent<BSAgent>();
+
+            // The tree picked a weapon to get and the seeker's path moves the character to it.
+            Assert.Equal(AgentPersonalityParameters.DestinationState.GetWeapon, Board(agent).CurrentDestinationState);
+            var weapon = Blackboard.Table[Board(agent).TargetWeaponID].MyTransform;
+            var toWeapon = weapon.position - bot.MyTransform.position;
+            Assert.True(Vector3.Dot(bot.MyRigidbody.velocity, new Vector3(toWeapon.x, 0f, toWeapon.z)) > 0f);
+
+            // Once there, the bot grabs the weapon its pickup trigger touches.
+            bot.MyTransform.position = weapon.position;
+            weapon.GetComponent<IUsableItemViewRef>().PickupTrigger.SendMessage("OnTriggerEnter", Play.View(bot).IO.GetComponent<Collider>());
+            HostGame.Run(30);
+            Assert.True(Board(agent).HoldingWeapon(0));
+
+            // With an opponent in reach it attacks.
+            Human().Character.MyTransform.position = bot.MyTransform.position + Vector3.forward * 2f;
+            HostGame.Run(60);
+            Assert.NotEqual(AgentPersonalityParameters.AttackState.None, Board(agent).CurrentAttackState);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void MatchEndStopsTheBots()
+        {
+            StartWithBots(SwordyLevels.OctopusArena, 1);
+            var bot = Bots().Single().Character;
+            Assert.NotEqual(Vector3.zero, bot.MyRigidbody.velocity);
+
+            // The human loses every life, so the bot wins and the match ends.
+            while (Human().Character != null)
+            {
+                Play.View(Human().Character).IO.HandleInstantKill();
+                HostGame.Run(300);
+            }
+            HostGame.Run(60);
+            Assert.Equal(Vector3.zero, bot.MyRigidbody.velocity);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void HordeDronesChaseThePlayerAndTheirDefeatWinsTheHorde()
+        {
+            Start(SwordyLevels.LudusHorde);
+            Random.InitState(0);
+            Play.Run(300, "20:pad", "30:press:1:Action1");
+            var drones = HordeManager.instance.ActiveAgentList.ToArray();
+            Assert.Equal(4, drones.Length);
+            // Each drone makes for or away from the player, the only one it does not ignore.
+            Assert.All(drones, d => Assert.Equal(Human().Character.BlackboardKey, Board(d).GetCurrentDestinationTargetID()));
+            Assert.All(drones, d => Assert.NotEqual(Vector3.zero, d.GetComponent<Rigidbody>().velocity));
+
+            // Drones that fall into a death zone die; the last one beats the horde.
+            var zone = new GameObject("DeathZone");
+            var trigger = new GameObject("Trigger").AddComponent<TriggerController>();
+            trigger.transform.parent = zone.transform;
+            zone.AddComponent<DeathZoneController>();
+            foreach (var drone in drones)
+            {
+                trigger.SendMessage("OnTriggerEnter", drone.GetComponentInChildren<CharacterIO>().GetComponent<Collider>());
+            }
+            HostGame.Run(10);
+            Assert.Empty(HordeManager.instance.ActiveAgentList);
+            Assert.Equal(Human().Character.MyTransform, Object.FindObjectOfType<FollowTransform>().Target);
+            Assert.Empty(Exceptions);
+        }
+    }
+}

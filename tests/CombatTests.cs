@@ -1,0 +1,263 @@
+using UniRx;
+using System.Linq;
+using Object = UnityEngine.Object;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class CombatTests : GameTest
+    {
+        static (IPlayerController, IPlayerController) JoinTwo(bool armour = false, bool devConsole = false)
+        {
+            HostGame.Start(SwordyLevels.OctopusArena);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_armour", armour);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_devConsole", devConsole);
+            Play.Run(400, "120:pad", "130:press:1:Action1", "140:pad", "150:press:2:Action1");
+            var players = GameManager.Instance.MyPlayerManager;
+            return (players.GetPlayer(0), players.GetPlayer(1));
+        }
+
+        static Collider Part(IPlayerController player, System.Func<CharacterBodyLocationViewRefMB, Transform> part)
+        {
+            return part(Play.View(player.Character).LocationViewRef).GetComponent<BoxCollider>();
+        }
+
+        static float Strike(IUsableItemController weapon, Collider part, float speed)
+        {
+            var statistics = part.GetComponentInParent<CharacterViewRef>().Model.CharacterStatistics;
+            float health = statistics.Health;
+            weapon.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(part, Vector3.forward * speed));
+            Play.Run(2);
+            return health - statistics.Health;
+        }
+
+        [Fact]
+        public void SwungSwordWoundsByHitSpeedBodyLocationAndArmour()
+        {
+            var (a, b) = JoinTwo(armour: true);
+            var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero);
+            a.Character.GiveItem(sword);
+            Play.Run(20, "0:press:1:RightTrigger:20", "0:stick:1:RightStickRight:1:20");
+            var target = sword.MyGameObject.GetComponent<SpringJoint>().connectedBody.position - sword.MyTransform.position;
+            Assert.True(target.x > 2f);
+
+            float head = Strike(sword, Part(b, l => l.HeadParent), 10f);
+            Assert.True(head > 0f);
+            Assert.Equal(4f * head, Strike(sword, Part(b, l => l.HeadParent), 20f), 3);
+            // The cuirass takes torso hits whole until they break it; then the torso counts half
+            // as much as the head.
+            Assert.Equal(0f, Strike(sword, Part(b, l => l.TorsoParent), 40f));
+            Assert.Equal(0f, Strike(sword, Part(b, l => l.TorsoParent), 40f));
+            Assert.Equal(head / 2f, Strike(sword, Part(b, l => l.TorsoParent), 10f), 3);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void KilledCharacterBleedsLeavesACorpseAndRespawnsUntilOutOfLives()
+        {
+            var (a, b) = JoinTwo();
+            var fist = a.Character.ItemRight;
+            Assert.Equal(ItemType.Fist, fist.MyItemType);
+            var body = b.Character.MyGameObject;
+            Strike(fist, Part(b, l => l.TorsoParent), 80f);
+
+            Assert.False(b.Character != null && b.Character.Statistics.Alive);
+            Assert.Equal(GameConfig.CorpseTag, body.tag);
+            Assert.True(GameObject.Find("Splatters_Active").transform.childCount > 0);
+            Assert.NotNull(b.Soul);
+            // The body comes to rest: its corpse is baked and leaves a pool of blood.
+            Play.Run(70);
+            body.GetComponent<Rigidbody>().velocity = Vector3.zero;
+            Play.Run(2);
+            Assert.NotNull(Object.FindObjectOfType<CorpseController>());
+            Assert.True(GameObject.Find("Puddles_Active").transform.childCount > 0);
+            Play.Run(300);
+            Assert.True(b.Character.Statistics.Alive);
+
+            int lives = b.Statistics.Lives;
+            for (int i = 0; i <= lives; i++)
+            {
+                Strike(fist, Part(b, l => l.TorsoParent), 80f);
+                Play.Run(250);
+            }
+            Assert.Null(b.Character);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void KillerTakesTheSpilledCoinAndTheCrownAndKillCredit()
+        {
+            var (a, b) = JoinTwo();
+            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
+            var coin = Object.FindObjectOfType<GoldCoinViewRef>();
+            var interaction = a.Character.MyGameObject.GetComponentInChildren<CharacterIO>().GetComponent<Collider>();
+            coin.Trigger.SendMessage("OnTriggerEnter", interaction);
+            Play.Run(2);
+
+            Assert.True(coin == null);
+            Assert.Equal(1, a.Statistics.CoinTotal);
+            var crown = Object.FindObjectOfType<CrownModel>();
+            Assert.Same(a.Character.MyGameObject, crown.GetComponentInParent<CharacterViewRef>().gameObject);
+            Assert.Equal(1, a.Statistics.KillTotal);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void InAMostKillsMatchTheFeatherCreditsTheKillOnce()
+        {
+            var (a, b) = JoinTwo();
+            Locator.GameState.DeathmatchType = DeathmatchType.MostKills;
+            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
+            Assert.Equal(0, a.Statistics.KillTotal);
+            Play.Run(240);
+            Assert.Equal(1, a.Statistics.KillTotal);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void PointStabsFleshWhereTheEdgeOnlyWoundsAndTheBladeCutsUntilItLeavesTheBody()
+        {
+            var (a, b) = JoinTwo();
+            var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero);
+            a.Character.GiveItem(sword);
+            Play.Run(20);
+            var colliders = sword.MyGameObject.GetComponent<WeaponColliderManagerMB>();
+            var edge = colliders.EdgeColliders[0].transform;
+            var arm = Part(b, l => l.RUpperArmParent);
+            // A thrust at 4 m/s, 0.3 into the blade: the point bites into flesh, the edge needs more.
+            var velocity = (edge.right * 0.954f - edge.forward * 0.3f) * 4f;
+            colliders.SendMessage("OnCollisionEnter", Play.Hit(arm, velocity, colliders.EdgeColliders[0]));
+            Assert.Null(sword.MyGameObject.GetComponent<ConfigurableJoint>());
+            colliders.SendMessage("OnCollisionEnter", Play.Hit(arm, velocity, colliders.PointColliders[0]));
+            Assert.NotNull(sword.MyGameObject.GetComponent<ConfigurableJoint>());
+
+            // Held in the body, the blade cuts only as it moves along the wound.
+            var statistics = b.Character.Statistics;
+            float health = statistics.Health;
+            Play.Run(3);
+            Assert.Equal(health, statistics.Health);
+            sword.MyTransform.position += edge.up * 1.2f;
+            Play.Run(3);
+            Assert.True(statistics.Health < health - 100f);
+            Assert.True(statistics.Alive);
+
+            // The blade's trigger leaves the body's volume: the cut ends.
+            var volume = arm.transform.Find("Col_CleaveExitVolume");
+            var blade = sword.MyGameObject.GetComponent<CleaveController>().CleaveTrigger.GetComponent<Collider>();
+            volume.SendMessage("OnTriggerEnter", blade);
+            volume.SendMessage("OnTriggerExit", blade);
+            Play.Run(1);
+            Assert.Null(sword.MyGameObject.GetComponent<ConfigurableJoint>());
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void WoundDripsBloodThatPoolsWhereItFallsAndTheResetClearsAllBlood()
+        {
+            var (a, b) = JoinTwo();
+            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 8f);
+            Assert.True(b.Character.Statistics.Alive);
+            Assert.True(GameObject.Find("Splatters_Active").transform.childCount > 0);
+
+            // A drop of the wounded body's drips lands on the floor.
+            var drips = GameObject.Find("Drips_Active").GetComponentsInChildren<ParticleSystem>()
+                .Single(p => p.IsAlive(false));
+            var floor = new GameObject("Floor");
+            drips.Collide(floor, new ParticleCollisionEvent { intersection = new Vector3(1f, 0f, 2f), normal = Vector3.up });
+            var puddles = GameObject.Find("DripPuddles_Active").transform;
+            Assert.Equal(1, puddles.childCount);
+            Assert.Equal(new Vector3(1f, 0.01f, 2f), puddles.GetChild(0).position);
+
+            GameManager.Instance.RematchResetLevel();
+            Play.Run(50);
+            Assert.Equal(0, puddles.childCount);
+            Assert.Equal(0, GameObject.Find("Splatters_Active").transform.childCount);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void KillsHeatTheKillersSwordTillItBurnsSettingWhatItHitsAlightUntilElementsAreTurnedOff()
+        {
+            var (a, b) = JoinTwo(devConsole: true);
+            b.Statistics.SetLives(9);
+            var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero);
+            a.Character.GiveItem(sword);
+            Play.Run(20);
+            var heat = sword.MaterialState;
+            Strike(sword, Part(b, l => l.TorsoParent), 80f);
+            Assert.True(heat.Temperature > 0f && heat.Fuel > 0f);
+            // The third kill of the streak takes the sword past the ignition heat.
+            for (int kill = 2; kill <= 3; kill++)
+            {
+                Play.Run(300);
+                Assert.False(heat.OnFire);
+                Strike(sword, Part(b, l => l.TorsoParent), 80f);
+            }
+            Assert.True(heat.OnFire);
+
+            // The burning sword's light cut sets its victim alight, who burns on.
+            Play.Run(300);
+            var statistics = b.Character.Statistics;
+            float health = statistics.Health;
+            float cut = Strike(sword, Part(b, l => l.RUpperArmParent), 4f);
+            Play.Run(60);
+            Assert.True(statistics.Health < health - cut - 4f);
+
+            // With elemental weapons turned off in the settings the sword's fire goes out.
+            Play.Run(2, "0:setting:ElementalWeaponsEnabled:false");
+            Assert.False(heat.OnFire);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void TheHighestKillStreakBuildsTheStormUntilItsKillerDies()
+        {
+            var (a, b) = JoinTwo();
+            b.Statistics.SetLives(9);
+            float rain = -1f;
+            WeatherController.Instance.WhenRainValueSet.Subscribe(x => rain = x);
+            var level = GameManager.Instance.MyLevelManager.Current;
+
+            // Each kill of a streak is a sixth of the storm; the rain follows.
+            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
+            Assert.Equal(1f / 6f, level.LevelProgress, 4);
+            Play.Run(300);
+            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
+            Assert.Equal(2f / 6f, level.LevelProgress, 4);
+            Assert.Equal(level.LevelProgress, rain, 4);
+
+            // The killer's death ends that streak: the storm falls back to the new killer's one kill.
+            Play.Run(300);
+            Strike(b.Character.ItemRight, Part(a, l => l.TorsoParent), 80f);
+            Assert.Equal(1f / 6f, level.LevelProgress, 4);
+            Assert.Equal(level.LevelProgress, rain, 4);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void ShieldHeldWhereItsHolderFacesTakesTheBlowInsteadOfTheBody()
+        {
+            var (a, b) = JoinTwo();
+            var shield = (IWeaponController)GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Shield, Vector3.zero);
+            b.Character.GiveItem(shield);
+            var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero);
+            a.Character.GiveItem(sword);
+            Play.Run(20);
+            // With no stick the shield is drawn to where its holder faces.
+            var holder = b.Character.MyTransform;
+            var target = shield.MyGameObject.GetComponent<SpringJoint>().connectedBody.position - holder.position;
+            Assert.True(Vector3.Dot(new Vector3(target.x, 0f, target.z).normalized, holder.forward) > 0.9f);
+
+            float health = b.Character.Statistics.Health;
+            bool blocked = false;
+            shield.WhenDamageReceived.Subscribe(x => blocked = true);
+            sword.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(shield.MyGameObject.GetComponent<Collider>(), Vector3.forward * 20f));
+            Play.Run(2);
+            Assert.True(blocked);
+            Assert.Equal(health, b.Character.Statistics.Health);
+            Assert.Empty(Exceptions);
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class MatchEndTests : GameTest
+    {
+        /// <summary>
+        /// Two pads join the arena; the second player's character is killed (the instant kill a
+        /// death zone gives) each time it spawns until it is out of lives, which wins the match
+        /// for the first player.
+        /// </summary>
+        static IPlayerController[] WinMatch()
+        {
+            HostGame.Start(SwordyLevels.OctopusArena);
+            var script = new Script();
+            script.Add("10:pad");
+            script.Add("20:press:1:Action1");
+            script.Add("30:pad");
+            script.Add("40:press:2:Action1");
+            script.Run(300);
+            var manager = GameManager.Instance.MyPlayerManager;
+            var players = new[] { manager.GetPlayer(0), manager.GetPlayer(1) };
+            // Until the end-of-match menu shows, at most 40 s of game time.
+            for (int i = 0; i < 240 && !SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf; i++)
+            {
+                if (players[1].Character != null && players[1].Character.Statistics.Alive)
+                {
+                    players[1].Character.MyGameObject.GetComponent<CharacterViewRef>().IO.HandleInstantKill();
+                }
+                HostGame.Run(10);
+            }
+            return players;
+        }
+
+        [Fact]
+        public void AWinMarksTheWinnerThenShowsResultsAwardsAndTheEndOfMatchMenu()
+        {
+            var players = WinMatch();
+
+            var marker = Object.FindObjectsOfType<FollowTransform>().Single(x => x.name == "VictoryPrefab(Clone)");
+            Assert.Equal(players[0].Character.MyTransform, marker.Target);
+            Assert.NotNull(Object.FindObjectOfType<MatchResultsViewRefMB>());
+            Assert.NotNull(GameObject.Find("SkullPrefab(Clone)"));
+            Assert.True(SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf);
+            Assert.Equal(SwordyLevels.OctopusArena, GameManager.Instance.MyLevelManager.Current.Name);
+        }
+
+        [Fact]
+        public void TheEndOfMatchMenuRematchesOrGoesBackToTheMap()
+        {
+            WinMatch();
+            var script = new Script();
+            script.Add("0:press:1:Action1");
+            script.Run(200);
+            Assert.Equal(SwordyLevels.OctopusArena, GameManager.Instance.MyLevelManager.Current.Name);
+            Assert.False(SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf);
+            Assert.Equal(2, GameManager.Instance.MyPlayerManager.Count);
+
+            WinMatch();
+            script = new Script();
+            script.Add("0:press:1:RightBumper");
+            script.Add("10:press:1:Action1");
+            script.Run(200);
+            Assert.Equal(SwordyLevels.OverworldMap, GameManager.Instance.MyLevelManager.Current.Name);
+        }
+    }
+}

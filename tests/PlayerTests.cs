@@ -1,0 +1,125 @@
+using Host;
+using InControl;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// What the jobs of players, characters, combat and items share: a pad player joined on a level
+    /// as the host runs it, and the physics messages the engine would send.
+    /// </summary>
+    static class Play
+    {
+        /// <summary>
+        /// Starts the level, joins pad 1 (press A) and runs until its character stands.
+        /// </summary>
+        public static IPlayerController Join(SwordyLevels level = SwordyLevels.OctopusArena)
+        {
+            HostGame.Start(level);
+            Run(400, "120:pad", "130:press:1:Action1");
+            return GameManager.Instance.MyPlayerManager.GetPlayer(0);
+        }
+
+        public static void Run(int frames, params string[] events)
+        {
+            var script = new Script();
+            foreach (var e in events)
+            {
+                script.Add(e);
+            }
+            script.Run(frames);
+        }
+
+        public static CharacterViewRef View(ICharacterController character)
+        {
+            return character.MyGameObject.GetComponent<CharacterViewRef>();
+        }
+
+        /// <summary>
+        /// Stands the character on a floor: its ground trigger is entered by a solid collider.
+        /// </summary>
+        public static void Ground(ICharacterController character)
+        {
+            var floor = new GameObject("Floor").AddComponent<BoxCollider>();
+            View(character).GroundTriggerRef.SendMessage("OnTriggerEnter", floor);
+        }
+
+        /// <summary>
+        /// What the physics engine hands a collider that was struck: the body and collider hit, the
+        /// speed and one contact.
+        /// </summary>
+        public static Collision Hit(Collider hit, Vector3 velocity, Collider thisCollider = null)
+        {
+            return new Collision
+            {
+                collider = hit,
+                rigidbody = hit.GetComponentInParent<Rigidbody>(),
+                relativeVelocity = velocity,
+                contacts = new[] { new ContactPoint { point = hit.transform.position, normal = velocity.normalized, thisCollider = thisCollider, otherCollider = hit } },
+            };
+        }
+    }
+
+    public class PlayerTests : GameTest
+    {
+        [Fact]
+        public void PadMovesDashesJumpsAndAimsItsCharacter()
+        {
+            var character = Play.Join().Character;
+            var body = character.MyRigidbody;
+            var model = Play.View(character).Model;
+
+            // In the air the stick steers (there is no floor for the ground probe to find).
+            Play.Run(10, "0:stick:1:LeftStickRight:1:10");
+            Assert.True(body.velocity.x > 0f);
+            Play.Ground(character);
+            Play.Run(3, "0:press:1:LeftStickButton:3");
+            Assert.True(model.DashActive);
+            float up = body.velocity.y;
+            Play.Run(3, "0:press:1:RightStickButton:3");
+            Assert.True(body.velocity.y > up + 1f);
+            Play.Run(60, "0:stick:1:RightStickUp:1:60");
+            Assert.True(Vector3.Dot(character.MyTransform.forward, Vector3.forward) > 0.9f);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void UnpluggedPadRejoinsItsPlayer()
+        {
+            var player = Play.Join();
+            Play.Run(120, "0:detach:1", "60:attach:1");
+            Play.Run(30, "0:stick:1:LeftStickLeft:1:30");
+
+            Assert.Same(player, GameManager.Instance.MyPlayerManager.GetPlayer(0));
+            Assert.Equal(1, GameManager.Instance.MyPlayerManager.Count);
+            Assert.True(player.Character.MyRigidbody.velocity.x < 0f);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void HoldingBackAndPressingALeavesTheGame()
+        {
+            var player = Play.Join();
+            var body = player.Character.MyGameObject;
+            Play.Run(60, "0:press:1:Back:20", "10:press:1:Action1");
+
+            Assert.Equal(0, GameManager.Instance.MyPlayerManager.Count);
+            Assert.True(body == null);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void DamageRumblesThePad()
+        {
+            var player = Play.Join();
+            var torso = Play.View(player.Character).LocationViewRef.TorsoParent.GetComponent<BoxCollider>();
+            var info = new DamageInfo(new[] { 99 }, 20f, 0f, 0f, Play.Hit(torso, Vector3.forward * 5f), null, null, 0f, 0f);
+            Play.View(player.Character).DamageReceiver.ReceiveDamage(info);
+            Play.Run(5);
+
+            Assert.True(HostGame.Pads[0].RightMotor > 0f);
+            Assert.Empty(Exceptions);
+        }
+    }
+}
