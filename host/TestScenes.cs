@@ -5,7 +5,10 @@ using Assets.Tests.Integration.MatchResults.Deathmatch;
 using Assets.Tests.Integration.Weapon;
 using UniRx;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 
 namespace Host
@@ -52,6 +55,7 @@ namespace Host
             { "ResolutionAndroid", () => Test<ResolutionAndroid>() },
             { "PlayVideo", PlayVideo },
             { "MeshSwapTest", () => Test<MeshSwapTest>() },
+            { "MenuView", MainMenu },
         };
 
         /// <summary>
@@ -194,6 +198,91 @@ namespace Host
             var video = new GameObject("PlayVideo");
             video.AddComponent<MeshRenderer>().material.mainTexture = new MovieTexture();
             Placeholders.Add<PlayVideo>(video);
+        }
+
+        /// <summary>
+        /// The legacy main menu: its panels holding their buttons (the audio panel its sliders, the
+        /// graphics panel the shadows toggle), each wired to the view's handler as the editor would,
+        /// on the scene's event system. The host prints each stream the view raises and the element
+        /// it selects.
+        /// </summary>
+        static void MainMenu()
+        {
+            var view = new GameObject("MenuView").AddComponent<MenuView>();
+            view.MyEventSystem = EventSystem.current;
+            Placeholders.Fill(view);
+            MenuButton(view.MainPanel, "MenuPlay", view.HandlePlayPressed);
+            MenuButton(view.MainPanel, "MenuOptions", view.HandleOptionsPressed);
+            MenuButton(view.MainPanel, "MenuLevel", view.HandleOnLevelPressed);
+            MenuButton(view.MainPanel, "MenuControls", view.HandleOnControlSettingsPressed);
+            MenuButton(view.MainPanel, "MenuAudio", view.HandleOnAudioSettingsPressed);
+            MenuButton(view.MainPanel, "MenuGraphics", view.HandleOnGraphicsSettingsPressed);
+            MenuButton(view.MainPanel, "MenuAbout", view.HandleOnAboutPressed);
+            MenuButton(view.MainPanel, "MenuWeb", view.HandleWebPressed);
+            MenuButton(view.MainPanel, "MenuNewsletter", view.HandleOnNewsletterPressed);
+            MenuButton(view.MainPanel, "MenuTwitter", view.HandleOnTwitterPressed);
+            MenuButton(view.MainPanel, "MenuResume", view.HandleOnResumePressed);
+            MenuButton(view.MainPanel, "MenuExit", view.HandleExitPressed);
+            MenuSlider(view.AudioPanel, "MenuVolumeMaster", view.HandleSetAudioMaster);
+            MenuSlider(view.AudioPanel, "MenuVolumeMusic", view.HandleSetAudioMusic);
+            MenuSlider(view.AudioPanel, "MenuVolumeSfx", view.HandleSetAudioSfx);
+            MenuSlider(view.AudioPanel, "MenuVolumeAmbient", view.HandleSetAudioAmbient);
+            MenuSlider(view.AudioPanel, "MenuVolumeUi", view.HandleSetAudioUi);
+            var shadows = view.Graphics.GetComponentInChildren<Toggle>();
+            shadows.name = "MenuShadows";
+            shadows.transform.SetParent(view.GraphicsPanel.transform, false);
+            shadows.gameObject.AddComponent<GS_Selectable>();
+            foreach (var panel in new[] { view.ControlPanel, view.LevelSelectPanel, view.AudioPanel, view.GraphicsPanel, view.AboutPanel })
+            {
+                MenuButton(panel, "MenuBack", view.HandleOnBackPressed);
+            }
+
+            Print(view.WhenPlayPressed, "WhenPlayPressed");
+            Print(view.WhenOptionsPressed, "WhenOptionsPressed");
+            Print(view.WhenExitPressed, "WhenExitPressed");
+            Print(view.WhenWebPressed, "WhenWebPressed");
+            Print(view.WhenNewsletterPressed, "WhenNewsletterPressed");
+            Print(view.WhenTwitterPressed, "WhenTwitterPressed");
+            Print(view.WhenSetVolumeMaster, "WhenSetVolumeMaster");
+            Print(view.WhenSetVolumeMusic, "WhenSetVolumeMusic");
+            Print(view.WhenSetVolumeSfx, "WhenSetVolumeSfx");
+            Print(view.WhenSetVolumeAmbient, "WhenSetVolumeAmbient");
+            Print(view.WhenSetVolumeUi, "WhenSetVolumeUi");
+            Print(view.Graphics.WhenShadowsEnabled, "Graphics.WhenShadowsEnabled");
+            GameObject selected = null;
+            IDisposable sub = null;
+            sub = Locator.UnityEvents.WhenUpdate.Subscribe(x =>
+            {
+                if (view == null)
+                {
+                    sub.Dispose();
+                }
+                else if (view.MyEventSystem.currentSelectedGameObject != selected)
+                {
+                    selected = view.MyEventSystem.currentSelectedGameObject;
+                    Console.WriteLine("host: MenuView selects " + (selected == null ? "nothing" : selected.transform.parent.name + "/" + selected.name));
+                }
+            });
+        }
+
+        static void MenuButton(GS_Panel panel, string name, UnityAction handler)
+        {
+            var button = Placeholders.Child(panel.transform, name, typeof(Button)).GetComponent<Button>();
+            button.gameObject.AddComponent<GS_Selectable>();
+            button.onClick.AddListener(handler);
+        }
+
+        static void MenuSlider(GS_Panel panel, string name, UnityAction<float> handler)
+        {
+            var slider = Placeholders.Child(panel.transform, name, typeof(Slider)).GetComponent<Slider>();
+            slider.gameObject.AddComponent<GS_Selectable>();
+            slider.value = 1f;
+            slider.onValueChanged.AddListener(handler);
+        }
+
+        static void Print<T>(IObservable<T> stream, string name)
+        {
+            stream.Subscribe(x => Console.WriteLine("host: MenuView " + name + (x is Unit ? "" : " " + x)));
         }
 
         static void DebugCreateWeapon()

@@ -66,5 +66,36 @@ namespace Tests
             script.Run(200);
             Assert.Equal(SwordyLevels.OverworldMap, GameManager.Instance.MyLevelManager.Current.Name);
         }
+
+        /// <summary>
+        /// A most-kills match to one kill: the first player's sword kills the second, whose
+        /// feather ends the match; the second player falls into a death zone while the win screen
+        /// shows, so the results find him dead and stand a statue in his place.
+        /// </summary>
+        [Fact]
+        public void InAMostKillsMatchADeadLoserStandsAsAStatueInTheResults()
+        {
+            HostGame.Start(SwordyLevels.OctopusArena);
+            HostGame.Run(1);
+            Locator.GameState.DeathmatchType = DeathmatchType.MostKills;
+            Locator.GameState.DeathmatchKillsToWin = 1;
+            Play.Run(400, "120:pad", "130:press:1:Action1", "140:pad", "150:press:2:Action1");
+            var manager = GameManager.Instance.MyPlayerManager;
+            IPlayerController a = manager.GetPlayer(0), b = manager.GetPlayer(1);
+            var torso = Play.View(b.Character).LocationViewRef.TorsoParent.GetComponent<BoxCollider>();
+            a.Character.ItemRight.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(torso, Vector3.forward * 80f));
+            for (int i = 0; i < 60 && a.Statistics.KillTotal == 0; i++)
+            {
+                Play.Run(10);
+            }
+            Play.Run(240);
+            Play.View(b.Character).IO.HandleInstantKill();
+            Play.Run(120);
+
+            var spot = Object.FindObjectOfType<MatchResultsViewRefMB>().PlacementLosersRef[1].Placement[0];
+            Assert.Equal(ResourceDumpMB.Instance.CharacterStatue.name + "(Clone)", b.Character.MyGameObject.name);
+            Assert.Equal(spot.position, b.Character.MyTransform.position);
+            Assert.Empty(Exceptions);
+        }
     }
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using Host;
+using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -173,6 +175,38 @@ namespace Tests
             Assert.Equal("LAST MAN STANDING", title.text);
             Play(20, "0:press:1:Action4");
             Assert.Equal("1", canvas.BotCountView.GetComponentInChildren<Text>().text);
+            Assert.Empty(Exceptions);
+        }
+
+        /// <summary>
+        /// The legacy main menu, opened beside the game as its developer scene: its buttons raise
+        /// their streams or switch the panel shown, Back returns to the main panel, and Resume
+        /// leaves nothing selected with navigation off.
+        /// </summary>
+        [Fact]
+        public void TheLegacyMainMenusButtonsRaiseTheirStreamsAndSwitchPanels()
+        {
+            HostGame.Start(SwordyLevels.OctopusArena);
+            TestScenes.Start("MenuView");
+            Play(100);
+            var view = Object.FindObjectOfType<MenuView>();
+            var raised = new List<string>();
+            float music = 0f;
+            view.WhenPlayPressed.Subscribe(x => raised.Add("Play"));
+            view.WhenTwitterPressed.Subscribe(x => raised.Add("Twitter"));
+            view.WhenExitPressed.Subscribe(x => raised.Add("Exit"));
+            view.WhenSetVolumeMusic.Subscribe(x => music = x);
+            view.Graphics.WhenShadowsEnabled.Subscribe(x => raised.Add("Shadows " + x));
+            Assert.Equal("MenuPlay", view.MyEventSystem.currentSelectedGameObject.name);
+
+            Play(10, "0:click:MenuPlay", "1:click:MenuTwitter", "2:click:MenuExit", "3:click:MenuAudio", "4:click:MenuVolumeMusic:0.5");
+            Assert.True(view.AudioPanel.gameObject.activeSelf && !view.MainPanel.gameObject.activeSelf);
+            Assert.Equal(0.5f, music);
+            Play(10, "0:click:MenuBack", "1:click:MenuGraphics", "2:click:MenuShadows", "3:click:MenuBack", "4:click:MenuResume");
+            Assert.True(view.MainPanel.gameObject.activeSelf && !view.GraphicsPanel.gameObject.activeSelf);
+            Assert.Equal(new[] { "Play", "Twitter", "Exit", "Shadows False" }, raised);
+            Assert.Null(view.MyEventSystem.currentSelectedGameObject);
+            Assert.False(view.MyEventSystem.sendNavigationEvents);
             Assert.Empty(Exceptions);
         }
     }
