@@ -21,9 +21,9 @@ namespace Host
 
         public static void Build(SwordyCanvas canvas, ResourceDumpMB dump)
         {
-            SystemMenu(Get<SystemMenuView>(canvas, "_systemMenuView"));
+            SystemMenu(Placeholders.Get<SystemMenuView>(canvas, "_systemMenuView"));
             // The end-of-match menu is hidden until a match ends.
-            Get<EndOfMatchMenuView>(canvas, "_endOfMatchMenuView").gameObject.SetActive(false);
+            Placeholders.Get<EndOfMatchMenuView>(canvas, "_endOfMatchMenuView").gameObject.SetActive(false);
 
             dump.PauseMenuPrefab = PauseMenu();
             dump.DevConsoleDevMenuCameraPrefab = DevConsole();
@@ -36,7 +36,7 @@ namespace Host
             dump.DeathmatchResultsPrefab = Engine.Prefab("DeathmatchResultsPrefab", go =>
             {
                 var view = go.AddComponent<MatchResultsViewRefMB>();
-                view.CameraLocationRef = Child(go.transform, "CameraLocation").transform;
+                view.CameraLocationRef = Placeholders.Child(go.transform, "CameraLocation").transform;
                 view.CameraLocationRef.localPosition = new Vector3(0f, 3f, -8f);
                 view.PlacementWinnersRef = Podium(go.transform, "Winners", 0f);
                 view.PlacementLosersRef = Podium(go.transform, "Losers", -3f);
@@ -49,48 +49,48 @@ namespace Host
         /// </summary>
         static void SystemMenu(SystemMenuView view)
         {
-            var main = Get<GS_Panel>(view, "_panelMain").transform;
+            var main = Placeholders.Get<GS_Panel>(view, "_panelMain").transform;
             foreach (var name in new[] { "_buttonLeft", "_buttonSettings", "_buttonHowToPlay", "_buttonHelpSwordy", "_buttonCredits", "_buttonQuit", "_buttonRight" })
             {
-                Get<Component>(view, name).transform.SetParent(main, false);
+                Placeholders.Get<Component>(view, name).transform.SetParent(main, false);
             }
 
-            var settings = Get<GS_Panel>(view, "_panelSettings").transform;
+            var settings = Placeholders.Get<GS_Panel>(view, "_panelSettings").transform;
             Slider(settings, "AudioMaster", view.HandleSetAudioMaster);
             Slider(settings, "AudioMusic", view.HandleSetAudioMusic);
             Slider(settings, "AudioSfx", view.HandleSetAudioSfx);
             Slider(settings, "AudioUi", view.HandleSetAudioUi);
-            var shadows = Get<Toggle>(view.GraphicsSettings, "_shadowsToggle");
+            var shadows = Placeholders.Get<Toggle>(view.GraphicsSettings, "_shadowsToggle");
             shadows.transform.SetParent(settings, false);
             shadows.gameObject.AddComponent<GS_Selectable>();
             Button(settings, "Resolution", view.ShowResolutionPanel);
 
-            var resolutions = Get<GS_Panel>(view, "_panelResolutions").transform;
+            var resolutions = Placeholders.Get<GS_Panel>(view, "_panelResolutions").transform;
             view.ResolutionSettings.transform.SetParent(resolutions, false);
             Button(resolutions, "ResolutionBack", view.HandleResolutionPanelBack);
 
-            var howToPlay = Get<PanelHowToPlay>(view, "_panelHowToPlayController");
-            howToPlay.transform.SetParent(Get<GS_Panel>(view, "_panelHowToPlay").transform, false);
+            var howToPlay = Placeholders.Get<PanelHowToPlay>(view, "_panelHowToPlayController");
+            howToPlay.transform.SetParent(Placeholders.Get<GS_Panel>(view, "_panelHowToPlay").transform, false);
             var pages = new GameObject[3];
             for (int i = 0; i < pages.Length; i++)
             {
-                pages[i] = Child(howToPlay.transform, "Page" + (i + 1));
+                pages[i] = Placeholders.Child(howToPlay.transform, "Page" + (i + 1));
             }
             Placeholders.Set(howToPlay, "_pages", pages);
 
-            var involved = Get<GS_Panel>(view, "_panelGetInvolved").transform;
+            var involved = Placeholders.Get<GS_Panel>(view, "_panelGetInvolved").transform;
             foreach (var name in new[] { "_buttonWebsite", "_buttonDevblog", "_buttonNewsletter", "_buttonTwitter", "_buttonBugs", "_buttonForum" })
             {
-                Pad(Get<Button>(view, name), involved);
+                Pad(Placeholders.Get<Button>(view, name), involved);
             }
-            Get<PanelCredits>(view, "_panelCreditsController").transform.SetParent(Get<GS_Panel>(view, "_panelCredits").transform, false);
-            Pad(Get<Button>(view, "_buttonExit"), Get<GS_Panel>(view, "_panelQuit").transform);
+            Placeholders.Get<PanelCredits>(view, "_panelCreditsController").transform.SetParent(Placeholders.Get<GS_Panel>(view, "_panelCredits").transform, false);
+            Pad(Placeholders.Get<Button>(view, "_buttonExit"), Placeholders.Get<GS_Panel>(view, "_panelQuit").transform);
 
             // Shown by its countdown; its confirm and cancel are plain pad-submitted buttons.
-            var keep = Get<PanelKeepSettings>(view, "_panelKeepSettingsController");
+            var keep = Placeholders.Get<PanelKeepSettings>(view, "_panelKeepSettingsController");
             foreach (var name in new[] { "_confirm", "_cancel" })
             {
-                Object.DestroyImmediate(Get<GS_Selectable>(keep, name).gameObject);
+                Object.DestroyImmediate(Placeholders.Get<GS_Selectable>(keep, name).gameObject);
                 var button = Ui<Button>(keep.transform, name == "_confirm" ? "Confirm" : "Cancel");
                 Placeholders.Set(keep, name, button.gameObject.AddComponent<GS_Selectable>());
             }
@@ -105,9 +105,9 @@ namespace Host
             return Engine.Prefab("PauseMenuPrefab", go =>
             {
                 var view = go.AddComponent<PauseMenuView>();
-                view.PauseCamera = Child(go.transform, "PauseCamera").AddComponent<Camera>();
-                view.CanvasGameObject = Child(go.transform, "Canvas");
-                Placeholders.Set(view, "_gifTestDisplay", Child(view.CanvasGameObject.transform, "GifTestDisplay").AddComponent<MeshRenderer>());
+                view.PauseCamera = Placeholders.Child(go.transform, "PauseCamera").AddComponent<Camera>();
+                view.CanvasGameObject = Placeholders.Child(go.transform, "Canvas");
+                Placeholders.Set(view, "_gifTestDisplay", Placeholders.Child(view.CanvasGameObject.transform, "GifTestDisplay").AddComponent<MeshRenderer>());
                 Placeholders.Set(view, "_buttonResume", Ui<Button>(view.CanvasGameObject.transform, "Resume"));
                 Placeholders.Set(view, "_buttonRestart", Ui<Button>(view.CanvasGameObject.transform, "Restart"));
                 Placeholders.Set(view, "_buttonMap", Ui<Button>(view.CanvasGameObject.transform, "Map"));
@@ -123,15 +123,15 @@ namespace Host
             return Engine.Prefab("DevConsoleDevMenuCameraPrefab", go =>
             {
                 var view = go.AddComponent<DevConsoleViewRefMB>();
-                var camera = Child(go.transform, "DevMenuCamera");
+                var camera = Placeholders.Child(go.transform, "DevMenuCamera");
                 camera.AddComponent<Camera>();
-                var canvas = Child(go.transform, "Canvas");
-                Placeholders.Set(view, "_settingsBinding", Child(canvas.transform, "Settings").AddComponent<BindingContext>());
-                var terminal = Child(canvas.transform, "Terminal");
+                var canvas = Placeholders.Child(go.transform, "Canvas");
+                Placeholders.Set(view, "_settingsBinding", Placeholders.Child(canvas.transform, "Settings").AddComponent<BindingContext>());
+                var terminal = Placeholders.Child(canvas.transform, "Terminal");
                 Placeholders.Set(view, "_terminalBinding", terminal.AddComponent<BindingContext>());
-                Placeholders.Set(view, "_debugTextContainer", Child(terminal.transform, "Lines").transform);
-                Placeholders.Set(view, "_typeContainer", Child(terminal.transform, "Types").transform);
-                Placeholders.Set(view, "_panelContainer", Child(canvas.transform, "Players").transform);
+                Placeholders.Set(view, "_debugTextContainer", Placeholders.Child(terminal.transform, "Lines").transform);
+                Placeholders.Set(view, "_typeContainer", Placeholders.Child(terminal.transform, "Types").transform);
+                Placeholders.Set(view, "_panelContainer", Placeholders.Child(canvas.transform, "Players").transform);
                 Placeholders.Set(view, "_visibilityObjects", new[] { camera, canvas });
             });
         }
@@ -232,18 +232,18 @@ namespace Host
             var sets = new MatchResultsCharacterPlacementMB[PodiumSizes];
             for (int size = 0; size < PodiumSizes; size++)
             {
-                sets[size] = Child(parent, name + size).AddComponent<MatchResultsCharacterPlacementMB>();
+                sets[size] = Placeholders.Child(parent, name + size).AddComponent<MatchResultsCharacterPlacementMB>();
                 sets[size].Placement = new Transform[size];
                 for (int i = 0; i < size; i++)
                 {
-                    sets[size].Placement[i] = Child(sets[size].transform, "Spot" + i).transform;
+                    sets[size].Placement[i] = Placeholders.Child(sets[size].transform, "Spot" + i).transform;
                     sets[size].Placement[i].localPosition = new Vector3((i - (size - 1) / 2f) * 1.5f, 0f, z);
                 }
             }
             return sets;
         }
 
-        static void Slider(Transform panel, string name, Action<float> handler)
+        public static void Slider(Transform panel, string name, Action<float> handler)
         {
             var slider = Ui<Slider>(panel, name);
             slider.value = 1f;
@@ -251,7 +251,7 @@ namespace Host
             slider.gameObject.AddComponent<GS_Selectable>();
         }
 
-        static void Button(Transform panel, string name, Action handler)
+        public static void Button(Transform panel, string name, Action handler)
         {
             var button = Ui<Button>(panel, name);
             button.onClick.AddListener(() => handler());
@@ -280,26 +280,6 @@ namespace Host
             go.AddComponent<RectTransform>();
             go.transform.SetParent(parent, false);
             return go.AddComponent<T>();
-        }
-
-        static GameObject Child(Transform parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent, false);
-            return go;
-        }
-
-        static T Get<T>(object target, string fieldName) where T : class
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var field = type.GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (field != null)
-                {
-                    return (T)field.GetValue(target);
-                }
-            }
-            throw new ArgumentException(target.GetType().Name + " has no field " + fieldName);
         }
     }
 }

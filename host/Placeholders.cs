@@ -121,13 +121,22 @@ namespace Host
 
         public static void Set(object target, string fieldName, object value)
         {
+            FieldOf(target, fieldName).SetValue(target, value);
+        }
+
+        public static T Get<T>(object target, string fieldName) where T : class
+        {
+            return (T)FieldOf(target, fieldName).GetValue(target);
+        }
+
+        static FieldInfo FieldOf(object target, string fieldName)
+        {
             for (var type = target.GetType(); type != null; type = type.BaseType)
             {
                 var field = type.GetField(fieldName, Fields);
                 if (field != null)
                 {
-                    field.SetValue(target, value);
-                    return;
+                    return field;
                 }
             }
             throw new ArgumentException(target.GetType().Name + " has no field " + fieldName);

@@ -211,30 +211,30 @@ namespace Host
             var view = new GameObject("MenuView").AddComponent<MenuView>();
             view.MyEventSystem = EventSystem.current;
             Placeholders.Fill(view);
-            MenuButton(view.MainPanel, "MenuPlay", view.HandlePlayPressed);
-            MenuButton(view.MainPanel, "MenuOptions", view.HandleOptionsPressed);
-            MenuButton(view.MainPanel, "MenuLevel", view.HandleOnLevelPressed);
-            MenuButton(view.MainPanel, "MenuControls", view.HandleOnControlSettingsPressed);
-            MenuButton(view.MainPanel, "MenuAudio", view.HandleOnAudioSettingsPressed);
-            MenuButton(view.MainPanel, "MenuGraphics", view.HandleOnGraphicsSettingsPressed);
-            MenuButton(view.MainPanel, "MenuAbout", view.HandleOnAboutPressed);
-            MenuButton(view.MainPanel, "MenuWeb", view.HandleWebPressed);
-            MenuButton(view.MainPanel, "MenuNewsletter", view.HandleOnNewsletterPressed);
-            MenuButton(view.MainPanel, "MenuTwitter", view.HandleOnTwitterPressed);
-            MenuButton(view.MainPanel, "MenuResume", view.HandleOnResumePressed);
-            MenuButton(view.MainPanel, "MenuExit", view.HandleExitPressed);
-            MenuSlider(view.AudioPanel, "MenuVolumeMaster", view.HandleSetAudioMaster);
-            MenuSlider(view.AudioPanel, "MenuVolumeMusic", view.HandleSetAudioMusic);
-            MenuSlider(view.AudioPanel, "MenuVolumeSfx", view.HandleSetAudioSfx);
-            MenuSlider(view.AudioPanel, "MenuVolumeAmbient", view.HandleSetAudioAmbient);
-            MenuSlider(view.AudioPanel, "MenuVolumeUi", view.HandleSetAudioUi);
+            MenuScene.Button(view.MainPanel.transform, "MenuPlay", view.HandlePlayPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuOptions", view.HandleOptionsPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuLevel", view.HandleOnLevelPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuControls", view.HandleOnControlSettingsPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuAudio", view.HandleOnAudioSettingsPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuGraphics", view.HandleOnGraphicsSettingsPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuAbout", view.HandleOnAboutPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuWeb", view.HandleWebPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuNewsletter", view.HandleOnNewsletterPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuTwitter", view.HandleOnTwitterPressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuResume", view.HandleOnResumePressed);
+            MenuScene.Button(view.MainPanel.transform, "MenuExit", view.HandleExitPressed);
+            MenuScene.Slider(view.AudioPanel.transform, "MenuVolumeMaster", view.HandleSetAudioMaster);
+            MenuScene.Slider(view.AudioPanel.transform, "MenuVolumeMusic", view.HandleSetAudioMusic);
+            MenuScene.Slider(view.AudioPanel.transform, "MenuVolumeSfx", view.HandleSetAudioSfx);
+            MenuScene.Slider(view.AudioPanel.transform, "MenuVolumeAmbient", view.HandleSetAudioAmbient);
+            MenuScene.Slider(view.AudioPanel.transform, "MenuVolumeUi", view.HandleSetAudioUi);
             var shadows = view.Graphics.GetComponentInChildren<Toggle>();
             shadows.name = "MenuShadows";
             shadows.transform.SetParent(view.GraphicsPanel.transform, false);
             shadows.gameObject.AddComponent<GS_Selectable>();
             foreach (var panel in new[] { view.ControlPanel, view.LevelSelectPanel, view.AudioPanel, view.GraphicsPanel, view.AboutPanel })
             {
-                MenuButton(panel, "MenuBack", view.HandleOnBackPressed);
+                MenuScene.Button(panel.transform, "MenuBack", view.HandleOnBackPressed);
             }
 
             Print(view.WhenPlayPressed, "WhenPlayPressed");
@@ -263,21 +263,6 @@ namespace Host
                     Console.WriteLine("host: MenuView selects " + (selected == null ? "nothing" : selected.transform.parent.name + "/" + selected.name));
                 }
             });
-        }
-
-        static void MenuButton(GS_Panel panel, string name, UnityAction handler)
-        {
-            var button = Placeholders.Child(panel.transform, name, typeof(Button)).GetComponent<Button>();
-            button.gameObject.AddComponent<GS_Selectable>();
-            button.onClick.AddListener(handler);
-        }
-
-        static void MenuSlider(GS_Panel panel, string name, UnityAction<float> handler)
-        {
-            var slider = Placeholders.Child(panel.transform, name, typeof(Slider)).GetComponent<Slider>();
-            slider.gameObject.AddComponent<GS_Selectable>();
-            slider.value = 1f;
-            slider.onValueChanged.AddListener(handler);
         }
 
         static void Print<T>(IObservable<T> stream, string name)

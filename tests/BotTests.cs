@@ -9,12 +9,12 @@ namespace Tests
     {
         static IPlayerController[] Bots()
         {
-            return GameManager.Instance.MyPlayerManager.GetPlayerList().Where(p => !p.IsHuman).ToArray();
+            return Play.Players.GetPlayerList().Where(p => !p.IsHuman).ToArray();
         }
 
         static IPlayerController Human()
         {
-            return GameManager.Instance.MyPlayerManager.GetPlayerList().First(p => p.IsHuman);
+            return Play.Players.GetPlayerList().First(p => p.IsHuman);
         }
 
         static Blackboard.CharacterBoard Board(EnemyAgent agent)
@@ -43,8 +43,8 @@ namespace Tests
             Start(level);
             Random.InitState(seed);
             Engine.Editor = true;
-            GameManager.Instance.GetComponent<GlobalGameSettingsMB>().DebugBotsAutoJoin = bots;
-            Play.Run(400, "20:pad", "30:press:1:Action1");
+            Play.Settings.DebugBotsAutoJoin = bots;
+            Play.JoinPads(1, first: 20);
         }
 
         [Fact]
@@ -94,11 +94,7 @@ namespace Tests
             Assert.NotEqual(Vector3.zero, bot.MyRigidbody.velocity);
 
             // The human loses every life, so the bot wins and the match ends.
-            while (Human().Character != null)
-            {
-                Play.View(Human().Character).IO.HandleInstantKill();
-                HostGame.Run(300);
-            }
+            Play.KillOut(Human(), 300, () => Human().Character == null);
             HostGame.Run(60);
             Assert.Equal(Vector3.zero, bot.MyRigidbody.velocity);
             Assert.Empty(Exceptions);
@@ -109,7 +105,7 @@ namespace Tests
         {
             Start(SwordyLevels.LudusHorde);
             Random.InitState(0);
-            Play.Run(300, "20:pad", "30:press:1:Action1");
+            Play.JoinPads(1, 300, first: 20);
             var drones = HordeManager.instance.ActiveAgentList.ToArray();
             Assert.Equal(4, drones.Length);
             // Each drone makes for or away from the player, the only one it does not ignore.

@@ -12,11 +12,10 @@ namespace Tests
         static (IPlayerController, IPlayerController) JoinTwo(bool armour = false, bool devConsole = false)
         {
             HostGame.Start(SwordyLevels.OctopusArena);
-            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_armour", armour);
-            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_devConsole", devConsole);
-            Play.Run(400, "120:pad", "130:press:1:Action1", "140:pad", "150:press:2:Action1");
-            var players = GameManager.Instance.MyPlayerManager;
-            return (players.GetPlayer(0), players.GetPlayer(1));
+            Placeholders.Set(Play.Settings, "_armour", armour);
+            Placeholders.Set(Play.Settings, "_devConsole", devConsole);
+            Play.JoinPads(2);
+            return (Play.Player(0), Play.Player(1));
         }
 
         static Collider Part(IPlayerController player, System.Func<CharacterBodyLocationViewRefMB, Transform> part)
@@ -92,7 +91,7 @@ namespace Tests
             var (a, b) = JoinTwo();
             Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
             var coin = Object.FindObjectOfType<GoldCoinViewRef>();
-            var interaction = a.Character.MyGameObject.GetComponentInChildren<CharacterIO>().GetComponent<Collider>();
+            var interaction = Play.Interaction(a.Character);
             coin.Trigger.SendMessage("OnTriggerEnter", interaction);
             Play.Run(2);
 

@@ -11,33 +11,28 @@ namespace Tests
     /// </summary>
     public class DebugToolTests : GameTest
     {
-        static GlobalGameSettingsMB Settings { get { return GameManager.Instance.GetComponent<GlobalGameSettingsMB>(); } }
-
         [Fact]
         public void DebugKeysChangeTimeAndLives()
         {
             HostGame.Start(SwordyLevels.TestLevel);
-            Placeholders.Set(Settings, "_debugKeyboardCommands", true);
-            var script = new Script();
-            script.Add("60:pad");
-            script.Add("70:press:1:Action1");
-            script.Run(150);
-            var player = GameManager.Instance.MyPlayerManager.GetPlayer(0);
+            Placeholders.Set(Play.Settings, "_debugKeyboardCommands", true);
+            Play.JoinPads(1, 150, first: 60);
+            var player = Play.Player(0);
 
-            Key(KeyCode.F1);
+            Play.Key(KeyCode.F1);
             Assert.True(Time.timeScale < 1f);
-            Key(KeyCode.F2);
+            Play.Key(KeyCode.F2);
             Assert.Equal(1f, Time.timeScale);
-            Key(KeyCode.F3);
+            Play.Key(KeyCode.F3);
             Assert.Equal(0f, Time.timeScale);
-            Key(KeyCode.F3);
+            Play.Key(KeyCode.F3);
             Assert.Equal(1f, Time.timeScale);
 
             player.Statistics.SetLives(1);
-            Key(KeyCode.F7);
+            Play.Key(KeyCode.F7);
             Assert.Equal(Locator.Settings.MaxLives, player.Statistics.Lives);
-            Key(KeyCode.F8);
-            Assert.Equal(Settings.StartingLives, player.Statistics.Lives);
+            Play.Key(KeyCode.F8);
+            Assert.Equal(Play.Settings.StartingLives, player.Statistics.Lives);
             Assert.Empty(Exceptions);
         }
 
@@ -46,14 +41,14 @@ namespace Tests
         {
             HostGame.Start(SwordyLevels.TestLevel);
             HostGame.Run(30);
-            Key(KeyCode.F3);
+            Play.Key(KeyCode.F3);
             Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]
         public void DebugCreateWeaponMakesItsWeapon()
         {
-            Run("DebugCreateWeapon", 60);
+            Play.StartScene("DebugCreateWeapon", 60);
             Assert.Contains(WeaponFactory_Existing(), w => w.MyItemType == ItemType.Sword && w.MyTransform.position == Vector3.zero);
             Assert.Empty(Exceptions);
         }
@@ -62,8 +57,8 @@ namespace Tests
         public void WeaponDebugVisualsMarkWeapons()
         {
             HostGame.Start(SwordyLevels.TestLevel);
-            Placeholders.Set(Settings, "_weaponDebugDamage", true);
-            Placeholders.Set(Settings, "_weaponDebugSlide", true);
+            Placeholders.Set(Play.Settings, "_weaponDebugDamage", true);
+            Placeholders.Set(Play.Settings, "_weaponDebugSlide", true);
             TestScenes.Start("DebugCreateWeapon");
             HostGame.Run(60);
             // The factory's list is static: weapons of earlier runs stay in it, destroyed.
@@ -75,7 +70,7 @@ namespace Tests
         [Fact]
         public void FeatherArrangementManualTestMakesItsMockCharacter()
         {
-            Run("FeatherArrangementManualTest", 30);
+            Play.StartScene("FeatherArrangementManualTest", 30);
             Assert.NotNull(GameObject.Find("MockCharacter"));
             Assert.Empty(Exceptions);
         }
@@ -84,19 +79,19 @@ namespace Tests
         public void DebugKeysApplyForceKillAllAndReset()
         {
             var player = Play.Join();
-            Placeholders.Set(Settings, "_debugKeyboardCommands", true);
+            Placeholders.Set(Play.Settings, "_debugKeyboardCommands", true);
             var character = player.Character;
 
-            Key(KeyCode.F6);
+            Play.Key(KeyCode.F6);
             Assert.True(character.MyRigidbody.velocity.y > 0f);
-            Key(KeyCode.F5);
+            Play.Key(KeyCode.F5);
             Assert.False(character.Statistics.Alive);
 
             // The reset waits for the respawn: removing a character whose view has not spawned yet
             // fails in CharacterViewStandard.DestroyImmediately, whatever asks for it.
             HostGame.Run(300);
             Assert.True(player.Character.Statistics.Alive);
-            Key(KeyCode.F4);
+            Play.Key(KeyCode.F4);
             HostGame.Run(60);
             Assert.Null(GameManager.Instance.MyPlayerManager.GetPlayer(0));
             Assert.Empty(Exceptions);
@@ -107,21 +102,6 @@ namespace Tests
             System.Collections.Generic.List<WeaponController> list;
             WeaponFactory.CopyWeaponListReference(out list);
             return list;
-        }
-
-        internal static void Run(string scene, int frames)
-        {
-            HostGame.Start(SwordyLevels.TestLevel);
-            TestScenes.Start(scene);
-            HostGame.Run(frames);
-        }
-
-        static void Key(KeyCode key)
-        {
-            Input.SetKey(key, true);
-            HostGame.Run(1);
-            Input.SetKey(key, false);
-            HostGame.Run(1);
         }
     }
 }

@@ -10,11 +10,6 @@ namespace Tests
     /// </summary>
     public class HazardTests : GameTest
     {
-        static Collider Interaction(ICharacterController character)
-        {
-            return character.MyGameObject.GetComponentInChildren<CharacterIO>().GetComponent<Collider>();
-        }
-
         static GameObject Trigger(string name)
         {
             var go = new GameObject(name);
@@ -45,7 +40,7 @@ namespace Tests
             trigger.transform.SetParent(zone.transform, false);
             zone.AddComponent<DeathZoneController>();
 
-            trigger.SendMessage("OnTriggerEnter", Interaction(character));
+            trigger.SendMessage("OnTriggerEnter", Play.Interaction(character));
             Assert.False(character.Statistics.Alive);
             Assert.Empty(Exceptions);
         }
@@ -54,12 +49,12 @@ namespace Tests
         public void FirePlaceBurnsACharacterUntilItsFuelIsSpent()
         {
             var character = Play.Join().Character;
-            GameManager.Instance.GetComponent<GlobalGameSettingsMB>().CharactersCanCatchFire = true;
+            Play.Settings.CharactersCanCatchFire = true;
             var fire = Trigger("FirePlace");
             fire.AddComponent<FirePlace>();
             float health = character.Statistics.Health;
 
-            fire.SendMessage("OnTriggerEnter", Interaction(character));
+            fire.SendMessage("OnTriggerEnter", Play.Interaction(character));
             Assert.True(character.Statistics.Health < health);
             Play.Run(60);
             float burnt = character.Statistics.Health;

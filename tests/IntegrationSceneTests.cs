@@ -17,7 +17,7 @@ namespace Tests
         public void ReportsPass(string scene, int frames)
         {
             IntegrationTest.Results.Clear();
-            DebugToolTests.Run(scene, frames);
+            Play.StartScene(scene, frames);
             var result = IntegrationTest.Results.Single(r => r.Key.name == scene);
             Assert.Equal(UnityTest.TestResultState.Success, result.Value);
         }

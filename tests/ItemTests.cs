@@ -15,10 +15,10 @@ namespace Tests
         static ICharacterController Join(PickupScheme scheme = PickupScheme.GrabbyHandsV3Hold, bool autoThrow = false, SwordyLevels level = SwordyLevels.OctopusArena)
         {
             HostGame.Start(level);
-            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_pickupScheme", scheme);
-            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_grabActionAutoThrow", autoThrow);
-            Play.Run(400, "120:pad", "130:press:1:Action1");
-            return GameManager.Instance.MyPlayerManager.GetPlayer(0).Character;
+            Placeholders.Set(Play.Settings, "_pickupScheme", scheme);
+            Placeholders.Set(Play.Settings, "_grabActionAutoThrow", autoThrow);
+            Play.JoinPads(1);
+            return Play.Player(0).Character;
         }
 
         /// <summary>
@@ -26,8 +26,7 @@ namespace Tests
         /// </summary>
         static void Touch(ICharacterController character, GameObject item)
         {
-            var io = character.MyGameObject.GetComponentInChildren<CharacterIO>().GetComponent<Collider>();
-            item.GetComponent<UsableItemViewRefMB>().PickupTrigger.SendMessage("OnTriggerEnter", io);
+            item.GetComponent<UsableItemViewRefMB>().PickupTrigger.SendMessage("OnTriggerEnter", Play.Interaction(character));
         }
 
         static IUsableItemController TouchSword(ICharacterController character)
@@ -134,7 +133,7 @@ namespace Tests
         public void TouchedHelmetIsWornAndASecondOneTakesItsPlace()
         {
             var character = Join();
-            var io = character.MyGameObject.GetComponentInChildren<CharacterIO>().GetComponent<Collider>();
+            var io = Play.Interaction(character);
             var first = Object.Instantiate(ResourceDumpMB.Instance.ArmourHead);
             first.SendMessage("OnTriggerEnter", io);
             Assert.Same(Play.View(character), first.GetComponentInParent<CharacterViewRef>());

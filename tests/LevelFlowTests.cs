@@ -9,40 +9,12 @@ namespace Tests
     {
         static SwordyLevels Current { get { return GameManager.Instance.MyLevelManager.Current.Name; } }
 
-        static AbstractPlayerManager Players { get { return GameManager.Instance.MyPlayerManager; } }
-
         /// <summary>
-        /// Starts the game on the level and joins the pads, each pressing A, then lets the characters spawn.
+        /// Runs the scripted events and 300 frames past the last.
         /// </summary>
-        static void StartWithPads(SwordyLevels? level, int pads, params string[] events)
-        {
-            HostGame.Start(level);
-            var script = new Script();
-            for (int i = 1; i <= pads; i++)
-            {
-                script.Add(i * 20 + ":pad");
-                script.Add(i * 20 + 5 + ":press:" + i + ":Action1:1");
-            }
-            foreach (var e in events)
-            {
-                script.Add(e);
-            }
-            script.Run(400);
-        }
-
         static void Run(params string[] events)
         {
-            var script = new Script();
-            foreach (var e in events)
-            {
-                script.Add(e);
-            }
-            script.Run(events.Select(e => int.Parse(e.Split(':')[0])).DefaultIfEmpty(0).Max() + 300);
-        }
-
-        static void Kill(IPlayerController player)
-        {
-            player.Character.InstantKill();
+            Play.Run(events.Select(e => int.Parse(e.Split(':')[0])).DefaultIfEmpty(0).Max() + 300, events);
         }
 
         [Fact]
@@ -54,41 +26,10 @@ namespace Tests
             Assert.Empty(Exceptions);
         }
 
-        static T Field<T>(object target, string name)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-                if (field != null)
-                {
-                    return (T)field.GetValue(target);
-                }
-            }
-            return default(T);
-        }
-
-        static GlobalGameSettingsMB Settings { get { return GameManager.Instance.GetComponent<GlobalGameSettingsMB>(); } }
-
-        /// <summary>
-        /// Kills player 1 (the second to join) until the match is over.
-        /// </summary>
-        static void KillSecondPlayerOut()
-        {
-            var loser = Players.GetPlayer(1);
-            for (int i = 0; i < 6 && Locator.GameState.CharacterDamageEnabled; i++)
-            {
-                if (loser.Character != null)
-                {
-                    Kill(loser);
-                }
-                HostGame.Run(300);
-            }
-        }
-
         [Fact]
         public void EscapeOpensTheSystemMenuThroughTheFrameDriver()
         {
-            StartWithPads(SwordyLevels.OctopusArena, 1);
+            Play.Start(SwordyLevels.OctopusArena, 1, first: 20, press: 5, hold: 1);
             Run("10:key:Escape");
             Assert.True(Locator.GameState.MenuOpenSystem);
         }
@@ -96,11 +37,11 @@ namespace Tests
         [Fact]
         public void PauseMenuRestartRemovesEveryPlayerAndReloadsTheLevel()
         {
-            StartWithPads(SwordyLevels.OctopusArena, 2, "300:press:1:Start");
+            Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1, events: "300:press:1:Start");
             Assert.True(Locator.GameState.MenuOpenPause);
-            Field<UnityEngine.UI.Button>(Object.FindObjectOfType<PauseMenuView>(), "_buttonRestart").Select();
+            Play.Field<UnityEngine.UI.Button>(Object.FindObjectOfType<PauseMenuView>(), "_buttonRestart").Select();
             Run("10:press:1:Action1");
-            Assert.Equal(0, Players.Count);
+            Assert.Equal(0, Play.Players.Count);
             Assert.Equal(SwordyLevels.OctopusArena, Current);
             Assert.False(Locator.GameState.MenuOpenPause);
         }
@@ -109,59 +50,50 @@ namespace Tests
         public void DebugResetKeyRemovesEveryPlayerAndReloadsTheLevel()
         {
             HostGame.Start(SwordyLevels.OctopusArena);
-            Settings.DebugKeyboardCommands = true;
-            StartWithPadsAfterStart(2);
+            Play.Settings.DebugKeyboardCommands = true;
+            Play.JoinPads(2, first: 20, press: 5, hold: 1);
             Run("10:key:F4");
-            Assert.Equal(0, Players.Count);
+            Assert.Equal(0, Play.Players.Count);
             Assert.Equal(SwordyLevels.OctopusArena, Current);
             Assert.NotNull(Object.FindObjectOfType<DeathmatchLevelViewRefMB>());
-        }
-
-        static void StartWithPadsAfterStart(int pads)
-        {
-            var script = new Script();
-            for (int i = 1; i <= pads; i++)
-            {
-                script.Add(i * 20 + ":pad");
-                script.Add(i * 20 + 5 + ":press:" + i + ":Action1:1");
-            }
-            script.Run(400);
         }
 
         [Fact]
         public void LastManStandingWinThenStartGoesToTheMap()
         {
-            StartWithPads(SwordyLevels.OctopusArena, 2);
-            KillSecondPlayerOut();
+            Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1);
+            // Player 1 (the second to join) is killed until the match is over.
+            Play.KillOut(Play.Player(1), 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
             Assert.False(Locator.GameState.CharacterDamageEnabled);
-            Assert.Equal(0, Players.GetPlayer(1).Statistics.Lives);
+            Assert.Equal(0, Play.Player(1).Statistics.Lives);
             // The first Start shows the pause menu too, which freezes the way out; the second closes it.
             Run("10:press:1:Start", "30:press:1:Start");
             Assert.Equal(SwordyLevels.OverworldMap, Current);
-            Assert.Equal(2, Players.Count);
+            Assert.Equal(2, Play.Players.Count);
         }
 
         [Fact]
         public void RematchKeepsTheArenaAndThePlayers()
         {
-            StartWithPads(SwordyLevels.OctopusArena, 2);
-            KillSecondPlayerOut();
+            Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1);
+            // Player 1 (the second to join) is killed until the match is over.
+            Play.KillOut(Play.Player(1), 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
             HostGame.Run(900);
             Assert.True(SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeInHierarchy);
-            Assert.Equal(0, Players.GetPlayer(1).Statistics.Lives);
+            Assert.Equal(0, Play.Player(1).Statistics.Lives);
             Run("10:press:1:Action1");
             Assert.Equal(SwordyLevels.OctopusArena, Current);
-            Assert.Equal(2, Players.Count);
+            Assert.Equal(2, Play.Players.Count);
             Assert.True(Locator.GameState.CharacterDamageEnabled);
-            Assert.Equal(Players.GetPlayer(0).Statistics.Lives, Players.GetPlayer(1).Statistics.Lives);
+            Assert.Equal(Play.Player(0).Statistics.Lives, Play.Player(1).Statistics.Lives);
         }
 
         [Fact]
         public void SettingsResetRequestReloadsTheLevelScene()
         {
-            StartWithPads(SwordyLevels.OctopusArena, 1);
+            Play.Start(SwordyLevels.OctopusArena, 1, first: 20, press: 5, hold: 1);
             var view = Object.FindObjectOfType<DeathmatchLevelViewRefMB>();
-            Field<GameSettingsViewModel>(GameManager.Instance, "_settingsVm").ResetLevel();
+            Play.Field<GameSettingsViewModel>(GameManager.Instance, "_settingsVm").ResetLevel();
             HostGame.Run(1);
             Assert.True(view == null);
             Assert.Equal("OctopusArena", Application.loadedLevelName);
@@ -193,23 +125,23 @@ namespace Tests
         [Fact]
         public void MapMovesBetweenFlagsChangesModeAndPicksALevel()
         {
-            StartWithPads(SwordyLevels.OverworldMap, 1);
+            Play.Start(SwordyLevels.OverworldMap, 1, first: 20, press: 5, hold: 1);
             Assert.Equal(DeathmatchType.MostKills, Locator.GameState.DeathmatchType);
             Run("10:press:1:RightBumper", "40:stick:1:LeftStickUp:0.7", "40:stick:1:LeftStickRight:0.7", "80:press:1:Action1");
             Assert.Equal(DeathmatchType.LastManStanding, Locator.GameState.DeathmatchType);
             Assert.Equal(SwordyLevels.WhitePeakArena, Current);
-            Assert.NotNull(Players.GetPlayer(0).Character);
+            Assert.NotNull(Play.Player(0).Character);
         }
 
         [Fact]
         public void MostKillsFromTheMapIsWonOnTheKillTarget()
         {
-            StartWithPads(SwordyLevels.OverworldMap, 2, "300:press:1:Action1");
+            Play.Start(SwordyLevels.OverworldMap, 2, first: 20, press: 5, hold: 1, events: "300:press:1:Action1");
             HostGame.Run(300);
             Assert.Equal(DeathmatchType.MostKills, Locator.GameState.DeathmatchType);
             Assert.Equal(SwordyLevels.OctopusArena, Current);
-            var killer = Players.GetPlayer(0);
-            var victim = Players.GetPlayer(1);
+            var killer = Play.Player(0);
+            var victim = Play.Player(1);
             for (int i = 0; i < 8 && Locator.GameState.CharacterDamageEnabled; i++)
             {
                 if (victim.Character != null)
@@ -224,11 +156,11 @@ namespace Tests
         [Fact]
         public void CampMapTriggerGoesToTheMap()
         {
-            StartWithPads(null, 1);
+            Play.Start(null, 1, first: 20, press: 5, hold: 1);
             Assert.Equal(SwordyLevels.ForrestCamp, Current);
-            var io = Players.GetPlayer(0).Character.MyGameObject.GetComponentInChildren<CharacterIO>();
-            var trigger = Field<TriggerController>(Object.FindObjectOfType<CampLevelViewRefMB>(), "_mapTriggerRef");
-            trigger.SendMessage("OnTriggerEnter", io.GetComponent<Collider>());
+            var io = Play.Interaction(Play.Player(0).Character);
+            var trigger = Play.Field<TriggerController>(Object.FindObjectOfType<CampLevelViewRefMB>(), "_mapTriggerRef");
+            trigger.SendMessage("OnTriggerEnter", io);
             HostGame.Run(120);
             Assert.Equal(SwordyLevels.OverworldMap, Current);
         }
@@ -236,8 +168,8 @@ namespace Tests
         [Fact]
         public void TestLevelColourPadRecoloursThePlayer()
         {
-            StartWithPads(SwordyLevels.TestLevel, 1);
-            var player = Players.GetPlayer(0);
+            Play.Start(SwordyLevels.TestLevel, 1, first: 20, press: 5, hold: 1);
+            var player = Play.Player(0);
             var pad = Object.FindObjectOfType<TestLevelViewRefMB>().ColorChangeTriggerBlue;
             pad.SendMessage("OnTriggerEnter", player.Character.MyGameObject.GetComponent<Collider>());
             Assert.Equal(CharacterVisualOptions.Blue, player.VisualOption.Name);
@@ -246,7 +178,7 @@ namespace Tests
         [Fact]
         public void HordeSpawnsDronesAndTheirDeathsWinTheMatch()
         {
-            StartWithPads(SwordyLevels.LudusHorde, 1);
+            Play.Start(SwordyLevels.LudusHorde, 1, first: 20, press: 5, hold: 1);
             var drones = HordeManager.instance.ActiveAgentList.ToList();
             Assert.NotEmpty(drones);
             foreach (var drone in drones)
@@ -261,26 +193,27 @@ namespace Tests
         public void ExpoModeShowsTheControlsThenPlaysThenMovesToTheNextArena()
         {
             HostGame.Start(SwordyLevels.OctopusArena);
-            Placeholders.Set(Settings, "_expoMode", true);
-            StartWithPadsAfterStart(2);
-            Assert.Null(Players.GetPlayer(0).Character);
+            Placeholders.Set(Play.Settings, "_expoMode", true);
+            Play.JoinPads(2, first: 20, press: 5, hold: 1);
+            Assert.Null(Play.Player(0).Character);
             Run("10:press:1:Start");
             // The souls wait on the controls menu, then fly to their platforms and spawn.
-            Assert.NotNull(Players.GetPlayer(1).Character.MyGameObject);
-            KillSecondPlayerOut();
+            Assert.NotNull(Play.Player(1).Character.MyGameObject);
+            // Player 1 (the second to join) is killed until the match is over.
+            Play.KillOut(Play.Player(1), 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
             Run("10:press:1:Start", "30:press:1:Start");
             Assert.Equal(SwordyLevels.WhitePeakArena, Current);
-            Assert.Equal(0, Players.Count);
+            Assert.Equal(0, Play.Players.Count);
         }
 
         [Fact]
         public void SportsballTeamsThenStartThenThreeGoalsWin()
         {
-            StartWithPads(SwordyLevels.ForrestSportsball, 2);
+            Play.Start(SwordyLevels.ForrestSportsball, 2, first: 20, press: 5, hold: 1);
             var view = Object.FindObjectOfType<SportsballLevelViewRefMB>();
-            var left = Players.GetPlayer(0).Character.MyGameObject;
+            var left = Play.Player(0).Character.MyGameObject;
             view.TeamTriggerLeftRef.SendMessage("OnTriggerEnter", left.GetComponent<Collider>());
-            view.TeamTriggerRightRef.SendMessage("OnTriggerEnter", Players.GetPlayer(1).Character.MyGameObject.GetComponent<Collider>());
+            view.TeamTriggerRightRef.SendMessage("OnTriggerEnter", Play.Player(1).Character.MyGameObject.GetComponent<Collider>());
             Assert.NotNull(left.GetComponentInChildren<TribeMaskControllerMB>());
             // Start opens the pause menu too; the second press closes it.
             Run("10:press:1:Start", "30:press:1:Start");
@@ -305,10 +238,10 @@ namespace Tests
         [Fact]
         public void CaptureTheFlagAttackerCarriesTheFlagToTheBaseAndHoldsItToWin()
         {
-            StartWithPads(SwordyLevels.KeepArena, 2);
+            Play.Start(SwordyLevels.KeepArena, 2, first: 20, press: 5, hold: 1);
             var view = Object.FindObjectOfType<CaptureTheFlagLevelViewRefMB>();
-            var attacker = Players.GetPlayer(0).Character;
-            var io = attacker.MyGameObject.GetComponentInChildren<CharacterIO>().GetComponent<Collider>();
+            var attacker = Play.Player(0).Character;
+            var io = Play.Interaction(attacker);
             view.FlagRef.transform.position = attacker.MyTransform.position + Vector3.forward;
             view.FlagWeaponRef.PickupTrigger.SendMessage("OnTriggerEnter", io);
             Run("0:press:1:RightBumper:10");
@@ -333,10 +266,10 @@ namespace Tests
             };
             foreach (var arena in arenas)
             {
-                StartWithPads(arena, 2);
+                Play.Start(arena, 2, first: 20, press: 5, hold: 1);
                 Assert.Equal(arena, Current);
-                Assert.NotNull(Players.GetPlayer(0).Character.MyGameObject);
-                Assert.NotNull(Players.GetPlayer(1).Character.MyGameObject);
+                Assert.NotNull(Play.Player(0).Character.MyGameObject);
+                Assert.NotNull(Play.Player(1).Character.MyGameObject);
                 // The arenas' own zones lay out weapon packs; the plain deathmatch zone has none.
                 var zone = Object.FindObjectOfType<DeathmatchLevelViewRefMB>().StandardLevelZoneRef;
                 var packs = Object.FindObjectsOfType<Transform>().Count(t => t.name == "WeaponPack");

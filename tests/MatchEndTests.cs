@@ -14,24 +14,10 @@ namespace Tests
         /// </summary>
         static IPlayerController[] WinMatch()
         {
-            HostGame.Start(SwordyLevels.OctopusArena);
-            var script = new Script();
-            script.Add("10:pad");
-            script.Add("20:press:1:Action1");
-            script.Add("30:pad");
-            script.Add("40:press:2:Action1");
-            script.Run(300);
-            var manager = GameManager.Instance.MyPlayerManager;
-            var players = new[] { manager.GetPlayer(0), manager.GetPlayer(1) };
+            Play.Start(SwordyLevels.OctopusArena, 2, 300, first: 10);
+            var players = new[] { Play.Player(0), Play.Player(1) };
             // Until the end-of-match menu shows, at most 40 s of game time.
-            for (int i = 0; i < 240 && !SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf; i++)
-            {
-                if (players[1].Character != null && players[1].Character.Statistics.Alive)
-                {
-                    players[1].Character.MyGameObject.GetComponent<CharacterViewRef>().IO.HandleInstantKill();
-                }
-                HostGame.Run(10);
-            }
+            Play.KillOut(players[1], 10, () => SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf, 240);
             return players;
         }
 
@@ -79,9 +65,8 @@ namespace Tests
             HostGame.Run(1);
             Locator.GameState.DeathmatchType = DeathmatchType.MostKills;
             Locator.GameState.DeathmatchKillsToWin = 1;
-            Play.Run(400, "120:pad", "130:press:1:Action1", "140:pad", "150:press:2:Action1");
-            var manager = GameManager.Instance.MyPlayerManager;
-            IPlayerController a = manager.GetPlayer(0), b = manager.GetPlayer(1);
+            Play.JoinPads(2);
+            IPlayerController a = Play.Player(0), b = Play.Player(1);
             var torso = Play.View(b.Character).LocationViewRef.TorsoParent.GetComponent<BoxCollider>();
             a.Character.ItemRight.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(torso, Vector3.forward * 80f));
             for (int i = 0; i < 60 && a.Statistics.KillTotal == 0; i++)
@@ -89,7 +74,7 @@ namespace Tests
                 Play.Run(10);
             }
             Play.Run(240);
-            Play.View(b.Character).IO.HandleInstantKill();
+            Play.Kill(b);
             Play.Run(120);
 
             var spot = Object.FindObjectOfType<MatchResultsViewRefMB>().PlacementLosersRef[1].Placement[0];

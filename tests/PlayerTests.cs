@@ -5,62 +5,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// What the jobs of players, characters, combat and items share: a pad player joined on a level
-    /// as the host runs it, and the physics messages the engine would send.
-    /// </summary>
-    static class Play
-    {
-        /// <summary>
-        /// Starts the level, joins pad 1 (press A) and runs until its character stands.
-        /// </summary>
-        public static IPlayerController Join(SwordyLevels level = SwordyLevels.OctopusArena)
-        {
-            HostGame.Start(level);
-            Run(400, "120:pad", "130:press:1:Action1");
-            return GameManager.Instance.MyPlayerManager.GetPlayer(0);
-        }
-
-        public static void Run(int frames, params string[] events)
-        {
-            var script = new Script();
-            foreach (var e in events)
-            {
-                script.Add(e);
-            }
-            script.Run(frames);
-        }
-
-        public static CharacterViewRef View(ICharacterController character)
-        {
-            return character.MyGameObject.GetComponent<CharacterViewRef>();
-        }
-
-        /// <summary>
-        /// Stands the character on a floor: its ground trigger is entered by a solid collider.
-        /// </summary>
-        public static void Ground(ICharacterController character)
-        {
-            var floor = new GameObject("Floor").AddComponent<BoxCollider>();
-            View(character).GroundTriggerRef.SendMessage("OnTriggerEnter", floor);
-        }
-
-        /// <summary>
-        /// What the physics engine hands a collider that was struck: the body and collider hit, the
-        /// speed and one contact.
-        /// </summary>
-        public static Collision Hit(Collider hit, Vector3 velocity, Collider thisCollider = null)
-        {
-            return new Collision
-            {
-                collider = hit,
-                rigidbody = hit.GetComponentInParent<Rigidbody>(),
-                relativeVelocity = velocity,
-                contacts = new[] { new ContactPoint { point = hit.transform.position, normal = velocity.normalized, thisCollider = thisCollider, otherCollider = hit } },
-            };
-        }
-    }
-
     public class PlayerTests : GameTest
     {
         [Fact]

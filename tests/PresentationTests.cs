@@ -20,50 +20,10 @@ namespace Tests
     /// </summary>
     public class PresentationTests : GameTest
     {
-        static readonly System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-
-        /// <summary>
-        /// Two pads join the Octopus arena; their characters spawn by frame 400.
-        /// </summary>
-        static void StartWithTwoPlayers(params string[] events)
-        {
-            HostGame.Start(SwordyLevels.OctopusArena);
-            var script = new Script();
-            script.Add("10:pad");
-            script.Add("20:press:1:Action1");
-            script.Add("30:pad");
-            script.Add("40:press:2:Action1");
-            foreach (var e in events) script.Add(e);
-            script.Run(400);
-        }
-
-        static IPlayerController Player(int id)
-        {
-            return GameManager.Instance.MyPlayerManager.GetPlayer(id);
-        }
-
-        /// <summary>
-        /// What the level's death zone does to a character it catches.
-        /// </summary>
-        static void Kill(IPlayerController player)
-        {
-            player.Character.MyGameObject.GetComponent<CharacterViewRef>().IO.HandleInstantKill();
-        }
-
-        static T Get<T>(object target, string field)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var info = type.GetField(field, Private);
-                if (info != null) return (T)info.GetValue(target);
-            }
-            throw new ArgumentException(field);
-        }
-
         [Fact]
         public void EachPlayerGetsAStickHintAfterIdlingThatTheStickHides()
         {
-            StartWithTwoPlayers();
+            Play.Start(SwordyLevels.OctopusArena, 2, first: 10);
             HostGame.Run(240);
 
             var bubbles = UnityEngine.Object.FindObjectsOfType<MenuBubbleVisual3DMB>();
@@ -71,11 +31,9 @@ namespace Tests
             Assert.All(bubbles, b => Assert.True(b.LeftStick.activeSelf && b.OuterIcosa.transform.localScale.x > 1f));
             Assert.Equal(CameraView(), bubbles[0].transform.parent.GetComponentInParent<CameraView>());
 
-            var script = new Script();
-            script.Add("0:stick:1:LeftStickRight:0.8:30");
-            script.Run(60);
-            var hint = Get<ICharacterTutorialView>(Get<IPlayerTutorial>(Player(0), "Tutorial"), "_view");
-            var own = (MenuBubbleVisual3DMB)Get<IMenuBubbleVisual>(hint, "_visual");
+            Play.Run(60, "0:stick:1:LeftStickRight:0.8:30");
+            var hint = Play.Field<ICharacterTutorialView>(Play.Field<IPlayerTutorial>(Play.Player(0), "Tutorial"), "_view");
+            var own = (MenuBubbleVisual3DMB)Play.Field<IMenuBubbleVisual>(hint, "_visual");
             Assert.False(own.LeftStick.activeSelf);
             Assert.True(bubbles.Single(b => b != own).LeftStick.activeSelf);
             Assert.Empty(Exceptions);
@@ -85,25 +43,22 @@ namespace Tests
         public void UnderTouchPickupMashingButtonsShowsTheBumperHintOnlyWhileHolding()
         {
             HostGame.Start(SwordyLevels.OctopusArena);
-            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_pickupScheme", PickupScheme.TouchPickup);
-            var script = new Script();
-            script.Add("10:pad");
-            script.Add("20:press:1:Action1");
-            script.Run(400);
-            var tutorial = Get<IPlayerTutorial>(Player(0), "Tutorial");
+            Placeholders.Set(Play.Settings, "_pickupScheme", PickupScheme.TouchPickup);
+            Play.JoinPads(1, first: 10);
+            var tutorial = Play.Field<IPlayerTutorial>(Play.Player(0), "Tutorial");
             var mash = new Script();
             mash.Add("0:press:1:DPadLeft:1");
             mash.Add("1:press:1:DPadRight:1");
 
             mash.Run(10);
-            Assert.False(Get<bool>(tutorial, "_bumperShowing"));
+            Assert.False(Play.Field<bool>(tutorial, "_bumperShowing"));
 
             // What the character's WhenItemSet hands on when it takes a weapon.
             tutorial.HandleItemSet(Locator.WeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero));
             mash.Run(10);
-            Assert.True(Get<bool>(tutorial, "_bumperShowing"));
+            Assert.True(Play.Field<bool>(tutorial, "_bumperShowing"));
             HostGame.Run(130);
-            Assert.False(Get<bool>(tutorial, "_bumperShowing"));
+            Assert.False(Play.Field<bool>(tutorial, "_bumperShowing"));
             Assert.Empty(Exceptions);
         }
 
@@ -115,12 +70,12 @@ namespace Tests
         [Fact]
         public void WeatherFollowsTheMatchThenTheOverrideOntoTheLevelsScenery()
         {
-            StartWithTwoPlayers();
+            Play.Start(SwordyLevels.OctopusArena, 2, first: 10);
             var weather = WeatherController.Instance;
             var view = UnityEngine.Object.FindObjectOfType<BaseLevelViewRefMB>();
-            var windZone = Get<WindZone>(weather.Wind, "_wind1");
+            var windZone = Play.Field<WindZone>(weather.Wind, "_wind1");
 
-            Kill(Player(1));
+            Play.Kill(Play.Player(1));
             HostGame.Run(360);
 
             var progress = GameManager.Instance.MyLevelManager.Current.LevelProgress;
@@ -135,7 +90,7 @@ namespace Tests
             Assert.Equal(0.01f + progress * 0.04f, RenderSettings.fogDensity, 3);
             Assert.True(weather.Sun.Light.intensity < 1f);
 
-            var settings = Get<GameSettingsViewModel>(GameManager.Instance, "_settingsVm");
+            var settings = Play.Field<GameSettingsViewModel>(GameManager.Instance, "_settingsVm");
             settings.OverrideWeatherValue = 1f;
             Assert.Equal(Mathf.Lerp(0.1f, 1f, progress), windZone.windMain, 3);
             settings.OverrideWeatherEnabled = true;
@@ -157,13 +112,8 @@ namespace Tests
             Assert.Equal(overview.position, camera.transform.position);
             Assert.False(SwordyCanvas.Instance.FullScreenFade.gameObject.activeSelf);
 
-            var script = new Script();
-            script.Add("10:pad");
-            script.Add("20:press:1:Action1");
-            script.Add("30:pad");
-            script.Add("40:press:2:Action1");
-            script.Run(600);
-            var center = (Player(0).Character.MyTransform.position + Player(1).Character.MyTransform.position) / 2f;
+            Play.JoinPads(2, 600, first: 10);
+            var center = (Play.Player(0).Character.MyTransform.position + Play.Player(1).Character.MyTransform.position) / 2f;
             Assert.Equal(50f, camera.fieldOfView, 1);
             Assert.True(Mathf.Abs(camera.transform.position.x - center.x) < 1f && camera.transform.position.z < center.z && camera.transform.position.y > 5f);
             Assert.Equal(65f, camera.transform.rotation.eulerAngles.x, 1);
@@ -190,14 +140,10 @@ namespace Tests
         {
             var posted = EventManager.Instance.Posted;
             posted.Clear();
-            StartWithTwoPlayers();
+            Play.Start(SwordyLevels.OctopusArena, 2, first: 10);
             Assert.Equal(new[] { "Music/Level", "Music/MatchStart" }, posted.Where(e => e.EventName.StartsWith("Music/")).Select(e => e.EventName));
 
-            for (int i = 0; i < 3 && Player(1).Character != null; i++)
-            {
-                Kill(Player(1));
-                HostGame.Run(400);
-            }
+            Play.KillOut(Play.Player(1), 400, () => Play.Player(1).Character == null, 3);
             Assert.True(EventManager.Instance.ParameterValues["Music/Level/Progress"] > 0f);
             Assert.Contains(posted, e => e.EventName == "Music/MatchComplete");
 
@@ -211,14 +157,10 @@ namespace Tests
         public void ShadowRecordingPlaysInThePauseMenuAndAFrameUploadsToTheImageHost()
         {
             HostGame.Start(SwordyLevels.OctopusArena);
-            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_gifShadowRecord", true);
-            var script = new Script();
-            script.Add("10:pad");
-            script.Add("20:press:1:Action1");
-            script.Add("400:press:1:Start");
-            script.Run(430);
+            Placeholders.Set(Play.Settings, "_gifShadowRecord", true);
+            Play.JoinPads(1, 430, first: 10, events: "400:press:1:Start");
 
-            var display = Get<Renderer>(UnityEngine.Object.FindObjectOfType<PauseMenuView>(), "_gifTestDisplay");
+            var display = Play.Field<Renderer>(UnityEngine.Object.FindObjectOfType<PauseMenuView>(), "_gifTestDisplay");
             var first = display.material.mainTexture;
             HostGame.Run(7);
             Assert.NotNull(first);
@@ -301,8 +243,8 @@ namespace Tests
             SteamManager.Initialized = true;
             try
             {
-                StartWithTwoPlayers();
-                Kill(Player(1));
+                Play.Start(SwordyLevels.OctopusArena, 2, first: 10);
+                Play.Kill(Play.Player(1));
                 HostGame.Run(10);
             }
             finally

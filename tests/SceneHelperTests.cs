@@ -17,8 +17,7 @@ namespace Tests
         /// </summary>
         static T Open<T>(string scene) where T : Component
         {
-            HostGame.Start(SwordyLevels.TestLevel);
-            TestScenes.Start(scene);
+            Play.StartScene(scene, 0);
             T helper = null;
             for (int frame = 0; frame < 600 && helper == null; frame++)
             {
@@ -29,17 +28,10 @@ namespace Tests
             return helper;
         }
 
-        static void Press(KeyCode key)
-        {
-            Input.SetKey(key, true);
-            HostGame.Run(1);
-            Input.SetKey(key, false);
-        }
-
         [Fact]
         public void LogoScenesLoadBase()
         {
-            DebugToolTests.Run("LoadBase", 120);
+            Play.StartScene("LoadBase", 120);
             Assert.Equal("Base", Application.loadedLevelName);
             Assert.Null(Object.FindObjectOfType<LoadBase>());
 
@@ -58,7 +50,7 @@ namespace Tests
         {
             var selector = Open<IntroCameraSelector>("IntroCameraSelector");
             Assert.True(selector.cam1.gameObject.activeSelf && !selector.cam2.gameObject.activeSelf);
-            Press(KeyCode.Alpha3);
+            Play.Key(KeyCode.Alpha3, 0);
             Assert.True(selector.cam3.gameObject.activeSelf && !selector.cam1.gameObject.activeSelf && !selector.cam4.gameObject.activeSelf);
 
             var rotate = Open<Rotate>("Rotate");
@@ -98,7 +90,7 @@ namespace Tests
         {
             var updater = Open<SkinnedMeshUpdater>("SkinnedMeshUpdater");
             var body = updater.GetComponentInChildren<SkinnedMeshRenderer>();
-            Press(KeyCode.Space);
+            Play.Key(KeyCode.Space, 0);
             Assert.Equal("OriginalMesh", body.sharedMesh.name);
             Assert.Equal(new[] { "Spine", "Hips" }, body.bones.Select(b => b.name));
             Assert.Subset(updater.GetComponentsInChildren<Transform>().ToHashSet(), body.bones.ToHashSet());

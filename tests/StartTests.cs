@@ -1,5 +1,4 @@
 using System.Linq;
-using Host;
 using Xunit;
 
 namespace Tests
@@ -9,13 +8,7 @@ namespace Tests
         [Fact]
         public void TwoPadsJoinADeathmatchArenaAndGetCharacters()
         {
-            HostGame.Start(SwordyLevels.OctopusArena);
-            var script = new Script();
-            script.Add("120:pad");
-            script.Add("130:press:1:Action1");
-            script.Add("200:pad");
-            script.Add("210:press:2:Action1");
-            script.Run(900);
+            Play.Start(SwordyLevels.OctopusArena, 2, 900, every: 80);
 
             Assert.Equal(SwordyLevels.OctopusArena, GameManager.Instance.MyLevelManager.Current.Name);
             var manager = GameManager.Instance.MyPlayerManager;
