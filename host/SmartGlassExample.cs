@@ -7,8 +7,9 @@ namespace Host
 {
     /// <summary>
     /// The SmartGlass mode of the host (`smartglass`): finds the companion device through the
-    /// game's wrappers, sends bytes over its auxiliary stream and reads them back, then sets and
-    /// reads each sensor. The stand-in library (stubs/SmartGlass) plays the device.
+    /// game's wrappers, sends bytes over its auxiliary stream and reads them back, sets and reads
+    /// each sensor, submits a message to the HTML surface and gets the touch of the companion's
+    /// user, then gets the text they type. The stand-in library (stubs/SmartGlass) plays the device.
     /// </summary>
     public static class SmartGlassExample
     {
@@ -19,6 +20,10 @@ namespace Host
         [DllImport("SmartGlass")] static extern void SmartGlassStub_SetCompassReading(double headingMagneticNorth);
         [DllImport("SmartGlass")] static extern void SmartGlassStub_SetLightSensorReading(float illuminanceInLux);
         [DllImport("SmartGlass")] static extern void SmartGlassStub_SetOrientationSensorReading();
+        // And what the companion's user does on its surfaces (a touch's phase: 0 pressed, 1 moved, 2 released).
+        [DllImport("SmartGlass")] static extern void SmartGlassStub_TouchHtmlSurface(int phase, uint pointerId, float x, float y);
+        [DllImport("SmartGlass")] static extern void SmartGlassStub_SetTypedText([MarshalAs(UnmanagedType.LPWStr)] string text);
+        [DllImport("SmartGlass")] static extern void SmartGlassStub_FinishTextEntry(uint result);
 
         public static int Run(string[] args)
         {
@@ -81,6 +86,17 @@ namespace Host
             Console.WriteLine("smartglass: compass " + sensors.Compass.GetCurrentReading().HeadingMagneticNorth);
             Console.WriteLine("smartglass: light sensor " + LightSensor.GetDefault().GetCurrentReading().IlluminanceInLux + " lux");
             Console.WriteLine("smartglass: orientation reading at " + sensors.OrientationSensor.GetCurrentReading().Timestamp.ToString("o"));
+
+            SmartGlassHtmlSurfaceCallbacks.OnSmartGlassMessageReceivedCallback += received => Console.WriteLine("smartglass: message received: \"" + received.Message + "\"");
+            SmartGlassHtmlSurfaceCallbacks.OnPointerPressedCallback += point => Console.WriteLine("smartglass: pointer " + point.PointerId + " pressed at " + point.posX + ", " + point.posY);
+            SmartGlassHtmlSurface.SubmitMessageAsync(device.HtmlSurface, "hello, page", result => Console.WriteLine("smartglass: message submitted, result " + result));
+            SmartGlassStub_TouchHtmlSurface(0, 1, 120, 340);
+
+            SmartGlassTextEntrySurface entry = device.TextEntrySurface;
+            SmartGlassTextEntrySurfaceCallbacks.OnSmartGlassTextEntryTextChangedCallback += changed => Console.WriteLine("smartglass: text typed: \"" + entry.Text + "\"");
+            SmartGlassTextEntrySurfaceCallbacks.OnSmartGlassTextEntryTextEntryFinishedCallback += finished => Console.WriteLine("smartglass: text entry finished, result " + entry.Result);
+            SmartGlassStub_SetTypedText("Player One");
+            SmartGlassStub_FinishTextEntry(1);
             return wrote && read && echo == "hello, companion" ? 0 : 1;
         }
     }

@@ -12,6 +12,9 @@ namespace Tests
     public class SmartGlassTests
     {
         [DllImport("SmartGlass")] static extern void SmartGlassStub_SetAccelerometerReading(double x, double y, double z);
+        [DllImport("SmartGlass")] static extern void SmartGlassStub_TouchHtmlSurface(int phase, uint pointerId, float x, float y);
+        [DllImport("SmartGlass")] static extern void SmartGlassStub_SetTypedText([MarshalAs(UnmanagedType.LPWStr)] string text);
+        [DllImport("SmartGlass")] static extern void SmartGlassStub_FinishTextEntry(uint result);
 
         static SmartGlassDevice FindDevice()
         {
@@ -87,6 +90,62 @@ namespace Tests
             Assert.Equal(-0.5, reading.AccelerationY);
             Assert.Equal(1.0, reading.AccelerationZ);
             Assert.InRange(reading.Timestamp, before, DateTime.UtcNow.AddSeconds(1));
+        }
+
+        [Fact]
+        public void TouchOnTheHtmlSurfaceRaisesThePointerEventOfItsPhase()
+        {
+            FindDevice();
+            SmartGlassPointingPointWrapper pressed = null, released = null;
+            SmartGlassHtmlSurfaceCallbacks.OnPointerPressedCallbackDelegate onPressed = point => pressed = point;
+            SmartGlassHtmlSurfaceCallbacks.OnPointerReleasedCallbackDelegate onReleased = point => released = point;
+            SmartGlassHtmlSurfaceCallbacks.OnPointerPressedCallback += onPressed;
+            SmartGlassHtmlSurfaceCallbacks.OnPointerReleasedCallback += onReleased;
+            try
+            {
+                SmartGlassStub_TouchHtmlSurface(0, 7, 12.5f, 40);
+                Assert.Null(released);
+                SmartGlassStub_TouchHtmlSurface(2, 7, 13, 41);
+
+                Assert.Equal(7u, pressed.PointerId);
+                Assert.Equal(12.5f, pressed.posX);
+                Assert.Equal(40f, pressed.posY);
+                Assert.True(pressed.IsInContact);
+                Assert.False(released.IsInContact);
+                Assert.True(released.FrameId > pressed.FrameId);
+            }
+            finally
+            {
+                SmartGlassHtmlSurfaceCallbacks.OnPointerPressedCallback -= onPressed;
+                SmartGlassHtmlSurfaceCallbacks.OnPointerReleasedCallback -= onReleased;
+            }
+        }
+
+        [Fact]
+        public void TypedTextReachesTheEntryAndFinishingSetsItsResult()
+        {
+            SmartGlassTextEntrySurface entry = FindDevice().TextEntrySurface;
+            string typed = null;
+            bool finished = false;
+            SmartGlassTextEntrySurfaceCallbacks.OnSmartGlassTextEntryTextChangedCallbackDelegate onChanged = changed => typed = entry.Text;
+            SmartGlassTextEntrySurfaceCallbacks.OnSmartGlassTextEntryTextEntryFinishedCallbackDelegate onFinished = payload => finished = payload;
+            SmartGlassTextEntrySurfaceCallbacks.OnSmartGlassTextEntryTextChangedCallback += onChanged;
+            SmartGlassTextEntrySurfaceCallbacks.OnSmartGlassTextEntryTextEntryFinishedCallback += onFinished;
+            try
+            {
+                SmartGlassStub_SetTypedText("Player One");
+                Assert.Equal("Player One", typed);
+                Assert.False(finished);
+
+                SmartGlassStub_FinishTextEntry(2);
+                Assert.True(finished);
+                Assert.Equal((TextEntryResult)2, entry.Result);
+            }
+            finally
+            {
+                SmartGlassTextEntrySurfaceCallbacks.OnSmartGlassTextEntryTextChangedCallback -= onChanged;
+                SmartGlassTextEntrySurfaceCallbacks.OnSmartGlassTextEntryTextEntryFinishedCallback -= onFinished;
+            }
         }
     }
 }

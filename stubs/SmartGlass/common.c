@@ -4,6 +4,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 #include "smartglass.h"
 
 struct sg_entry { int kind; void *data; void (*release)(void *); };
@@ -77,6 +78,13 @@ void sg_release(intptr_t h, int kind)
 	sg_unlock();
 	if (release)
 		release(data);
+}
+
+uint64_t sg_now_filetime(void)
+{
+	struct timespec ts;
+	clock_gettime(CLOCK_REALTIME, &ts);
+	return ((uint64_t)ts.tv_sec + 11644473600ull) * 10000000ull + (uint64_t)ts.tv_nsec / 100;
 }
 
 uint16_t *sg_strdup16(const uint16_t *s)

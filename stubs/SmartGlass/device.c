@@ -1,7 +1,8 @@
 /* Stands in for the native SmartGlass plug-in (libSmartGlass.so): the one companion device,
  * its discovery, its HTML and text-entry surfaces and their events. A message submitted to the
  * HTML surface comes back as a received message, and text set on the text-entry surface is
- * reported as changed, as the companion's page would echo them. */
+ * reported as changed, as the companion's page would echo them. The SmartGlassStub_* exports
+ * play the companion's user: touching the HTML surface, typing and finishing the text entry. */
 #include <stdlib.h>
 #include "smartglass.h"
 
@@ -148,9 +149,32 @@ int SmartGlassHtmlSurfaceCallbacks_UnRegisterForPointerPressedCallback(int64_t h
 int64_t SmartGlassHtmlSurfaceCallbacks_RegisterForPointerReleasedCallback(ObjectResultCallback cb, intptr_t ud) { return sg_cb_add(&g_pointer_released, (sg_fn)cb, ud); }
 int SmartGlassHtmlSurfaceCallbacks_UnRegisterForPointerReleasedCallback(int64_t h) { return sg_cb_remove(&g_pointer_released, h); }
 
-/* A pointing point would come with the pointer events of someone touching the companion's
- * screen; nobody touches this one, so none is made, and a point handle reads as zero. */
+/* A pointing point comes with each pointer event: SmartGlassStub_TouchHtmlSurface plays the
+ * companion's user touching the HTML surface, with a phase (0 pressed, 1 moved, 2 released), a
+ * pointer id and a position. Each touch is a frame of its own; the companion's screen is not
+ * scaled, so the raw position is the position. */
 struct point { uint32_t frame_id, pointer_id; int in_contact; float x, y, raw_x, raw_y; uint64_t timestamp; };
+static uint32_t g_frame_id;
+
+static intptr_t new_point(void *point)
+{
+	struct point *copy = malloc(sizeof *copy);
+	*copy = *(struct point *)point;
+	return sg_new(K_POINT, copy, free);
+}
+
+void SmartGlassStub_TouchHtmlSurface(int phase, uint32_t pointerId, float x, float y)
+{
+	struct sg_cblist *lists[] = { &g_pointer_pressed, &g_pointer_moved, &g_pointer_released };
+	if (phase < 0 || phase > 2)
+		return;
+	sg_lock();
+	uint32_t frame_id = ++g_frame_id;
+	sg_unlock();
+	struct point p = { frame_id, pointerId, phase != 2, x, y, x, y, sg_now_filetime() };
+	sg_fire(lists[phase], new_point, &p);
+}
+
 #define POINT_FIELD(type, name, field) \
 	type SmartGlassPointingPointWrapper_##name(intptr_t self) \
 	{ struct point p = { 0 }; sg_copy(self, K_POINT, &p, sizeof p); return p.field; }
@@ -175,16 +199,21 @@ static intptr_t text_string(intptr_t self, uint16_t **field)
 	return s;
 }
 
-static int set_text_string(intptr_t self, uint16_t **field, const uint16_t *value)
+static void store_text_string(uint16_t **field, const uint16_t *value)
 {
-	if (sg_kind(self) != K_TEXT)
-		return 0;
 	uint16_t *copy = sg_strdup16(value);
 	sg_lock();
 	uint16_t *old = *field;
 	*field = copy;
 	sg_unlock();
 	free(old);
+}
+
+static int set_text_string(intptr_t self, uint16_t **field, const uint16_t *value)
+{
+	if (sg_kind(self) != K_TEXT)
+		return 0;
+	store_text_string(field, value);
 	return 1;
 }
 
@@ -215,6 +244,22 @@ TEXT_SET_NUMBER(MaxLength, max_length)
 TEXT_NUMBER(Options, options)
 TEXT_SET_NUMBER(Options, options)
 TEXT_NUMBER(Result, result)
+
+/* The companion's user types: the entry's text becomes text, reported as changed. */
+void SmartGlassStub_SetTypedText(const uint16_t *text)
+{
+	store_text_string(&g_text.text, text);
+	sg_fire_bool(&g_text_changed, 1);
+}
+
+/* The companion's user ends the entry; Result then reads result. */
+void SmartGlassStub_FinishTextEntry(uint32_t result)
+{
+	sg_lock();
+	g_text.result = result;
+	sg_unlock();
+	sg_fire_bool(&g_text_finished, 1);
+}
 
 intptr_t SmartGlassTextEntrySurface_Id(intptr_t self) { return sg_kind(self) == K_TEXT ? (intptr_t)k_text_id : 0; }
 int SmartGlassTextEntrySurface_Visible(intptr_t self) { return sg_kind(self) == K_TEXT && is_active(K_TEXT); }

@@ -4,7 +4,6 @@
  * that it has no reading. Each GetCurrentReading hands out a copy that its handle owns. */
 #include <stdlib.h>
 #include <string.h>
-#include <time.h>
 #include "smartglass.h"
 
 enum { S_ACCELEROMETER, S_GYROMETER, S_INCLINOMETER, S_COMPASS, S_LIGHT, S_ORIENTATION, S_COUNT };
@@ -12,8 +11,7 @@ enum { S_ACCELEROMETER, S_GYROMETER, S_INCLINOMETER, S_COMPASS, S_LIGHT, S_ORIEN
 /* Milliseconds; the shortest interval the sensors report at, and the one they start with. */
 #define SG_MIN_REPORT_INTERVAL 16u
 
-/* v holds x, y, z (or pitch, roll, yaw; or the heading, or the lux); timestamp is in 100 ns
- * ticks since 1601, as Utils.MarshalCachedDateTime reads it. */
+/* v holds x, y, z (or pitch, roll, yaw; or the heading, or the lux). */
 struct reading { double v[3]; uint64_t timestamp; };
 
 static struct sensor {
@@ -22,16 +20,9 @@ static struct sensor {
 	struct reading reading;
 } g_sensor[S_COUNT] = { [0 ... S_COUNT - 1] = { SG_MIN_REPORT_INTERVAL, 0, { { 0 }, 0 } } };
 
-static uint64_t now_filetime(void)
-{
-	struct timespec ts;
-	clock_gettime(CLOCK_REALTIME, &ts);
-	return ((uint64_t)ts.tv_sec + 11644473600ull) * 10000000ull + (uint64_t)ts.tv_nsec / 100;
-}
-
 static void set_reading(int type, double a, double b, double c)
 {
-	struct reading r = { { a, b, c }, now_filetime() };
+	struct reading r = { { a, b, c }, sg_now_filetime() };
 	sg_lock();
 	g_sensor[type].reading = r;
 	g_sensor[type].has_reading = 1;

@@ -34,6 +34,9 @@ int sg_kind(intptr_t h);
 int sg_copy(intptr_t h, int kind, void *out, size_t size);
 void sg_release(intptr_t h, int kind);
 
+/* Now, in 100 ns ticks since 1601 (UTC), as Utils.MarshalCachedDateTime reads a timestamp. */
+uint64_t sg_now_filetime(void);
+
 /* UTF-16 strings, as the wrappers' LPWStr parameters and Marshal.PtrToStringUni use them. */
 uint16_t *sg_strdup16(const uint16_t *s);
 int sg_streq16(const uint16_t *a, const uint16_t *b);
