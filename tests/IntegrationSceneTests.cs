@@ -14,6 +14,12 @@ namespace Tests
         [InlineData("TestPickupEveryWeapon", 600)]
         [InlineData("CallsViewShow", 420)]
         [InlineData("ViewObjectExists", 30)]
+        [InlineData("CallsCameraFadeIn", 420)]
+        [InlineData("CallsCameraFadeOut", 420)]
+        [InlineData("CallsComplete", 420)]
+        [InlineData("CharacterMoveTo_Winner", 420)]
+        [InlineData("CharacterMoveTo_Loser", 420)]
+        [InlineData("WinnerCharacterMoveTo", 420)]
         public void ReportsPass(string scene, int frames)
         {
             IntegrationTest.Results.Clear();

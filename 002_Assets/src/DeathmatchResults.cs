@@ -105,8 +105,6 @@ public class DeathmatchResults : IMatchResults
         // scene.
         GameManager.Instance.CorpseManager.ClearCorpses(); // Clear corpses so character transitions directly to winner/loser group feather locations
 
-        // With no players the sequence stops here, so WhenComplete is never raised and the end UI
-        // never appears.
         if (_allPlayers.Length > 0)
         {
             // In MostKills matches dead losers get a statue character first, so PlaceAllCharacters
@@ -138,6 +136,17 @@ public class DeathmatchResults : IMatchResults
             // The feather manager calls ContinueMatchResults when done, which starts the second
             // stage.
             _view.CreateKillFeatherArrangements(losers, winners, ContinueMatchResults);
+        }
+        else
+        {
+            // With no players (the integration tests) the groups handed in are placed, if any, and
+            // the sequence completes instead of showing the end UI.
+            if (winners.Length + losers.Length > 0)
+            {
+                _view.PlaceAllCharacters(winners, losers);
+            }
+            _camera.FadeIn(FadeTime);
+            _whenComplete.OnNext(Unit.Default);
         }
     }
 

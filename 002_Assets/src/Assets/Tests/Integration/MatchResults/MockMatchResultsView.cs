@@ -12,8 +12,7 @@ namespace Assets.Tests.Integration.MatchResults
         #region Public Properties
 
         /// <summary>
-        /// All three properties stay null; code that reads placement arrays from this mock gets
-        /// null.
+        /// CameraLocation is the locator set; the placement arrays stay null.
         /// </summary>
         public Transform CameraLocation { get; private set; }
         public MatchResultsCharacterPlacementMB[] PlacementWinners { get; private set; }
@@ -25,6 +24,7 @@ namespace Assets.Tests.Integration.MatchResults
 
         public void SetLocator(Transform value)
         {
+            CameraLocation = value;
         }
 
         public void CreateView()
