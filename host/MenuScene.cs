@@ -116,7 +116,9 @@ namespace Host
 
         /// <summary>
         /// The dev console: its camera and canvas (shown and hidden together), the settings and
-        /// terminal bindings, the log lines' and type toggles' containers and the device panels'.
+        /// terminal bindings (the settings hold a button for each command of the model: Save, Load,
+        /// ResetLevel, and LoadLevel + each level's name), the log lines' and type toggles' containers
+        /// and the device panels'.
         /// </summary>
         static GameObject DevConsole()
         {
@@ -126,13 +128,38 @@ namespace Host
                 var camera = Placeholders.Child(go.transform, "DevMenuCamera");
                 camera.AddComponent<Camera>();
                 var canvas = Placeholders.Child(go.transform, "Canvas");
-                Placeholders.Set(view, "_settingsBinding", Placeholders.Child(canvas.transform, "Settings").AddComponent<BindingContext>());
+                var settings = Placeholders.Child(canvas.transform, "Settings");
+                Placeholders.Set(view, "_settingsBinding", settings.AddComponent<BindingContext>());
+                foreach (var command in new[] { "Save", "Load", "ResetLevel" })
+                {
+                    Command(settings.transform, command, command);
+                }
+                foreach (SwordyLevels level in Enum.GetValues(typeof(SwordyLevels)))
+                {
+                    if (level != SwordyLevels.None)
+                    {
+                        Command(settings.transform, "LoadLevel" + level, "LoadLevel", level);
+                    }
+                }
                 var terminal = Placeholders.Child(canvas.transform, "Terminal");
                 Placeholders.Set(view, "_terminalBinding", terminal.AddComponent<BindingContext>());
                 Placeholders.Set(view, "_debugTextContainer", Placeholders.Child(terminal.transform, "Lines").transform);
                 Placeholders.Set(view, "_typeContainer", Placeholders.Child(terminal.transform, "Types").transform);
                 Placeholders.Set(view, "_panelContainer", Placeholders.Child(canvas.transform, "Players").transform);
                 Placeholders.Set(view, "_visibilityObjects", new[] { camera, canvas });
+            });
+        }
+
+        /// <summary>
+        /// A dev console button bound to a command of the settings model: it calls the method on
+        /// the model the console's settings binding holds.
+        /// </summary>
+        static void Command(Transform settings, string name, string method, params object[] args)
+        {
+            Ui<Button>(settings, name).onClick.AddListener(() =>
+            {
+                var model = Object.FindObjectOfType<DevConsoleViewRefMB>().SettingsBinding.DataInstance;
+                model.GetType().GetMethod(method).Invoke(model, args);
             });
         }
 

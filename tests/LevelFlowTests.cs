@@ -89,14 +89,19 @@ namespace Tests
         }
 
         [Fact]
-        public void SettingsResetRequestReloadsTheLevelScene()
+        public void DevConsoleResetLevelRunsTheLevelAgainAndPlayersRejoin()
         {
-            Play.Start(SwordyLevels.OctopusArena, 1, first: 20, press: 5, hold: 1);
+            HostGame.Start(SwordyLevels.OctopusArena);
+            Placeholders.Set(Play.Settings, "_devConsole", true);
+            Play.JoinPads(1, first: 20, press: 5, hold: 1);
             var view = Object.FindObjectOfType<DeathmatchLevelViewRefMB>();
-            Play.Field<GameSettingsViewModel>(GameManager.Instance, "_settingsVm").ResetLevel();
-            HostGame.Run(1);
+            Run("0:key:BackQuote", "10:click:ResetLevel");
             Assert.True(view == null);
-            Assert.Equal("OctopusArena", Application.loadedLevelName);
+            Assert.Equal(SwordyLevels.OctopusArena, Current);
+            Assert.Equal(0, Play.Players.Count);
+            Run("0:press:1:Action1");
+            Assert.True(Play.Player(0).Character.Statistics.Alive);
+            Assert.Empty(Exceptions);
         }
 
         [Fact]

@@ -333,7 +333,8 @@ class GameManager : MonoBehaviour
         settingsVm.WhenSlowmoEnabled.Subscribe(time.SetSlowmoEnabled);
         settingsVm.WhenSlowmoValueSet.Subscribe(time.SetSlowmoSpeed);
         settingsVm.WhenTutorialBubbleEnabled.Subscribe(_characterTutorialManager.SetActive);
-        settingsVm.WhenResetLevelRequest.Subscribe(x => Application.LoadLevel(Application.loadedLevel));
+        settingsVm.WhenResetLevelRequest.Subscribe(HandleResetRequest);
+        settingsVm.WhenLoadLevelRequest.Subscribe(x => ResetToLevel(x));
         settingsVm.WhenElementalWeaponsEnabled.Subscribe(weaponFactory.SetElementalWeaponsEnabled);
         // Created after all subscriptions so stored settings pushed into the view model reach the
         // handlers above.
