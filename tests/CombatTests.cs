@@ -258,5 +258,24 @@ namespace Tests
             Assert.Equal(health, b.Character.Statistics.Health);
             Assert.Empty(Exceptions);
         }
+
+        [Fact]
+        public void WeaponStruckOnWoodPlaysTheWoodsParticleWhereItHit()
+        {
+            var player = Play.Join();
+            var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero);
+            player.Character.GiveItem(sword);
+            Play.Run(20);
+            var wood = new GameObject("Beam").AddComponent<BoxCollider>();
+            wood.gameObject.layer = LayerMask.NameToLayer("Environment");
+            wood.material = new PhysicMaterial { name = "Wood" };
+            wood.transform.position = new Vector3(2f, 1f, 3f);
+            sword.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(wood, Vector3.forward * 20f));
+            Play.Run(2);
+            var particle = ResourceDumpMB.Instance.MaterialTools.WoodParticles;
+            Assert.True(particle.isPlaying);
+            Assert.Equal(wood.transform.position, particle.transform.position);
+            Assert.Empty(Exceptions);
+        }
     }
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The look of one material state on an object. Each state makes its own instance, which rides on
-/// the object's visual until the state ends; the base look adds nothing, and subclasses such as
-/// FireMaterialVisualController override the handlers they show.
+/// the object's visual until the state ends; the base look plays the struck material's particle,
+/// and subclasses such as FireMaterialVisualController override the handlers they show.
 /// </summary>
 public class MaterialVisualController : MonoBehaviour, IMaterialVisualController
 {
@@ -36,10 +36,12 @@ public class MaterialVisualController : MonoBehaviour, IMaterialVisualController
 
     public virtual void HandleImpact(IDamageInfo info, Rigidbody rb, Vector3 previousVelocity, ParticleSystem otherParticle)
     {
+        PlayParticle(otherParticle, info.Contact.point);
     }
 
     public virtual void HandleSlide(IDamageInfo info, Rigidbody rb, Vector3 previousVelocity, ParticleSystem otherParticle)
     {
+        PlayParticle(otherParticle, info.Contact.point);
     }
 
     public virtual void HandleSlideEnd(IDamageInfo info, Rigidbody rb, Vector3 previousVelocity)
@@ -48,6 +50,7 @@ public class MaterialVisualController : MonoBehaviour, IMaterialVisualController
 
     public virtual void HandleCleave(CleaveController cleave, ParticleSystem otherParticle)
     {
+        PlayParticle(otherParticle, cleave.LatestPosition);
     }
 
     public virtual void HandleCleaveEnd(CleaveController cleave, ParticleSystem otherParticle)
@@ -56,5 +59,18 @@ public class MaterialVisualController : MonoBehaviour, IMaterialVisualController
 
     public virtual void DebugEnabled(bool effectsDebug)
     {
+    }
+
+    /// <summary>
+    /// The struck material's particle plays where it was struck; materials without one give null
+    /// (MaterialToolsMB.GetParticleSystem).
+    /// </summary>
+    protected void PlayParticle(ParticleSystem particle, Vector3 position)
+    {
+        if (particle != null)
+        {
+            particle.transform.position = position;
+            particle.Play();
+        }
     }
 }
