@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Assets.Tests.Integration.MatchResults.Deathmatch;
 using Assets.Tests.Integration.Weapon;
@@ -36,7 +37,7 @@ namespace Host
             { "CharacterMoveTo_Loser", () => Test<CharacterMoveTo_Loser>().MainPlayersCount = 2 },
             { "WinnerCharacterMoveTo", () => Test<WinnerCharacterMoveTo>().WinnerKillCount = new[] { 3, 1 } },
             { "ViewObjectExists", () => Test<ViewObjectExists>() },
-            { "FeatherArrangementManualTest", () => Test<FeatherArrangementManualTest>() },
+            { "FeatherArrangementManualTest", FeatherArrangement },
             { "LoadBase", () => Test<LoadBase>() },
             { "TimedLogoScene", TimedLogoScene },
             { "IntroCameraSelector", () => Test<IntroCameraSelector>() },
@@ -94,6 +95,32 @@ namespace Host
         {
             var go = new GameObject(typeof(T).Name);
             return (T)Placeholders.Add(go, typeof(T));
+        }
+
+        /// <summary>
+        /// The manual feather test with three lives of 5, 0 and 6 kills. The host prints each
+        /// feather as it is arranged: its ring (radius) and its angle.
+        /// </summary>
+        static void FeatherArrangement()
+        {
+            Test<FeatherArrangementManualTest>().KillCountPerLife = new[] { 5, 0, 6 };
+            var shown = new HashSet<Transform>();
+            Locator.UnityEvents.WhenUpdate.Subscribe(x =>
+            {
+                var container = GameObject.Find("FeatherContainer");
+                if (container == null)
+                {
+                    return;
+                }
+                foreach (Transform feather in container.transform)
+                {
+                    if (shown.Add(feather))
+                    {
+                        var radius = feather.GetComponent<Assets.Components.Objects.Feather.FeatherViewRefMB>().Visual.localPosition.y;
+                        Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "host: {0} arranged in the ring of radius {1:0.0} at {2:0.#} degrees", feather.name, radius, feather.localEulerAngles.z));
+                    }
+                }
+            });
         }
 
         /// <summary>

@@ -68,14 +68,6 @@ namespace Tests
         }
 
         [Fact]
-        public void FeatherArrangementManualTestMakesItsMockCharacter()
-        {
-            Play.StartScene("FeatherArrangementManualTest", 30);
-            Assert.NotNull(GameObject.Find("MockCharacter"));
-            Assert.Empty(Exceptions);
-        }
-
-        [Fact]
         public void DebugKeysApplyForceKillAllAndReset()
         {
             var player = Play.Join();
@@ -94,6 +86,20 @@ namespace Tests
             Play.Key(KeyCode.F4);
             HostGame.Run(60);
             Assert.Null(GameManager.Instance.MyPlayerManager.GetPlayer(0));
+            Assert.Empty(Exceptions);
+        }
+
+        /// <summary>
+        /// The host's scene gives the three lives 5, 0 and 6 kills: eight feathers fill the first
+        /// ring and three go to the second.
+        /// </summary>
+        [Fact]
+        public void FeatherArrangementManualTestArrangesOneFeatherPerKill()
+        {
+            Play.StartScene("FeatherArrangementManualTest", 400);
+            var feathers = GameObject.Find("FeatherContainer").GetComponentsInChildren<Assets.Components.Objects.Feather.FeatherViewRefMB>();
+            Assert.Equal(11, feathers.Length);
+            Assert.Equal(3, feathers.Count(f => f.Visual.localPosition.y > 0.5f));
             Assert.Empty(Exceptions);
         }
 

@@ -1,5 +1,7 @@
 using Assets.Components.Objects.Feather;
 using System;
+using System.Collections.Generic;
+using NSubstitute;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityTest;
@@ -32,8 +34,29 @@ public class FeatherArrangementManualTest : MonoBehaviour
 	    DoFeatherArrangement();
 	}
 
+    /// <summary>
+    /// Arranges the kill feathers of one player on the mock character: KillCountPerLife kills in
+    /// each life, or, when that is empty, Lives lives of about RandomAverageKills kills each, every
+    /// victim a mock character of a random colour.
+    /// </summary>
     public void DoFeatherArrangement()
     {
+        var killsPerLife = new List<List<ICharacterDamageAssociation>>();
+        int lives = KillCountPerLife.Length > 0 ? KillCountPerLife.Length : Lives;
+        for (int life = 0; life < lives; life++)
+        {
+            int killCount = KillCountPerLife.Length > 0 ? KillCountPerLife[life] : UnityEngine.Random.Range(0, RandomAverageKills * 2 + 1);
+            killsPerLife.Add(new List<ICharacterDamageAssociation>());
+            for (int kill = 0; kill < killCount; kill++)
+            {
+                killsPerLife[life].Add(new CharacterDamageAssociation(new FeatherArrangementManualTest_MockCharacter(_visualOptionManager.GetRandomAvailableOption()), new FeatherArrangementManualTest_DamageInfo()));
+            }
+        }
+
+        var player = Substitute.For<IPlayerController>();
+        player.Character.Returns(new FeatherArrangementManualTest_MockCharacter(_visualOptionManager.GetRandomAvailableOption()));
+        player.Statistics.KillsPerLife.Returns(killsPerLife);
+        _featherArrangement.DoKillCountFeathers(new IPlayerController[0], new[] { player }, () => { });
     }
 }
 
