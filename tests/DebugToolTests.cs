@@ -109,5 +109,19 @@ namespace Tests
             WeaponFactory.CopyWeaponListReference(out list);
             return list;
         }
+
+        [Fact]
+        public void KillAllKeyKillsEveryLivingPlayerOnce()
+        {
+            HostGame.Start(SwordyLevels.OctopusArena);
+            Play.Settings.DebugKeyboardCommands = true;
+            Play.JoinPads(3, first: 20, press: 5, hold: 1);
+            Play.Key(KeyCode.F5);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal(Play.Settings.StartingLives - 1, Play.Player(i).Statistics.Lives);
+            }
+            Assert.Empty(Exceptions);
+        }
     }
 }

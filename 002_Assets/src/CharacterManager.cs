@@ -153,10 +153,11 @@ public class CharacterManager : ICharacterManager, ICharacterManagerEvents
 
     public void KillAllPlayerCharacters()
     {
-        for (int i = 0; i < PlayerCharacters.Count; i++)
+        // Each death swaps the character for its unspawned replacement, so a copy of the living is walked.
+        foreach (ICharacterController character in PlayerCharacters.Where(c => c.Statistics.Alive).ToList())
         {
             // Null damage means the death has no origin, so HandleCharacterDeath credits no kill.
-            PlayerCharacters[i].Statistics.Die(null);
+            character.Statistics.Die(null);
         }
     }
 
