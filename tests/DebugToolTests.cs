@@ -79,8 +79,6 @@ namespace Tests
             Play.Key(KeyCode.F5);
             Assert.False(character.Statistics.Alive);
 
-            // The reset waits for the respawn: removing a character whose view has not spawned yet
-            // fails in CharacterViewStandard.DestroyImmediately, whatever asks for it.
             HostGame.Run(300);
             Assert.True(player.Character.Statistics.Alive);
             Play.Key(KeyCode.F4);

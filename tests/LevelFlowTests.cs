@@ -282,5 +282,20 @@ namespace Tests
             }
             Assert.Empty(Exceptions);
         }
+
+        [Fact]
+        public void RestartWhileCharactersWaitToRespawnReloadsTheLevelAndPlayersRejoin()
+        {
+            HostGame.Start(SwordyLevels.BlackPeakArena);
+            Play.Settings.DebugKeyboardCommands = true;
+            // F5 kills both; their new characters have not spawned when Restart is clicked 1 s later.
+            Play.JoinPads(2, 700, first: 20, press: 5, hold: 1, events: new[] { "300:key:F5", "330:press:1:Start", "360:click:Restart" });
+            Assert.Equal(0, Play.Players.Count);
+            Run("10:press:1:Action1", "20:press:2:Action1");
+            Assert.Equal(SwordyLevels.BlackPeakArena, Current);
+            Assert.True(Play.Player(0).Character.Statistics.Alive && Play.Player(1).Character.Statistics.Alive);
+            Assert.Empty(Exceptions);
+        }
+
     }
 }

@@ -289,7 +289,7 @@ internal class CharacterViewStandard : IItemManagerView, ICharacterViewControlle
 
     public void DestroyImmediately()
     {
-        if (Locator.GlobalSettings.BodyLocationDamage)
+        if (Locator.GlobalSettings.BodyLocationDamage && _characterBodyLocation != null)
         {
             _characterBodyLocation.DestroyImmediately();
         }
