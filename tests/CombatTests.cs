@@ -277,5 +277,24 @@ namespace Tests
             Assert.Equal(wood.transform.position, particle.transform.position);
             Assert.Empty(Exceptions);
         }
+
+        [Fact]
+        public void AWeaponMadeAfterARestartFollowsElementalWeaponsOffAndTheDebugMarkers()
+        {
+            HostGame.Start(SwordyLevels.OctopusArena);
+            Placeholders.Set(Play.Settings, "_devConsole", true);
+            Placeholders.Set(Play.Settings, "_weaponDebugDamage", true);
+            Placeholders.Set(Play.Settings, "_weaponDebugSlide", true);
+            Play.JoinPads(1, events: new[] { "300:setting:ElementalWeaponsEnabled:false", "310:press:1:Start", "330:click:Restart" });
+            Play.Run(300, "10:press:1:Action1");
+            // The fist of the character made after the restart, heated and fuelled as a kill streak would.
+            var fist = Play.Player(0).Character.ItemRight;
+            Assert.Equal(2, fist.MyTransform.GetComponentsInChildren<Transform>().Count(t => t.name.StartsWith(ResourceDumpMB.Instance.DebugVisualPrefab.name)));
+            fist.MaterialState.AddFuel(Locator.Settings.FuelPerKillMin);
+            fist.MaterialState.SetTemp(Locator.Settings.TempMax);
+            Play.Run(2);
+            Assert.False(fist.MaterialState.OnFire);
+            Assert.Empty(Exceptions);
+        }
     }
 }

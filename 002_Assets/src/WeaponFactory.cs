@@ -88,6 +88,7 @@ public class WeaponFactory : IWeaponFactory
 	private readonly IWeaponResourceRef _weaponResourceRef;
 	private bool _curDebugEnabledDamage;
 	private bool _curDebugEnabledSlide;
+	private bool _curElementalWeaponsEnabled = true;
 	private Task _editorCheckDebugSetTask;
 
 	public WeaponFactory(IWeaponResourceRef weaponResourceRef, IMaterialVisualsManager materialsRef, IWeaponAudio audio)
@@ -181,6 +182,8 @@ public class WeaponFactory : IWeaponFactory
 
 	public void SetElementalWeaponsEnabled(bool value)
 	{
+		_curElementalWeaponsEnabled = value;
+
 		for (int i = 0; i < ExistingWeapons.Count; i++)
 		{
 			ExistingWeapons[i].MaterialState.SetEnabled(value);
@@ -318,6 +321,11 @@ public class WeaponFactory : IWeaponFactory
 					ref stateManager);
 				break;
 		}
+
+		// A new weapon follows the settings made before it.
+		weapon.MaterialState.SetEnabled(_curElementalWeaponsEnabled);
+		weapon.DebugEnabledDamage(_curDebugEnabledDamage);
+		weapon.DebugEnabledSlide(_curDebugEnabledSlide);
 
 		ExistingWeapons.Add(weapon);
 		_everyWeapon.Add(weapon);
