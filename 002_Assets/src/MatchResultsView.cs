@@ -100,9 +100,14 @@ internal class MatchResultsView : IMatchResultsView
     public void CreateHighestKillCountAward(IPlayerController value)
     {
         GameObject skull = GameObject.Instantiate(ResourceDumpMB.Instance.SkullPrefab);
-
-        // Needs the player to have a character, which the placement step above provides.
-        value.Character.ReceiveAward(skull);
+        if (value.Character == null)
+        {
+            Debug.LogError("MatchResultsView.CreateHighestKillCountAward value.Character null. Player color = " + value.VisualOption.Name);
+        }
+        else
+        {
+            value.Character.ReceiveAward(skull);
+        }
     }
 
     public void CreateHighestCoinCountAward(IPlayerController value)
