@@ -297,5 +297,15 @@ namespace Tests
             Assert.Empty(Exceptions);
         }
 
+        [Fact]
+        public void OpeningALevelSceneDirectlyBeforeAnyGameLogsNoException()
+        {
+            // As in a fresh process: Base has made no audio yet when the level scene starts.
+            new Locator().SetAudio(null);
+            HostGame.Start(null, "GuardiansArena");
+            HostGame.Run(60);
+            Assert.Equal(SwordyLevels.ForrestCamp, Current);
+            Assert.Empty(Exceptions);
+        }
     }
 }

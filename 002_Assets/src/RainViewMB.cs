@@ -12,8 +12,12 @@ public class RainViewMB : MonoBehaviour, IRainChangeReceiver
 
 	void Start()
 	{
-		Locator.Audio.UpdateParameter("Weather/Rain", "RainIntensity", 0);
-		Locator.Audio.PlaySound("Weather/Rain");
+		// A level scene opened directly starts before Base has made the audio, and goes when Base loads.
+		if (Locator.Audio != null)
+		{
+			Locator.Audio.UpdateParameter("Weather/Rain", "RainIntensity", 0);
+			Locator.Audio.PlaySound("Weather/Rain");
+		}
 	}
 
 	public void SetValue(float value)
