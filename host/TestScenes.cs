@@ -357,7 +357,8 @@ namespace Host
 
         /// <summary>
         /// Plays the physics of a weapon test: each weapon that appears while the test object lives
-        /// lands on the fixed step after it appears.
+        /// lands on the fixed step after it appears; fists (a joining player's, which the test's
+        /// factory never makes) fall nowhere.
         /// </summary>
         static void Fall(GameObject test, Action<UsableItemViewRefMB> land)
         {
@@ -372,7 +373,7 @@ namespace Host
                 }
                 foreach (var weapon in UnityEngine.Object.FindObjectsOfType<UsableItemViewRefMB>())
                 {
-                    if (before.Add(weapon))
+                    if (weapon.ItemType != ItemType.Fist && before.Add(weapon))
                     {
                         land(weapon);
                         return;

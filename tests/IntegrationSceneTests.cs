@@ -10,22 +10,29 @@ namespace Tests
     public class IntegrationSceneTests : GameTest
     {
         [Theory]
-        [InlineData("TestCreateEveryWeapon", 300)]
-        [InlineData("TestPickupEveryWeapon", 600)]
-        [InlineData("CallsViewShow", 420)]
-        [InlineData("ViewObjectExists", 30)]
-        [InlineData("CallsCameraFadeIn", 420)]
-        [InlineData("CallsCameraFadeOut", 420)]
-        [InlineData("CallsComplete", 420)]
-        [InlineData("CharacterMoveTo_Winner", 420)]
-        [InlineData("CharacterMoveTo_Loser", 420)]
-        [InlineData("WinnerCharacterMoveTo", 420)]
-        public void ReportsPass(string scene, int frames)
+        [InlineData("TestCreateEveryWeapon", 300, true)]
+        [InlineData("TestPickupEveryWeapon", 600, true)]
+        [InlineData("CallsViewShow", 420, false)]
+        [InlineData("ViewObjectExists", 30, false)]
+        [InlineData("CallsCameraFadeIn", 420, false)]
+        [InlineData("CallsCameraFadeOut", 420, false)]
+        [InlineData("CallsComplete", 420, false)]
+        [InlineData("CharacterMoveTo_Winner", 420, false)]
+        [InlineData("CharacterMoveTo_Loser", 420, false)]
+        [InlineData("WinnerCharacterMoveTo", 420, false)]
+        public void ReportsPass(string scene, int frames, bool thenJoin)
         {
             IntegrationTest.Results.Clear();
             Play.StartScene(scene, frames);
             var result = IntegrationTest.Results.Single(r => r.Key.name == scene);
             Assert.Equal(UnityTest.TestResultState.Success, result.Value);
+            if (thenJoin)
+            {
+                // A player joining afterwards (with fists) leaves the finished weapon test be.
+                Play.JoinPads(1, 300, first: 10);
+                Assert.NotNull(Play.Player(0).Character.MyGameObject);
+                Assert.Empty(Exceptions);
+            }
         }
     }
 }
