@@ -6,7 +6,7 @@ namespace Host
     /// <summary>
     /// A character prefab as blank placeholders, with the parts the character code reads wired as the
     /// editor's prefab wires them: the body on the Character layer with its rigidbody, damage and
-    /// cleave receivers and movement view; the ground trigger pointing back at the view; the
+    /// cleave receivers, collider manager and movement view; the ground trigger pointing back at the view; the
     /// interaction volume (CharacterIO) on the CharacterInteraction layer, which coins, items and
     /// hazards touch; the ten body-part bones; the hand targets.
     /// </summary>
@@ -31,6 +31,8 @@ namespace Host
                 Placeholders.Add<EquipmentConnectionRef>(go);
 
                 var view = go.AddComponent<CharacterViewRef>();
+                // The body's collisions (the floor's, PhysicsScene.Land) reach its collider manager.
+                Placeholders.Set(view, "_colliderManager", Placeholders.Add<ColliderManager>(go));
                 // The body's capsule sits on the root, where the triggers find the character by it.
                 Placeholders.Set(view, "_capsuleCollider", go.AddComponent<CapsuleCollider>());
                 view.GroundTriggerRef = Placeholders.Child(go.transform, "GroundTrigger").AddComponent<CharacterGroundTrigger>();

@@ -5,7 +5,8 @@ namespace Host
     /// <summary>
     /// The level-specific scene objects the level classes find in their scenes, as blank placeholders:
     /// the overworld map's flags and mode changer, the sportsball goals, ball and team triggers, the
-    /// keep's flag, bases and torches, and the video scenes' way back.
+    /// keep's flag, bases and torches, the test level's lever and hazards, and the video scenes'
+    /// way back.
     /// </summary>
     public static class LevelParts
     {
@@ -27,6 +28,64 @@ namespace Host
             {
                 Keep(root, (CaptureTheFlagLevelViewRefMB)view);
             }
+            if (view is TestLevelViewRefMB)
+            {
+                Test(root, view);
+            }
+        }
+
+        /// <summary>
+        /// The test level: its lever (an item that sets itself up), and one of each hazard and
+        /// prop no level's code names: a fire place, a breakable, the padlock gate (two hinged
+        /// doors held shut by the padlock's springs; doors and padlock take hits) and a house whose
+        /// roof hides while a character is under it.
+        /// </summary>
+        static void Test(GameObject root, BaseLevelViewRefMB view)
+        {
+            var lever = Placeholders.Child(root.transform, "Lever");
+            Prefabs.Item(lever, ItemType.Lever, typeof(InputProducerViewRefMB));
+            Placeholders.Set(view, "_leverViewRef", lever.GetComponent<UsableItemViewRefMB>());
+
+            Trigger(root, "FirePlace", new Vector3(-20f, 0f, 0f)).gameObject.AddComponent<FirePlace>();
+            var breakable = Breakable(root.transform, "Breakable");
+            breakable.transform.position = new Vector3(20f, 0f, 0f);
+            breakable.AddComponent<BreakableController>();
+
+            var gate = Placeholders.Child(root.transform, "PadlockGate");
+            gate.transform.position = new Vector3(20f, 0f, 10f);
+            gate.SetActive(false);
+            var left = Breakable(gate.transform, "DoorLeft");
+            var right = Breakable(gate.transform, "DoorRight");
+            var padlock = Breakable(gate.transform, "Padlock");
+            padlock.AddComponent<SpringJoint>().connectedBody = left.GetComponent<Rigidbody>();
+            padlock.AddComponent<SpringJoint>().connectedBody = right.GetComponent<Rigidbody>();
+            var gateView = gate.AddComponent<PadlockGateViewMB>();
+            Placeholders.Set(gateView, "_doorHingeLeft", left.AddComponent<HingeJoint>());
+            Placeholders.Set(gateView, "_doorHingeRight", right.AddComponent<HingeJoint>());
+            Placeholders.Set(gateView, "_rigidbodyDoorLeft", left.GetComponent<Rigidbody>());
+            Placeholders.Set(gateView, "_rigidbodyDoorRight", right.GetComponent<Rigidbody>());
+            Placeholders.Set(gateView, "_damageReceiverDoorLeft", left.GetComponent<DamageReceiver>());
+            Placeholders.Set(gateView, "_damageReceiverDoorRight", right.GetComponent<DamageReceiver>());
+            Placeholders.Set(gateView, "_damageReceiverPadlock", padlock.GetComponent<DamageReceiver>());
+            gate.SetActive(true);
+
+            var house = Placeholders.Child(root.transform, "House");
+            house.SetActive(false);
+            var roof = Trigger(house, "Roof", new Vector3(0f, 0f, 20f));
+            var hide = house.AddComponent<HideRoofCharacterTrigger>();
+            Placeholders.Set(hide, "_trigger", roof);
+            Placeholders.Set(hide, "_roof", Placeholders.Child(roof.transform, "RoofTiles", typeof(MeshRenderer)));
+            house.SetActive(true);
+        }
+
+        /// <summary>
+        /// A body on the Breakable layer that takes hits.
+        /// </summary>
+        static GameObject Breakable(Transform parent, string name)
+        {
+            var go = Placeholders.Child(parent, name, typeof(Rigidbody), typeof(BoxCollider), typeof(DamageReceiver));
+            go.layer = GameConfig.BreakableLayer;
+            return go;
         }
 
         /// <summary>
@@ -133,9 +192,13 @@ namespace Host
             view.TeamTriggerRightRef = Trigger(root, "TeamTriggerRight", new Vector3(8f, 0f, 0f));
         }
 
+        /// <summary>
+        /// A goal: its trigger volume lies in the goal, past the goal line.
+        /// </summary>
         static SportsballGoalControllerMB Goal(GameObject root, string name, Vector3 position)
         {
             var go = Trigger(root, name, position).gameObject;
+            go.GetComponent<BoxCollider>().center = new Vector3(Mathf.Sign(position.x) * 2f, 0f, 0f);
             return go.AddComponent<SportsballGoalControllerMB>();
         }
 

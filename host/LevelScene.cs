@@ -5,11 +5,14 @@ namespace Host
 {
     /// <summary>
     /// A level scene as blank placeholders: its level view with the zone, eight spawn platforms in a
-    /// ring, and the places the level reads.
+    /// ring, the places the level reads, the floor and a death zone below it.
     /// </summary>
     public static class LevelScene
     {
         public const int SpawnPlatformCount = 8;
+
+        /// <summary>The level's ground, which characters stand on (PhysicsScene.Land).</summary>
+        public const string Floor = "Floor";
 
         public static void Build(string name, Type viewType, Type zoneType)
         {
@@ -26,6 +29,12 @@ namespace Host
                     standardZone.SpawnPlatforms.SpawnPlatforms[i] = platform.GetComponent<SpawnPlatformView>();
                 }
             }
+
+            Placeholders.Child(root.transform, Floor, typeof(BoxCollider));
+            var deathZone = Placeholders.Child(root.transform, "DeathZone");
+            deathZone.transform.position = Vector3.down * 20f;
+            Placeholders.Child(deathZone.transform, "DeathTrigger", typeof(BoxCollider), typeof(TriggerController)).GetComponent<BoxCollider>().isTrigger = true;
+            deathZone.AddComponent<DeathZoneController>();
 
             var view = (BaseLevelViewRefMB)root.AddComponent(viewType);
             view.StandardLevelZoneRef = zone;

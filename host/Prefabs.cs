@@ -52,18 +52,20 @@ namespace Host
             });
         }
 
+        static GameObject Item(string name, ItemType type, Type viewType)
+        {
+            return Engine.Prefab(name, go => Item(go, type, viewType));
+        }
+
         /// <summary>
         /// A usable item: its view with the rigidbody, colliders and connection points it reads.
         /// </summary>
-        static GameObject Item(string name, ItemType type, Type viewType)
+        public static void Item(GameObject go, ItemType type, Type viewType)
         {
-            return Engine.Prefab(name, go =>
-            {
-                go.AddComponent<Rigidbody>();
-                var view = (UsableItemViewRefMB)Placeholders.Add(go, viewType);
-                Placeholders.Set(view, "_itemType", type);
-                CombatPrefabs.Weapon(go, type);
-            });
+            go.AddComponent<Rigidbody>();
+            var view = (UsableItemViewRefMB)Placeholders.Add(go, viewType);
+            Placeholders.Set(view, "_itemType", type);
+            CombatPrefabs.Weapon(go, type);
         }
 
         /// <summary>
