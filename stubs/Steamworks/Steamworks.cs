@@ -1,5 +1,5 @@
 // Stands in for Steamworks.NET (Steam platform service) and its SteamManager script: no Steam client;
-// the stats and achievements set are kept here for a test to read.
+// the stats and achievements set are kept here for a test to read, and logged.
 using System.Collections.Generic;
 
 namespace Steamworks
@@ -16,19 +16,20 @@ namespace Steamworks
 
         public static bool SetStat(string name, int data)
         {
-            Stats[name] = data;
-            return true;
+            return SetStat(name, (float)data);
         }
 
         public static bool SetStat(string name, float data)
         {
             Stats[name] = data;
+            UnityEngine.Debug.Log("Steam: stat " + name + " = " + data);
             return true;
         }
 
         public static bool SetAchievement(string name)
         {
             Achievements.Add(name);
+            UnityEngine.Debug.Log("Steam: achievement " + name);
             return true;
         }
 
