@@ -13,6 +13,11 @@ namespace Host
     /// </summary>
     public static class BotWatch
     {
+        /// <summary>
+        /// The drones the horde has sent, in order: drone1, drone2, ... in the script's events.
+        /// </summary>
+        public static readonly List<EnemyAgent> Drones = new List<EnemyAgent>();
+
         static HordeManager _horde;
         static int _drones;
         static int _bots;
@@ -24,6 +29,7 @@ namespace Host
             {
                 _horde = HordeManager.instance;
                 _drones = 0;
+                Drones.Clear();
                 _bots = 0;
                 _choices.Clear();
                 if (_horde != null)
@@ -33,6 +39,7 @@ namespace Host
             }
             if (_horde != null && _horde.ActiveAgentList.Count != _drones)
             {
+                Drones.AddRange(_horde.ActiveAgentList.Except(Drones));
                 _drones = _horde.ActiveAgentList.Count;
                 Console.WriteLine("host: horde has " + _drones + " drones");
             }
@@ -73,7 +80,7 @@ namespace Host
                     return "bot " + player.Id;
                 }
             }
-            return "drone";
+            return "drone" + (Drones.IndexOf(agent) + 1);
         }
     }
 }

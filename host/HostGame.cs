@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using InControl;
-using UniRx;
 using UnityEngine;
 
 namespace Host
@@ -39,8 +39,6 @@ namespace Host
         /// </summary>
         public static readonly List<InputDevice> Pads = new List<InputDevice>();
 
-        static AbstractPlayerManager _watchedPlayers;
-
         /// <summary>
         /// Starts the game afresh: a clean engine, every scene registered, "Base" loaded, and the
         /// level to start on handed to GameManager before its Start runs. Null keeps the game's
@@ -52,8 +50,6 @@ namespace Host
             Engine.Reset();
             InputManager.Reset();
             Pads.Clear();
-
-            _watchedPlayers = null;
 
             Register("Base", BaseScene.Build);
             foreach (var scene in LevelScenes)
@@ -83,12 +79,23 @@ namespace Host
             return pad;
         }
 
+        /// <summary>
+        /// The player who plays with pad N (numbered 1, 2, ... as attached), or null.
+        /// </summary>
+        public static IPlayerController Player(string pad)
+        {
+            int n;
+            var device = int.TryParse(pad, out n) && n >= 1 && n <= Pads.Count ? Pads[n - 1] : null;
+            var players = GameManager.Instance == null || device == null ? null : GameManager.Instance.MyPlayerManager;
+            return players == null ? null : players.GetPlayerList().FirstOrDefault(p => ((InputDeviceControllerBase)p.Input.Device).MyInputDevice == device);
+        }
+
         public static void Run(int frames)
         {
             for (int i = 0; i < frames; i++)
             {
                 Engine.Step();
-                WatchPlayers();
+                PlayWatch.Watch();
                 BotWatch.Watch();
                 MenuScene.Watch();
                 ItemScene.Watch();
@@ -101,25 +108,6 @@ namespace Host
             {
                 build();
                 Console.WriteLine("host: scene " + name + " loaded");
-            });
-        }
-
-        /// <summary>
-        /// Prints the joins and the spawns once the game has made its player manager.
-        /// </summary>
-        static void WatchPlayers()
-        {
-            var gameManager = GameManager.Instance;
-            var players = gameManager == null ? null : gameManager.MyPlayerManager;
-            if (players == null || players == _watchedPlayers)
-            {
-                return;
-            }
-            _watchedPlayers = players;
-            players.WhenNewPlayer.Subscribe(player =>
-            {
-                Console.WriteLine("host: player " + player.Id + " joined (" + (player.IsHuman ? "human" : "bot") + ")");
-                player.WhenCharacterSpawn.Subscribe(p => Console.WriteLine("host: player " + p.Id + " character spawned at " + p.Character.MyTransform.position));
             });
         }
     }

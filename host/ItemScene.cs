@@ -34,7 +34,12 @@ namespace Host
                 return;
             }
 
-            var player = GameManager.Instance.MyPlayerManager.GetPlayer(int.Parse(parts[2]) - 1);
+            var player = HostGame.Player(parts[2]);
+            if (player == null || player.Character == null || player.Character.MyGameObject == null)
+            {
+                Console.WriteLine("host: pad " + parts[2] + " has no character");
+                return;
+            }
             var character = player.Character;
             WatchCharacter(player.Id, character);
             var io = character.MyGameObject.GetComponentInChildren<CharacterIO>().GetComponent<Collider>();

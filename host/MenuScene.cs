@@ -205,6 +205,11 @@ namespace Host
             }
             var model = view.SettingsBinding.DataInstance;
             var property = model.GetType().GetProperty(name);
+            if (property == null)
+            {
+                Console.WriteLine("host: no setting " + name);
+                return;
+            }
             property.SetValue(model, Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
         }
 

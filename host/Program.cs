@@ -32,9 +32,12 @@ namespace Host
     /// --expo switches on the GameManager's ExpoMode (the show-floor cycle).
     /// --scene NAME loads a developer's scene (host/TestScenes.cs) beside the game once its level has started.
     /// --pickup SCHEME sets the pickup scheme (PickupScheme: TouchPickup, GrabbyHandsV2LeftGrabOffhand, GrabbyHandsV3Hold,
-    /// GrabbyHandsV4FaceButton); --auto-throw switches on GrabActionAutoThrow (V3: grabbing while swinging throws).
+    /// GrabbyHandsV4FaceButton); --auto-throw switches on GrabActionAutoThrow (V3: grabbing while swinging throws);
+    /// --armour switches on Armour (armour handed out at each spawn).
     /// The item events (host/ItemScene.cs): 300:item:1:Sword lays an item before pad 1's character, touching it;
-    /// 500:pull:25 turns the last lever placed to 25 degrees.
+    /// 500:pull:25 turns the last lever placed to 25 degrees. The physics events (host/PhysicsScene.cs):
+    /// 300:hit:1:2:Head:12[:Point], 300:fall:2, 300:coin:1, 300:enter:1:NAME.
+    /// Events name players by their pad; a pad, control or setting that is not there is printed and skipped.
     /// </summary>
     public static class Program
     {
@@ -55,6 +58,7 @@ namespace Host
             bool expo = false;
             PickupScheme? pickup = null;
             bool autoThrow = false;
+            bool armour = false;
             var script = new Script();
             for (int i = 0; i < args.Length; i++)
             {
@@ -102,12 +106,20 @@ namespace Host
                     case "--auto-throw":
                         autoThrow = true;
                         break;
+                    case "--armour":
+                        armour = true;
+                        break;
                     default:
                         script.Add(args[i]);
                         break;
                 }
             }
 
+            if (open != null && !HostGame.LevelScenes.ContainsKey(open))
+            {
+                Console.WriteLine("host: no level scene " + open + " to open; scenes: " + string.Join(", ", HostGame.LevelScenes.Keys));
+                open = null;
+            }
             HostGame.Start(level, open ?? "Base");
             if (open != null) HostGame.Run(1);
             Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_expoMode", expo);
@@ -120,6 +132,7 @@ namespace Host
             Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_weaponDebugSlide", weaponDebug);
             if (pickup.HasValue) Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_pickupScheme", pickup.Value);
             Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_grabActionAutoThrow", autoThrow);
+            Placeholders.Set(GameManager.Instance.GetComponent<GlobalGameSettingsMB>(), "_armour", armour);
             if (scene != null) TestScenes.Start(scene);
             script.Run(frames);
             Console.WriteLine("host: ran " + frames + " frames, " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s of game time");
@@ -144,7 +157,7 @@ namespace Host
                     At(frame, () => HostGame.AttachPad());
                     break;
                 case "detach":
-                    At(frame, () => InputManager.DetachDevice(Pad(parts[2])));
+                    At(frame, () => Pad(parts[2], InputManager.DetachDevice));
                     break;
                 case "click":
                     At(frame, () => MenuScene.Click(parts[2], parts.Length > 3 ? float.Parse(parts[3], CultureInfo.InvariantCulture) : 0f));
@@ -156,8 +169,14 @@ namespace Host
                 case "pull":
                     At(frame, () => ItemScene.Do(parts));
                     break;
+                case "hit":
+                case "fall":
+                case "coin":
+                case "enter":
+                    At(frame, () => PhysicsScene.Do(parts));
+                    break;
                 case "attach":
-                    At(frame, () => InputManager.AttachDevice(Pad(parts[2])));
+                    At(frame, () => Pad(parts[2], InputManager.AttachDevice));
                     break;
                 case "press":
                     Hold(frame, parts, 3, 1f, parts.Length > 4 ? int.Parse(parts[4]) : 5);
@@ -166,7 +185,12 @@ namespace Host
                     Hold(frame, parts, 3, float.Parse(parts[4], CultureInfo.InvariantCulture), parts.Length > 5 ? int.Parse(parts[5]) : 5);
                     break;
                 case "key":
-                    var key = (KeyCode)Enum.Parse(typeof(KeyCode), parts[2]);
+                    KeyCode key;
+                    if (!Enum.TryParse(parts[2], out key))
+                    {
+                        Console.WriteLine("host: no key " + parts[2] + "; " + spec + " skipped");
+                        break;
+                    }
                     int keyFrames = parts.Length > 3 ? int.Parse(parts[3]) : 5;
                     At(frame, () => Input.SetKey(key, true));
                     At(frame + keyFrames, () => Input.SetKey(key, false));
@@ -199,16 +223,39 @@ namespace Host
             _events.Add(new KeyValuePair<int, Action>(frame, action));
         }
 
+        /// <summary>
+        /// A pad holds a control; when it lets go of a stick, where its character goes and faces is printed.
+        /// </summary>
         void Hold(int frame, string[] parts, int controlIndex, float value, int frames)
         {
-            var control = (InputControlType)Enum.Parse(typeof(InputControlType), parts[controlIndex]);
-            At(frame, () => Pad(parts[2]).SetControl(control, value));
-            At(frame + frames, () => Pad(parts[2]).SetControl(control, 0f));
+            InputControlType control;
+            if (!Enum.TryParse(parts[controlIndex], out control))
+            {
+                Console.WriteLine("host: no control " + parts[controlIndex] + "; " + string.Join(":", parts) + " skipped");
+                return;
+            }
+            At(frame, () => Pad(parts[2], pad => pad.SetControl(control, value)));
+            At(frame + frames, () => Pad(parts[2], pad =>
+            {
+                pad.SetControl(control, 0f);
+                if (control.ToString().Contains("Stick"))
+                {
+                    PlayWatch.Moved(HostGame.Player(parts[2]));
+                }
+            }, false));
         }
 
-        static InputDevice Pad(string number)
+        static void Pad(string number, Action<InputDevice> action, bool say = true)
         {
-            return HostGame.Pads[int.Parse(number) - 1];
+            int n;
+            if (int.TryParse(number, out n) && n >= 1 && n <= HostGame.Pads.Count)
+            {
+                action(HostGame.Pads[n - 1]);
+            }
+            else if (say)
+            {
+                Console.WriteLine("host: no pad " + number);
+            }
         }
     }
 }
