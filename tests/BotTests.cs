@@ -87,6 +87,15 @@ namespace Tests
         }
 
         [Fact]
+        public void EventsNameThePadsPlayerNotTheBotBeforeIt()
+        {
+            StartWithBots(SwordyLevels.OctopusArena, 1);
+            Play.Run(40, "0:item:1:Sword", "0:press:1:RightBumper:10");
+            Assert.Equal(ItemType.Sword, Human().Character.ItemRight.MyItemType);
+            Assert.Equal(ItemType.Fist, Bots().Single().Character.ItemRight.MyItemType);
+        }
+
+        [Fact]
         public void MatchEndStopsTheBots()
         {
             StartWithBots(SwordyLevels.OctopusArena, 1);
@@ -94,7 +103,7 @@ namespace Tests
             Assert.NotEqual(Vector3.zero, bot.MyRigidbody.velocity);
 
             // The human loses every life, so the bot wins and the match ends.
-            Play.KillOut(Human(), 300, () => Human().Character == null);
+            Play.KillOut(1, 300, () => Human().Character == null);
             HostGame.Run(60);
             Assert.Equal(Vector3.zero, bot.MyRigidbody.velocity);
             Assert.Empty(Exceptions);
@@ -112,16 +121,8 @@ namespace Tests
             Assert.All(drones, d => Assert.Equal(Human().Character.BlackboardKey, Board(d).GetCurrentDestinationTargetID()));
             Assert.All(drones, d => Assert.NotEqual(Vector3.zero, d.GetComponent<Rigidbody>().velocity));
 
-            // Drones that fall into a death zone die; the last one beats the horde.
-            var zone = new GameObject("DeathZone");
-            var trigger = new GameObject("Trigger").AddComponent<TriggerController>();
-            trigger.transform.parent = zone.transform;
-            zone.AddComponent<DeathZoneController>();
-            foreach (var drone in drones)
-            {
-                trigger.SendMessage("OnTriggerEnter", drone.GetComponentInChildren<CharacterIO>().GetComponent<Collider>());
-            }
-            HostGame.Run(10);
+            // Drones that fall into the death zone die; the last one beats the horde.
+            Play.Run(10, "0:fall:drone1", "0:fall:drone2", "0:fall:drone3", "0:fall:drone4");
             Assert.Empty(HordeManager.instance.ActiveAgentList);
             Assert.Equal(Human().Character.MyTransform, Object.FindObjectOfType<FollowTransform>().Target);
             Assert.Empty(Exceptions);

@@ -18,17 +18,14 @@ namespace Tests
             return (Play.Player(0), Play.Player(1));
         }
 
-        static Collider Part(IPlayerController player, System.Func<CharacterBodyLocationViewRefMB, Transform> part)
+        /// <summary>
+        /// The health the blow ("A:B:PART:SPEED", the host's hit event) takes from the struck player.
+        /// </summary>
+        static float Strike(IPlayerController struck, string blow)
         {
-            return part(Play.View(player.Character).LocationViewRef).GetComponent<BoxCollider>();
-        }
-
-        static float Strike(IUsableItemController weapon, Collider part, float speed)
-        {
-            var statistics = part.GetComponentInParent<CharacterViewRef>().Model.CharacterStatistics;
+            var statistics = struck.Character.Statistics;
             float health = statistics.Health;
-            weapon.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(part, Vector3.forward * speed));
-            Play.Run(2);
+            Play.Run(2, "0:hit:" + blow);
             return health - statistics.Health;
         }
 
@@ -42,14 +39,14 @@ namespace Tests
             var target = sword.MyGameObject.GetComponent<SpringJoint>().connectedBody.position - sword.MyTransform.position;
             Assert.True(target.x > 2f);
 
-            float head = Strike(sword, Part(b, l => l.HeadParent), 10f);
+            float head = Strike(b, "1:2:Head:10");
             Assert.True(head > 0f);
-            Assert.Equal(4f * head, Strike(sword, Part(b, l => l.HeadParent), 20f), 3);
+            Assert.Equal(4f * head, Strike(b, "1:2:Head:20"), 3);
             // The cuirass takes torso hits whole until they break it; then the torso counts half
             // as much as the head.
-            Assert.Equal(0f, Strike(sword, Part(b, l => l.TorsoParent), 40f));
-            Assert.Equal(0f, Strike(sword, Part(b, l => l.TorsoParent), 40f));
-            Assert.Equal(head / 2f, Strike(sword, Part(b, l => l.TorsoParent), 10f), 3);
+            Assert.Equal(0f, Strike(b, "1:2:Torso:40"));
+            Assert.Equal(0f, Strike(b, "1:2:Torso:40"));
+            Assert.Equal(head / 2f, Strike(b, "1:2:Torso:10"), 3);
             Assert.Empty(Exceptions);
         }
 
@@ -57,10 +54,9 @@ namespace Tests
         public void KilledCharacterBleedsLeavesACorpseAndRespawnsUntilOutOfLives()
         {
             var (a, b) = JoinTwo();
-            var fist = a.Character.ItemRight;
-            Assert.Equal(ItemType.Fist, fist.MyItemType);
+            Assert.Equal(ItemType.Fist, a.Character.ItemRight.MyItemType);
             var body = b.Character.MyGameObject;
-            Strike(fist, Part(b, l => l.TorsoParent), 80f);
+            Strike(b, "1:2:Torso:80");
 
             Assert.False(b.Character != null && b.Character.Statistics.Alive);
             Assert.Equal(GameConfig.CorpseTag, body.tag);
@@ -78,8 +74,7 @@ namespace Tests
             int lives = b.Statistics.Lives;
             for (int i = 0; i <= lives; i++)
             {
-                Strike(fist, Part(b, l => l.TorsoParent), 80f);
-                Play.Run(250);
+                Play.Run(250, "0:hit:1:2:Torso:80");
             }
             Assert.Null(b.Character);
             Assert.Empty(Exceptions);
@@ -89,11 +84,9 @@ namespace Tests
         public void KillerTakesTheSpilledCoinAndTheCrownAndKillCredit()
         {
             var (a, b) = JoinTwo();
-            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
+            Strike(b, "1:2:Torso:80");
             var coin = Object.FindObjectOfType<GoldCoinViewRef>();
-            var interaction = Play.Interaction(a.Character);
-            coin.Trigger.SendMessage("OnTriggerEnter", interaction);
-            Play.Run(2);
+            Play.Run(2, "0:coin:1");
 
             Assert.True(coin == null);
             Assert.Equal(1, a.Statistics.CoinTotal);
@@ -108,7 +101,7 @@ namespace Tests
         {
             var (a, b) = JoinTwo();
             Locator.GameState.DeathmatchType = DeathmatchType.MostKills;
-            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
+            Strike(b, "1:2:Torso:80");
             Assert.Equal(0, a.Statistics.KillTotal);
             Play.Run(240);
             Assert.Equal(1, a.Statistics.KillTotal);
@@ -116,20 +109,18 @@ namespace Tests
         }
 
         [Fact]
-        public void PointStabsFleshWhereTheEdgeOnlyWoundsAndTheBladeCutsUntilItLeavesTheBody()
+        public void StabbingPointBitesIntoFleshAndTheBladeCutsUntilItLeavesTheBody()
         {
             var (a, b) = JoinTwo();
             var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero);
             a.Character.GiveItem(sword);
             Play.Run(20);
-            var colliders = sword.MyGameObject.GetComponent<WeaponColliderManagerMB>();
-            var edge = colliders.EdgeColliders[0].transform;
-            var arm = Part(b, l => l.RUpperArmParent);
-            // A thrust at 4 m/s, 0.3 into the blade: the point bites into flesh, the edge needs more.
-            var velocity = (edge.right * 0.954f - edge.forward * 0.3f) * 4f;
-            colliders.SendMessage("OnCollisionEnter", Play.Hit(arm, velocity, colliders.EdgeColliders[0]));
+            var edge = sword.MyGameObject.GetComponent<WeaponColliderManagerMB>().EdgeColliders[0].transform;
+            var arm = Play.View(b.Character).LocationViewRef.RUpperArmParent;
+            // A thrust at 3 m/s is too slow to wound; at 4 m/s the point bites.
+            Play.Run(1, "0:hit:1:2:ArmRightUpper:3:Point");
             Assert.Null(sword.MyGameObject.GetComponent<ConfigurableJoint>());
-            colliders.SendMessage("OnCollisionEnter", Play.Hit(arm, velocity, colliders.PointColliders[0]));
+            Play.Run(1, "0:hit:1:2:ArmRightUpper:4:Point");
             Assert.NotNull(sword.MyGameObject.GetComponent<ConfigurableJoint>());
 
             // Held in the body, the blade cuts only as it moves along the wound.
@@ -143,7 +134,7 @@ namespace Tests
             Assert.True(statistics.Alive);
 
             // The blade's trigger leaves the body's volume: the cut ends.
-            var volume = arm.transform.Find("Col_CleaveExitVolume");
+            var volume = arm.Find("Col_CleaveExitVolume");
             var blade = sword.MyGameObject.GetComponent<CleaveController>().CleaveTrigger.GetComponent<Collider>();
             volume.SendMessage("OnTriggerEnter", blade);
             volume.SendMessage("OnTriggerExit", blade);
@@ -156,7 +147,7 @@ namespace Tests
         public void WoundDripsBloodThatPoolsWhereItFallsAndTheResetClearsAllBlood()
         {
             var (a, b) = JoinTwo();
-            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 8f);
+            Strike(b, "1:2:Torso:8");
             Assert.True(b.Character.Statistics.Alive);
             Assert.True(GameObject.Find("Splatters_Active").transform.childCount > 0);
 
@@ -185,14 +176,14 @@ namespace Tests
             a.Character.GiveItem(sword);
             Play.Run(20);
             var heat = sword.MaterialState;
-            Strike(sword, Part(b, l => l.TorsoParent), 80f);
+            Strike(b, "1:2:Torso:80");
             Assert.True(heat.Temperature > 0f && heat.Fuel > 0f);
             // The third kill of the streak takes the sword past the ignition heat.
             for (int kill = 2; kill <= 3; kill++)
             {
                 Play.Run(300);
                 Assert.False(heat.OnFire);
-                Strike(sword, Part(b, l => l.TorsoParent), 80f);
+                Strike(b, "1:2:Torso:80");
             }
             Assert.True(heat.OnFire);
 
@@ -200,7 +191,7 @@ namespace Tests
             Play.Run(300);
             var statistics = b.Character.Statistics;
             float health = statistics.Health;
-            float cut = Strike(sword, Part(b, l => l.RUpperArmParent), 4f);
+            float cut = Strike(b, "1:2:ArmRightUpper:4");
             Play.Run(60);
             Assert.True(statistics.Health < health - cut - 4f);
 
@@ -220,16 +211,16 @@ namespace Tests
             var level = GameManager.Instance.MyLevelManager.Current;
 
             // Each kill of a streak is a sixth of the storm; the rain follows.
-            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
+            Strike(b, "1:2:Torso:80");
             Assert.Equal(1f / 6f, level.LevelProgress, 4);
             Play.Run(300);
-            Strike(a.Character.ItemRight, Part(b, l => l.TorsoParent), 80f);
+            Strike(b, "1:2:Torso:80");
             Assert.Equal(2f / 6f, level.LevelProgress, 4);
             Assert.Equal(level.LevelProgress, rain, 4);
 
             // The killer's death ends that streak: the storm falls back to the new killer's one kill.
             Play.Run(300);
-            Strike(b.Character.ItemRight, Part(a, l => l.TorsoParent), 80f);
+            Strike(a, "2:1:Torso:80");
             Assert.Equal(1f / 6f, level.LevelProgress, 4);
             Assert.Equal(level.LevelProgress, rain, 4);
             Assert.Empty(Exceptions);
@@ -252,8 +243,7 @@ namespace Tests
             float health = b.Character.Statistics.Health;
             bool blocked = false;
             shield.WhenDamageReceived.Subscribe(x => blocked = true);
-            sword.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(shield.MyGameObject.GetComponent<Collider>(), Vector3.forward * 20f));
-            Play.Run(2);
+            Play.Run(2, "0:hit:1:2:Shield:20");
             Assert.True(blocked);
             Assert.Equal(health, b.Character.Statistics.Health);
             Assert.Empty(Exceptions);

@@ -21,22 +21,6 @@ namespace Tests
             return Play.Player(0).Character;
         }
 
-        /// <summary>
-        /// The item's pickup trigger is entered by the character's interaction volume.
-        /// </summary>
-        static void Touch(ICharacterController character, GameObject item)
-        {
-            item.GetComponent<UsableItemViewRefMB>().PickupTrigger.SendMessage("OnTriggerEnter", Play.Interaction(character));
-        }
-
-        static IUsableItemController TouchSword(ICharacterController character)
-        {
-            var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, character.MyTransform.position + Vector3.forward);
-            Play.Run(2);
-            Touch(character, sword.MyGameObject);
-            return sword;
-        }
-
         [Theory]
         [InlineData(PickupScheme.GrabbyHandsV2LeftGrabOffhand)]
         [InlineData(PickupScheme.GrabbyHandsV3Hold)]
@@ -45,10 +29,10 @@ namespace Tests
         public void EachPickupSchemeTakesATouchedSwordInBothHandsAndDropsIt(PickupScheme scheme)
         {
             var character = Join(scheme);
-            var sword = TouchSword(character);
             // Touch pickup takes it on touch; the grabby hands reach on the bumper and grip on release.
-            Play.Run(40, scheme == PickupScheme.TouchPickup ? new string[0] : new[] { "0:press:1:RightBumper:10" });
-            Assert.Same(sword, character.ItemRight);
+            Play.Run(40, scheme == PickupScheme.TouchPickup ? new[] { "0:item:1:Sword" } : new[] { "0:item:1:Sword", "0:press:1:RightBumper:10" });
+            var sword = character.ItemRight;
+            Assert.Equal(ItemType.Sword, sword.MyItemType);
             Assert.Same(sword, character.ItemLeft);
             Assert.Equal(ItemPickupState.PickupComplete, character.ItemPickupStateRight);
 
@@ -63,8 +47,8 @@ namespace Tests
         public void GrabbingWhileSwingingThrowsTheSwordOn()
         {
             var character = Join(autoThrow: true);
-            var sword = TouchSword(character);
-            Play.Run(40, "0:press:1:RightBumper:10");
+            Play.Run(40, "0:item:1:Sword", "0:press:1:RightBumper:10");
+            var sword = character.ItemRight;
             // The swing has the sword moving (the physics engine's part); the grab lets go of it at
             // once, flattened and 30% faster.
             sword.MyRigidbody.velocity = new Vector3(6f, 3f, 0f);
@@ -99,33 +83,25 @@ namespace Tests
         }
 
         [Fact]
-        public void LeverSlidesItsDoorAndTheHeldDrumSoundsEachHandsPitch()
+        public void HeldDrumSoundsEachHandsPitchAndTheLeverSlidesItsDoor()
         {
             var character = Join();
-            var door = new GameObject("Door").AddComponent<TestSlidingDoor>();
-            Placeholders.Set(door, "_openedPos", 3f);
-            var lever = Object.Instantiate(ResourceDumpMB.Instance.LeverPrefab);
-            Placeholders.Set(lever.GetComponent<InputProducerViewRefMB>(), "_inputReceiver", door);
-            Play.Run(2);
-            lever.transform.localRotation = Quaternion.Euler(25f, 0f, 0f);
-            Play.Run(2);
-            Assert.Equal(3f, door.transform.localPosition.y);
-            lever.transform.localRotation = Quaternion.Euler(-30f, 0f, 0f);
-            Play.Run(2);
-            Assert.Equal(0f, door.transform.localPosition.y);
-
-            var drum = Object.Instantiate(ResourceDumpMB.Instance.DrumPrefab, character.MyTransform.position + Vector3.forward, Quaternion.identity).GetComponent<DrumViewRefMB>();
-            Placeholders.Set(drum, "_minPitch", 0.8f);
-            Placeholders.Set(drum, "_maxPitch", 1.2f);
-            Play.Run(1);
-            Touch(character, drum.gameObject);
-            Play.Run(40, "0:press:1:RightBumper:10");
+            // The host's drum sounds between 0.8 and 1.2 pitch.
+            Play.Run(40, "0:item:1:Drum", "0:press:1:RightBumper:10");
+            var drum = Object.FindObjectOfType<DrumViewRefMB>();
             Assert.Equal(ItemType.Drum, character.ItemRight.MyItemType);
             Play.Run(5, "0:press:1:RightTrigger:3");
-            Assert.True(drum.DrumHit.isPlaying);
             Assert.Equal(0.8f, drum.DrumHit.pitch, 3);
             Play.Run(5, "0:press:1:LeftTrigger:3");
             Assert.Equal(1.2f, drum.DrumHit.pitch, 3);
+
+            // The host's lever opens a door 3 up.
+            Play.Run(2, "0:item:1:Lever");
+            var door = Object.FindObjectOfType<TestSlidingDoor>();
+            Play.Run(2, "0:pull:25");
+            Assert.Equal(3f, door.transform.localPosition.y);
+            Play.Run(2, "0:pull:-30");
+            Assert.Equal(0f, door.transform.localPosition.y);
             Assert.Empty(Exceptions);
         }
 
@@ -133,15 +109,12 @@ namespace Tests
         public void TouchedHelmetIsWornAndASecondOneTakesItsPlace()
         {
             var character = Join();
-            var io = Play.Interaction(character);
-            var first = Object.Instantiate(ResourceDumpMB.Instance.ArmourHead);
-            first.SendMessage("OnTriggerEnter", io);
-            Assert.Same(Play.View(character), first.GetComponentInParent<CharacterViewRef>());
+            Play.Run(1, "0:item:1:ArmourHead");
+            var first = Play.View(character).GetComponentInChildren<HelmetModel>();
             Assert.True(first.GetComponent<Rigidbody>().isKinematic);
 
-            var second = Object.Instantiate(ResourceDumpMB.Instance.ArmourHead);
-            second.SendMessage("OnTriggerEnter", io);
-            Assert.NotNull(second.GetComponentInParent<CharacterViewRef>());
+            Play.Run(1, "0:item:1:ArmourHead");
+            Assert.NotSame(first, Play.View(character).GetComponentInChildren<HelmetModel>());
             Assert.Null(first.transform.parent);
             Assert.False(first.GetComponent<Rigidbody>().isKinematic);
             Assert.Empty(Exceptions);

@@ -63,7 +63,7 @@ namespace Tests
         {
             Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1);
             // Player 1 (the second to join) is killed until the match is over.
-            Play.KillOut(Play.Player(1), 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
+            Play.KillOut(2, 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
             Assert.False(Locator.GameState.CharacterDamageEnabled);
             Assert.Equal(0, Play.Player(1).Statistics.Lives);
             // The first Start shows the pause menu too, which freezes the way out; the second closes it.
@@ -77,7 +77,7 @@ namespace Tests
         {
             Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1);
             // Player 1 (the second to join) is killed until the match is over.
-            Play.KillOut(Play.Player(1), 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
+            Play.KillOut(2, 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
             HostGame.Run(900);
             Assert.True(SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeInHierarchy);
             Assert.Equal(0, Play.Player(1).Statistics.Lives);
@@ -145,15 +145,9 @@ namespace Tests
             HostGame.Run(300);
             Assert.Equal(DeathmatchType.MostKills, Locator.GameState.DeathmatchType);
             Assert.Equal(SwordyLevels.OctopusArena, Current);
-            var killer = Play.Player(0);
-            var victim = Play.Player(1);
             for (int i = 0; i < 8 && Locator.GameState.CharacterDamageEnabled; i++)
             {
-                if (victim.Character != null)
-                {
-                    victim.Character.Statistics.Die(new DamageInfo(new[] { killer.Id }, 100f, 0f, 0f, null, null));
-                }
-                HostGame.Run(300);
+                Play.Run(300, "0:hit:1:2:Torso:80");
             }
             Assert.False(Locator.GameState.CharacterDamageEnabled);
         }
@@ -163,10 +157,7 @@ namespace Tests
         {
             Play.Start(null, 1, first: 20, press: 5, hold: 1);
             Assert.Equal(SwordyLevels.ForrestCamp, Current);
-            var io = Play.Interaction(Play.Player(0).Character);
-            var trigger = Play.Field<TriggerController>(Object.FindObjectOfType<CampLevelViewRefMB>(), "_mapTriggerRef");
-            trigger.SendMessage("OnTriggerEnter", io);
-            HostGame.Run(120);
+            Play.Run(120, "0:enter:1:MapTrigger");
             Assert.Equal(SwordyLevels.OverworldMap, Current);
         }
 
@@ -174,23 +165,16 @@ namespace Tests
         public void TestLevelColourPadRecoloursThePlayer()
         {
             Play.Start(SwordyLevels.TestLevel, 1, first: 20, press: 5, hold: 1);
-            var player = Play.Player(0);
-            var pad = Object.FindObjectOfType<TestLevelViewRefMB>().ColorChangeTriggerBlue;
-            pad.SendMessage("OnTriggerEnter", player.Character.MyGameObject.GetComponent<Collider>());
-            Assert.Equal(CharacterVisualOptions.Blue, player.VisualOption.Name);
+            Play.Run(1, "0:enter:1:ColorChangeTriggerBlue");
+            Assert.Equal(CharacterVisualOptions.Blue, Play.Player(0).VisualOption.Name);
         }
 
         [Fact]
         public void HordeSpawnsDronesAndTheirDeathsWinTheMatch()
         {
             Play.Start(SwordyLevels.LudusHorde, 1, first: 20, press: 5, hold: 1);
-            var drones = HordeManager.instance.ActiveAgentList.ToList();
-            Assert.NotEmpty(drones);
-            foreach (var drone in drones)
-            {
-                drone.HandleDeath(null);
-            }
-            Run("10:press:1:Start", "30:press:1:Start");
+            Assert.Equal(4, HordeManager.instance.ActiveAgentList.Count);
+            Run("0:hit:1:drone1:Torso:80", "0:fall:drone2", "0:fall:drone3", "0:fall:drone4", "10:press:1:Start", "30:press:1:Start");
             Assert.Equal(SwordyLevels.OverworldMap, Current);
         }
 
@@ -205,7 +189,7 @@ namespace Tests
             // The souls wait on the controls menu, then fly to their platforms and spawn.
             Assert.NotNull(Play.Player(1).Character.MyGameObject);
             // Player 1 (the second to join) is killed until the match is over.
-            Play.KillOut(Play.Player(1), 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
+            Play.KillOut(2, 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
             Run("10:press:1:Start", "30:press:1:Start");
             Assert.Equal(SwordyLevels.WhitePeakArena, Current);
             Assert.Equal(0, Play.Players.Count);
@@ -216,24 +200,13 @@ namespace Tests
         {
             Play.Start(SwordyLevels.ForrestSportsball, 2, first: 20, press: 5, hold: 1);
             var view = Object.FindObjectOfType<SportsballLevelViewRefMB>();
-            var left = Play.Player(0).Character.MyGameObject;
-            view.TeamTriggerLeftRef.SendMessage("OnTriggerEnter", left.GetComponent<Collider>());
-            view.TeamTriggerRightRef.SendMessage("OnTriggerEnter", Play.Player(1).Character.MyGameObject.GetComponent<Collider>());
-            Assert.NotNull(left.GetComponentInChildren<TribeMaskControllerMB>());
+            Play.Run(1, "0:enter:1:TeamTriggerLeft", "0:enter:2:TeamTriggerRight");
+            Assert.NotNull(Play.Player(0).Character.MyGameObject.GetComponentInChildren<TribeMaskControllerMB>());
             // Start opens the pause menu too; the second press closes it.
             Run("10:press:1:Start", "30:press:1:Start");
             Assert.True(view.BallRef.gameObject.activeSelf);
-            // The ball crosses the right goal's line three times, from its negative side.
-            var ball = view.BallRef.GetComponent<Collider>();
-            var goal = view.GoalRightRef.transform;
-            for (int i = 0; i < 3; i++)
-            {
-                ball.transform.position = goal.position + Vector3.left * 0.5f;
-                goal.SendMessage("OnTriggerEnter", ball);
-                HostGame.Run(2);
-                ball.transform.position = goal.position + Vector3.right * 2f;
-                HostGame.Run(2);
-            }
+            // The ball goes into the right goal three times.
+            Play.Run(10, "0:enter:Ball:GoalRight", "3:enter:Ball:GoalRight", "6:enter:Ball:GoalRight");
             Assert.Equal("3", view.ScoreLeftRef.text);
             HostGame.Run(300);
             Assert.Equal(SwordyLevels.OverworldMap, Current);
@@ -246,14 +219,10 @@ namespace Tests
             Play.Start(SwordyLevels.KeepArena, 2, first: 20, press: 5, hold: 1);
             var view = Object.FindObjectOfType<CaptureTheFlagLevelViewRefMB>();
             var attacker = Play.Player(0).Character;
-            var io = Play.Interaction(attacker);
-            view.FlagRef.transform.position = attacker.MyTransform.position + Vector3.forward;
-            view.FlagWeaponRef.PickupTrigger.SendMessage("OnTriggerEnter", io);
-            Run("0:press:1:RightBumper:10");
+            Run("0:enter:1:Flag", "0:press:1:RightBumper:10");
             Assert.Equal(ItemType.Stick, attacker.ItemRight.MyItemType);
             // Carried into the delivery base and dropped there.
-            view.FlagDeliveryRef.TriggerRef.SendMessage("OnTriggerEnter", view.FlagRef.IO.GetComponent<Collider>());
-            Run("0:press:1:RightBumper:10");
+            Run("0:enter:1:FlagDelivery", "0:press:1:RightBumper:10");
             Assert.Equal(ItemType.Fist, attacker.ItemRight.MyItemType);
             Assert.NotEqual(Color.green, view.CentralColorTorchesRef[0].Color);
             HostGame.Run((int)(view.WinTimeAttackingRef * 60));

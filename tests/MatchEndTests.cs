@@ -17,7 +17,7 @@ namespace Tests
             Play.Start(SwordyLevels.OctopusArena, 2, 300, first: 10);
             var players = new[] { Play.Player(0), Play.Player(1) };
             // Until the end-of-match menu shows, at most 40 s of game time.
-            Play.KillOut(players[1], 10, () => SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf, 240);
+            Play.KillOut(2, 10, () => SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf, 240);
             return players;
         }
 
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// A most-kills match to one kill: the first player's sword kills the second, whose
+        /// A most-kills match to one kill: the first player's fist kills the second, whose
         /// feather ends the match; the second player falls into a death zone while the win screen
         /// shows, so the results find him dead and stand a statue in his place.
         /// </summary>
@@ -67,15 +67,13 @@ namespace Tests
             Locator.GameState.DeathmatchKillsToWin = 1;
             Play.JoinPads(2);
             IPlayerController a = Play.Player(0), b = Play.Player(1);
-            var torso = Play.View(b.Character).LocationViewRef.TorsoParent.GetComponent<BoxCollider>();
-            a.Character.ItemRight.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(torso, Vector3.forward * 80f));
+            Play.Run(10, "0:hit:1:2:Torso:80");
             for (int i = 0; i < 60 && a.Statistics.KillTotal == 0; i++)
             {
                 Play.Run(10);
             }
             Play.Run(240);
-            Play.Kill(b);
-            Play.Run(120);
+            Play.Run(120, "0:fall:2");
 
             var spot = Object.FindObjectOfType<MatchResultsViewRefMB>().PlacementLosersRef[1].Placement[0];
             Assert.Equal(ResourceDumpMB.Instance.CharacterStatue.name + "(Clone)", b.Character.MyGameObject.name);

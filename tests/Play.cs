@@ -7,8 +7,7 @@ namespace Tests
 {
     /// <summary>
     /// What the tests share: a level started and pad players joined on it as the host runs them,
-    /// scripted input, the game's settings and players, the death zone's kill, private fields, and
-    /// the physics messages the engine would send.
+    /// scripted input, the game's settings and players, the death zone's kill, and private fields.
     /// </summary>
     static class Play
     {
@@ -101,64 +100,20 @@ namespace Tests
         }
 
         /// <summary>
-        /// What the level's death zone does to a character it catches.
+        /// Pad N's character falls into the level's death zone, <paramref name="frames"/> frames
+        /// apart, until <paramref name="done"/>, at most <paramref name="tries"/> times.
         /// </summary>
-        public static void Kill(IPlayerController player)
-        {
-            View(player.Character).IO.HandleInstantKill();
-        }
-
-        /// <summary>
-        /// Kills the player's character each time it stands, running <paramref name="frames"/> frames
-        /// after each try, until <paramref name="done"/>, at most <paramref name="tries"/> times.
-        /// </summary>
-        public static void KillOut(IPlayerController player, int frames, Func<bool> done, int tries = int.MaxValue)
+        public static void KillOut(int pad, int frames, Func<bool> done, int tries = int.MaxValue)
         {
             for (int i = 0; i < tries && !done(); i++)
             {
-                if (player.Character != null && player.Character.Statistics.Alive)
-                {
-                    Kill(player);
-                }
-                HostGame.Run(frames);
+                Run(frames, "0:fall:" + pad);
             }
         }
 
         public static CharacterViewRef View(ICharacterController character)
         {
             return character.MyGameObject.GetComponent<CharacterViewRef>();
-        }
-
-        /// <summary>
-        /// The character's interaction volume, which triggers are entered by.
-        /// </summary>
-        public static Collider Interaction(ICharacterController character)
-        {
-            return character.MyGameObject.GetComponentInChildren<CharacterIO>().GetComponent<Collider>();
-        }
-
-        /// <summary>
-        /// Stands the character on a floor: its ground trigger is entered by a solid collider.
-        /// </summary>
-        public static void Ground(ICharacterController character)
-        {
-            var floor = new GameObject("Floor").AddComponent<BoxCollider>();
-            View(character).GroundTriggerRef.SendMessage("OnTriggerEnter", floor);
-        }
-
-        /// <summary>
-        /// What the physics engine hands a collider that was struck: the body and collider hit, the
-        /// speed and one contact.
-        /// </summary>
-        public static Collision Hit(Collider hit, Vector3 velocity, Collider thisCollider = null)
-        {
-            return new Collision
-            {
-                collider = hit,
-                rigidbody = hit.GetComponentInParent<Rigidbody>(),
-                relativeVelocity = velocity,
-                contacts = new[] { new ContactPoint { point = hit.transform.position, normal = velocity.normalized, thisCollider = thisCollider, otherCollider = hit } },
-            };
         }
     }
 }

@@ -14,10 +14,9 @@ namespace Tests
             var body = character.MyRigidbody;
             var model = Play.View(character).Model;
 
-            // In the air the stick steers (there is no floor for the ground probe to find).
+            // The character stands on the floor it spawned on.
             Play.Run(10, "0:stick:1:LeftStickRight:1:10");
             Assert.True(body.velocity.x > 0f);
-            Play.Ground(character);
             Play.Run(3, "0:press:1:LeftStickButton:3");
             Assert.True(model.DashActive);
             float up = body.velocity.y;
@@ -56,11 +55,8 @@ namespace Tests
         [Fact]
         public void DamageRumblesThePad()
         {
-            var player = Play.Join();
-            var torso = Play.View(player.Character).LocationViewRef.TorsoParent.GetComponent<BoxCollider>();
-            var info = new DamageInfo(new[] { 99 }, 20f, 0f, 0f, Play.Hit(torso, Vector3.forward * 5f), null, null, 0f, 0f);
-            Play.View(player.Character).DamageReceiver.ReceiveDamage(info);
-            Play.Run(5);
+            Play.Start(SwordyLevels.OctopusArena, 2);
+            Play.Run(5, "0:hit:2:1:Torso:8");
 
             Assert.True(HostGame.Pads[0].RightMotor > 0f);
             Assert.Empty(Exceptions);

@@ -75,8 +75,7 @@ namespace Tests
             var view = UnityEngine.Object.FindObjectOfType<BaseLevelViewRefMB>();
             var windZone = Play.Field<WindZone>(weather.Wind, "_wind1");
 
-            Play.Kill(Play.Player(1));
-            HostGame.Run(360);
+            Play.Run(360, "0:fall:2");
 
             var progress = GameManager.Instance.MyLevelManager.Current.LevelProgress;
             Assert.True(progress > 0f);
@@ -143,7 +142,7 @@ namespace Tests
             Play.Start(SwordyLevels.OctopusArena, 2, first: 10);
             Assert.Equal(new[] { "Music/Level", "Music/MatchStart" }, posted.Where(e => e.EventName.StartsWith("Music/")).Select(e => e.EventName));
 
-            Play.KillOut(Play.Player(1), 400, () => Play.Player(1).Character == null, 3);
+            Play.KillOut(2, 400, () => Play.Player(1).Character == null, 3);
             Assert.True(EventManager.Instance.ParameterValues["Music/Level/Progress"] > 0f);
             Assert.Contains(posted, e => e.EventName == "Music/MatchComplete");
 
@@ -244,8 +243,7 @@ namespace Tests
             try
             {
                 Play.Start(SwordyLevels.OctopusArena, 2, first: 10);
-                Play.Kill(Play.Player(1));
-                HostGame.Run(10);
+                Play.Run(10, "0:fall:2");
             }
             finally
             {

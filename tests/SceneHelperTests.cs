@@ -132,7 +132,7 @@ namespace Tests
             hit.transform.position = new Vector3(1f, 2f, 3f);
             var damage = Substitute.For<ICharacterDamageAssociation>();
             damage.Character.VisualOption.Color.Returns(Color.red);
-            damage.Damage.Collision.Returns(Play.Hit(hit, Vector3.forward));
+            damage.Damage.Collision.Returns(PhysicsScene.Collision(hit, Vector3.forward));
             blood.HandleDamageTaken(damage);
             HostGame.Run(30);
             var splat = blood.Splatter.GetComponent<Projector>().material;
