@@ -1,5 +1,5 @@
 // Stands in for Steamworks.NET (Steam platform service) and its SteamManager script: no Steam client;
-// the stats and achievements set are kept here for a test to read, and logged.
+// the stats and achievements set are kept here for a test to read, and logged when they change.
 using System.Collections.Generic;
 
 namespace Steamworks
@@ -19,10 +19,17 @@ namespace Steamworks
             return SetStat(name, (float)data);
         }
 
+        /// <summary>
+        /// Keeps the stat; a new value is logged.
+        /// </summary>
         public static bool SetStat(string name, float data)
         {
+            float old;
+            if (!Stats.TryGetValue(name, out old) || old != data)
+            {
+                UnityEngine.Debug.Log("Steam: stat " + name + " = " + data);
+            }
             Stats[name] = data;
-            UnityEngine.Debug.Log("Steam: stat " + name + " = " + data);
             return true;
         }
 
