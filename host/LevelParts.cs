@@ -38,7 +38,7 @@ namespace Host
         /// The test level: its lever (an item that sets itself up), and one of each hazard and
         /// prop no level's code names: a fire place, a breakable, the padlock gate (two hinged
         /// doors held shut by the padlock's springs; doors and padlock take hits) and a house whose
-        /// roof hides while a character is under it.
+        /// roof hides while a character is under it and whose wooden wall (Wall) a weapon can strike.
         /// </summary>
         static void Test(GameObject root, BaseLevelViewRefMB view)
         {
@@ -75,6 +75,10 @@ namespace Host
             var hide = house.AddComponent<HideRoofCharacterTrigger>();
             Placeholders.Set(hide, "_trigger", roof);
             Placeholders.Set(hide, "_roof", Placeholders.Child(roof.transform, "RoofTiles", typeof(MeshRenderer)));
+            var wall = Placeholders.Child(house.transform, "Wall", typeof(BoxCollider));
+            wall.layer = LayerMask.NameToLayer("Environment");
+            wall.GetComponent<BoxCollider>().material = new PhysicMaterial { name = "Wood" };
+            wall.transform.position = new Vector3(5f, 1f, 20f);
             house.SetActive(true);
         }
 

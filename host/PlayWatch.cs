@@ -14,7 +14,7 @@ namespace Host
     /// wears the crown, each player's colour and tribe mask, the blood shed, the awards at the results, each pad's
     /// rumble, the tutorial hints shown and hidden, the camera mode, the frames of the shadow
     /// recording the pause menu plays, a character's velocity and facing when its pad has moved
-    /// it, the damage a struck level object takes, and the level's roofs, sportsball score and
+    /// it, the damage a struck level object takes, the wood chips a struck wooden wall throws, and the level's roofs, sportsball score and
     /// capture-the-flag banners. States are printed when they change.
     /// </summary>
     public static class PlayWatch
@@ -87,6 +87,8 @@ namespace Host
             var blood = GameManager.Instance.transform.Find("Blood");
             var shed = blood == null ? "" : string.Join(", ", blood.Cast<Transform>().Where(x => x.name.EndsWith("_Active") && x.childCount > 0).Select(x => x.childCount + " " + x.name.Replace("_Active", "").ToLowerInvariant()));
             Show("blood", shed, shed == "" ? "no blood" : "blood: " + shed, "");
+            var wood = ResourceDumpMB.Instance.MaterialTools.WoodParticles;
+            Show("wood", wood.isPlaying ? wood.transform.position.ToString() : "", "wood chips fly at " + wood.transform.position, "");
             Level();
             ShadowRecording();
         }
@@ -151,8 +153,7 @@ namespace Host
                     return;
                 }
                 PhysicsScene.Land(character);
-                // The character's own WhenDamageTaken is never fed; its state's stream is.
-                Placeholders.Get<ICharacterState>(character, "_state").WhenDamageTaken.Subscribe(x => Damage(p, x.Damage));
+                character.WhenDamageTaken.Subscribe(x => Damage(p, x.Damage));
                 character.WhenDeath.Subscribe(x => Console.WriteLine("host: " + name + "'s character dies" + (Locator.GameState.UsingLives ? ", " + p.Statistics.Lives + " lives left" : "")));
                 character.WhenWalletUpdated.Subscribe(x => Console.WriteLine("host: " + name + " has " + x.Value + " coins"));
                 character.WhenItemSet.Subscribe(item =>

@@ -252,19 +252,11 @@ namespace Tests
         [Fact]
         public void WeaponStruckOnWoodPlaysTheWoodsParticleWhereItHit()
         {
-            var player = Play.Join();
-            var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero);
-            player.Character.GiveItem(sword);
-            Play.Run(20);
-            var wood = new GameObject("Beam").AddComponent<BoxCollider>();
-            wood.gameObject.layer = LayerMask.NameToLayer("Environment");
-            wood.material = new PhysicMaterial { name = "Wood" };
-            wood.transform.position = new Vector3(2f, 1f, 3f);
-            sword.MyGameObject.GetComponent<WeaponColliderManagerMB>().SendMessage("OnCollisionEnter", Play.Hit(wood, Vector3.forward * 20f));
-            Play.Run(2);
+            Play.Join(SwordyLevels.TestLevel);
+            Play.Run(2, "0:item:1:Sword", "1:hit:1:House:Wall:20");
             var particle = ResourceDumpMB.Instance.MaterialTools.WoodParticles;
             Assert.True(particle.isPlaying);
-            Assert.Equal(wood.transform.position, particle.transform.position);
+            Assert.Equal(GameObject.Find("Wall").transform.position, particle.transform.position);
             Assert.Empty(Exceptions);
         }
 

@@ -89,10 +89,10 @@ namespace Tests
         public void TheEndOfMatchMenuShowsWhenTheTopKillPlayerWasKnockedOut()
         {
             Play.Start(SwordyLevels.OctopusArena, 3, 300, first: 10);
-            Play.KillOut(Play.Player(0), 10, () => Play.Player(0).Statistics.Lives == 0 && Play.Player(0).Character == null, 240);
+            Play.KillOut(1, 10, () => Play.Player(0).Statistics.Lives == 0 && Play.Player(0).Character == null, 240);
             // A press keeps the game from its no-input video.
             Play.Run(1, "0:press:3:Action1");
-            Play.KillOut(Play.Player(1), 10, () => SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf, 600);
+            Play.KillOut(2, 10, () => SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf, 600);
             Assert.True(SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf);
             Assert.Empty(Exceptions);
         }

@@ -97,6 +97,7 @@ public class CharacterControllerStandard : ICharacterController, ICharacterState
 			itemManager);
 		
 		_subsMain.Add(characterStatistics.WhenDeath.Subscribe(HandleDeath));
+		_subsMain.Add(_state.WhenDamageTaken.Subscribe(_whenDamageTaken.OnNext));
 	}
 	
 	public int Id { 
