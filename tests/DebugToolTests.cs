@@ -48,21 +48,24 @@ namespace Tests
         [Fact]
         public void DebugCreateWeaponMakesItsWeapon()
         {
+            int before = WeaponFactory_Existing().Count;
             Play.StartScene("DebugCreateWeapon", 60);
-            Assert.Contains(WeaponFactory_Existing(), w => w.MyItemType == ItemType.Sword && w.MyTransform.position == Vector3.zero);
+            var weapon = MadeSince(before);
+            Assert.Equal(ItemType.Sword, weapon.MyItemType);
+            Assert.Equal(Vector3.zero, weapon.MyTransform.position);
             Assert.Empty(Exceptions);
         }
 
         [Fact]
         public void WeaponDebugVisualsMarkWeapons()
         {
+            int before = WeaponFactory_Existing().Count;
             HostGame.Start(SwordyLevels.TestLevel);
             Placeholders.Set(Play.Settings, "_weaponDebugDamage", true);
             Placeholders.Set(Play.Settings, "_weaponDebugSlide", true);
             TestScenes.Start("DebugCreateWeapon");
             HostGame.Run(60);
-            // The factory's list is static: weapons of earlier runs stay in it, destroyed.
-            var sword = WeaponFactory_Existing().First(w => w.MyItemType == ItemType.Sword && w.MyTransform != null);
+            var sword = MadeSince(before);
             Assert.Equal(2, sword.MyTransform.GetComponentsInChildren<Transform>().Count(t => t.name.StartsWith(ResourceDumpMB.Instance.DebugVisualPrefab.name)));
             Assert.Empty(Exceptions);
         }
@@ -106,6 +109,15 @@ namespace Tests
             System.Collections.Generic.List<WeaponController> list;
             WeaponFactory.CopyWeaponListReference(out list);
             return list;
+        }
+
+        /// <summary>
+        /// The one weapon made since the factories' list held that many: the list is static and
+        /// keeps the weapons of earlier tests (the test level lays out none, and no pad joins).
+        /// </summary>
+        static WeaponController MadeSince(int before)
+        {
+            return Assert.Single(WeaponFactory_Existing().Skip(before));
         }
 
         [Fact]
