@@ -121,10 +121,14 @@ namespace Tests
             Assert.All(drones, d => Assert.Equal(Human().Character.BlackboardKey, Board(d).GetCurrentDestinationTargetID()));
             Assert.All(drones, d => Assert.NotEqual(Vector3.zero, d.GetComponent<Rigidbody>().velocity));
 
-            // Drones that fall into the death zone die; the last one beats the horde.
-            Play.Run(10, "0:fall:drone1", "0:fall:drone2", "0:fall:drone3", "0:fall:drone4");
+            // A struck drone dies, and so do drones that fall into the death zone; the last one
+            // beats the horde. Start leaves the win screen for the map (the first press opens the
+            // pause menu too, the second closes it).
+            Play.Run(10, "0:hit:1:drone1:Torso:80", "0:fall:drone2", "0:fall:drone3", "0:fall:drone4");
             Assert.Empty(HordeManager.instance.ActiveAgentList);
             Assert.Equal(Human().Character.MyTransform, Object.FindObjectOfType<FollowTransform>().Target);
+            Play.Run(300, "10:press:1:Start", "30:press:1:Start");
+            Assert.Equal(SwordyLevels.OverworldMap, GameManager.Instance.MyLevelManager.Current.Name);
             Assert.Empty(Exceptions);
         }
     }

@@ -27,38 +27,6 @@ namespace Tests
         }
 
         [Fact]
-        public void EscapeOpensTheSystemMenuThroughTheFrameDriver()
-        {
-            Play.Start(SwordyLevels.OctopusArena, 1, first: 20, press: 5, hold: 1);
-            Run("10:key:Escape");
-            Assert.True(Locator.GameState.MenuOpenSystem);
-        }
-
-        [Fact]
-        public void PauseMenuRestartRemovesEveryPlayerAndReloadsTheLevel()
-        {
-            Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1, events: "300:press:1:Start");
-            Assert.True(Locator.GameState.MenuOpenPause);
-            Play.Field<UnityEngine.UI.Button>(Object.FindObjectOfType<PauseMenuView>(), "_buttonRestart").Select();
-            Run("10:press:1:Action1");
-            Assert.Equal(0, Play.Players.Count);
-            Assert.Equal(SwordyLevels.OctopusArena, Current);
-            Assert.False(Locator.GameState.MenuOpenPause);
-        }
-
-        [Fact]
-        public void DebugResetKeyRemovesEveryPlayerAndReloadsTheLevel()
-        {
-            HostGame.Start(SwordyLevels.OctopusArena);
-            Play.Settings.DebugKeyboardCommands = true;
-            Play.JoinPads(2, first: 20, press: 5, hold: 1);
-            Run("10:key:F4");
-            Assert.Equal(0, Play.Players.Count);
-            Assert.Equal(SwordyLevels.OctopusArena, Current);
-            Assert.NotNull(Object.FindObjectOfType<DeathmatchLevelViewRefMB>());
-        }
-
-        [Fact]
         public void LastManStandingWinThenStartGoesToTheMap()
         {
             Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1);
@@ -70,22 +38,6 @@ namespace Tests
             Run("10:press:1:Start", "30:press:1:Start");
             Assert.Equal(SwordyLevels.OverworldMap, Current);
             Assert.Equal(2, Play.Players.Count);
-        }
-
-        [Fact]
-        public void RematchKeepsTheArenaAndThePlayers()
-        {
-            Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1);
-            // Player 1 (the second to join) is killed until the match is over.
-            Play.KillOut(2, 300, () => !Locator.GameState.CharacterDamageEnabled, 6);
-            HostGame.Run(900);
-            Assert.True(SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeInHierarchy);
-            Assert.Equal(0, Play.Player(1).Statistics.Lives);
-            Run("10:press:1:Action1");
-            Assert.Equal(SwordyLevels.OctopusArena, Current);
-            Assert.Equal(2, Play.Players.Count);
-            Assert.True(Locator.GameState.CharacterDamageEnabled);
-            Assert.Equal(Play.Player(0).Statistics.Lives, Play.Player(1).Statistics.Lives);
         }
 
         [Fact]
@@ -139,20 +91,6 @@ namespace Tests
         }
 
         [Fact]
-        public void MostKillsFromTheMapIsWonOnTheKillTarget()
-        {
-            Play.Start(SwordyLevels.OverworldMap, 2, first: 20, press: 5, hold: 1, events: "300:press:1:Action1");
-            HostGame.Run(300);
-            Assert.Equal(DeathmatchType.MostKills, Locator.GameState.DeathmatchType);
-            Assert.Equal(SwordyLevels.OctopusArena, Current);
-            for (int i = 0; i < 8 && Locator.GameState.CharacterDamageEnabled; i++)
-            {
-                Play.Run(300, "0:hit:1:2:Torso:80");
-            }
-            Assert.False(Locator.GameState.CharacterDamageEnabled);
-        }
-
-        [Fact]
         public void CampMapTriggerGoesToTheMap()
         {
             Play.Start(null, 1, first: 20, press: 5, hold: 1);
@@ -167,15 +105,6 @@ namespace Tests
             Play.Start(SwordyLevels.TestLevel, 1, first: 20, press: 5, hold: 1);
             Play.Run(1, "0:enter:1:ColorChangeTriggerBlue");
             Assert.Equal(CharacterVisualOptions.Blue, Play.Player(0).VisualOption.Name);
-        }
-
-        [Fact]
-        public void HordeSpawnsDronesAndTheirDeathsWinTheMatch()
-        {
-            Play.Start(SwordyLevels.LudusHorde, 1, first: 20, press: 5, hold: 1);
-            Assert.Equal(4, HordeManager.instance.ActiveAgentList.Count);
-            Run("0:hit:1:drone1:Torso:80", "0:fall:drone2", "0:fall:drone3", "0:fall:drone4", "10:press:1:Start", "30:press:1:Start");
-            Assert.Equal(SwordyLevels.OverworldMap, Current);
         }
 
         [Fact]

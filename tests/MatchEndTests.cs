@@ -37,13 +37,16 @@ namespace Tests
         [Fact]
         public void TheEndOfMatchMenuRematchesOrGoesBackToTheMap()
         {
-            WinMatch();
+            var players = WinMatch();
             var script = new Script();
             script.Add("0:press:1:Action1");
             script.Run(200);
             Assert.Equal(SwordyLevels.OctopusArena, GameManager.Instance.MyLevelManager.Current.Name);
             Assert.False(SwordyCanvas.Instance.EndOfMatchMenuView.gameObject.activeSelf);
             Assert.Equal(2, GameManager.Instance.MyPlayerManager.Count);
+            // The rematch gives the loser his lives back and the match runs again.
+            Assert.Equal(players[0].Statistics.Lives, players[1].Statistics.Lives);
+            Assert.True(Locator.GameState.CharacterDamageEnabled);
 
             WinMatch();
             script = new Script();
