@@ -70,16 +70,6 @@ namespace Tests
         }
 
         [Fact]
-        public void OpeningALevelSceneDirectlyLoadsBase()
-        {
-            HostGame.Start(null, "OctopusArena");
-            Assert.True(GameManager.Instance == null);
-            HostGame.Run(60);
-            Assert.NotNull(GameManager.Instance);
-            Assert.Equal(SwordyLevels.ForrestCamp, Current);
-        }
-
-        [Fact]
         public void MapMovesBetweenFlagsChangesModeAndPicksALevel()
         {
             Play.Start(SwordyLevels.OverworldMap, 1, first: 20, press: 5, hold: 1);
@@ -196,11 +186,12 @@ namespace Tests
         }
 
         [Fact]
-        public void OpeningALevelSceneDirectlyBeforeAnyGameLogsNoException()
+        public void OpeningALevelSceneDirectlyBeforeAnyGameLoadsBaseAndLogsNoException()
         {
             // As in a fresh process: Base has made no audio yet when the level scene starts.
             new Locator().SetAudio(null);
             HostGame.Start(null, "GuardiansArena");
+            Assert.True(GameManager.Instance == null);
             HostGame.Run(60);
             Assert.Equal(SwordyLevels.ForrestCamp, Current);
             Assert.Empty(Exceptions);
