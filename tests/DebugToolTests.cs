@@ -71,22 +71,29 @@ namespace Tests
         }
 
         [Fact]
-        public void DebugKeysApplyForceKillAllAndReset()
+        public void DebugKeysApplyForceKillEveryLivingPlayerOnceAndReset()
         {
-            var player = Play.Join();
-            Placeholders.Set(Play.Settings, "_debugKeyboardCommands", true);
+            HostGame.Start(SwordyLevels.OctopusArena);
+            Play.Settings.DebugKeyboardCommands = true;
+            Play.JoinPads(3, first: 20, press: 5, hold: 1);
+            var player = Play.Player(0);
             var character = player.Character;
 
             Play.Key(KeyCode.F6);
             Assert.True(character.MyRigidbody.velocity.y > 0f);
+            // Each death puts an unspawned character in the dead one's place: none dies twice.
             Play.Key(KeyCode.F5);
             Assert.False(character.Statistics.Alive);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal(Play.Settings.StartingLives - 1, Play.Player(i).Statistics.Lives);
+            }
 
             HostGame.Run(300);
             Assert.True(player.Character.Statistics.Alive);
             Play.Key(KeyCode.F4);
             HostGame.Run(60);
-            Assert.Null(GameManager.Instance.MyPlayerManager.GetPlayer(0));
+            Assert.Equal(0, Play.Players.Count);
             Assert.Empty(Exceptions);
         }
 
@@ -118,20 +125,6 @@ namespace Tests
         static WeaponController MadeSince(int before)
         {
             return Assert.Single(WeaponFactory_Existing().Skip(before));
-        }
-
-        [Fact]
-        public void KillAllKeyKillsEveryLivingPlayerOnce()
-        {
-            HostGame.Start(SwordyLevels.OctopusArena);
-            Play.Settings.DebugKeyboardCommands = true;
-            Play.JoinPads(3, first: 20, press: 5, hold: 1);
-            Play.Key(KeyCode.F5);
-            for (int i = 0; i < 3; i++)
-            {
-                Assert.Equal(Play.Settings.StartingLives - 1, Play.Player(i).Statistics.Lives);
-            }
-            Assert.Empty(Exceptions);
         }
     }
 }
