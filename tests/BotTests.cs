@@ -23,24 +23,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts the game afresh: the blackboard is static and keeps the boards of the objects
-        /// an earlier test left behind.
-        /// </summary>
-        static void Start(SwordyLevels level)
-        {
-            Blackboard.Table.Clear();
-            Blackboard.CharacterKeys.Clear();
-            Blackboard.ItemKeys.Clear();
-            HostGame.Start(level);
-        }
-
-        /// <summary>
         /// Starts the level as the editor does, with that many bots to add at its start, and pad 1
         /// joins.
         /// </summary>
         static void StartWithBots(SwordyLevels level, int bots, int seed = 0)
         {
-            Start(level);
+            HostGame.Start(level);
             Random.InitState(seed);
             Engine.Editor = true;
             Play.Settings.DebugBotsAutoJoin = bots;
@@ -50,7 +38,7 @@ namespace Tests
         [Fact]
         public void MapAddsBotsUpToFourAndRemovesThem()
         {
-            Start(SwordyLevels.OverworldMap);
+            HostGame.Start(SwordyLevels.OverworldMap);
             Play.Run(150, "60:pad", "70:press:1:Action4");
             Assert.Single(Bots());
             Play.Run(500, "0:press:1:Action4", "100:press:1:Action4", "200:press:1:Action4", "300:press:1:Action4");
@@ -112,7 +100,7 @@ namespace Tests
         [Fact]
         public void HordeDronesChaseThePlayerAndTheirDefeatWinsTheHorde()
         {
-            Start(SwordyLevels.LudusHorde);
+            HostGame.Start(SwordyLevels.LudusHorde);
             Random.InitState(0);
             Play.JoinPads(1, 300, first: 20);
             var drones = HordeManager.instance.ActiveAgentList.ToArray();
