@@ -149,24 +149,25 @@ namespace Tests
             Assert.Empty(Exceptions);
         }
 
+        /// <summary>
+        /// An arena of each zone class but Octopus's (StartTests, ItemTests): the arenas' own zones
+        /// lay out their weapon packs, the plain deathmatch zone none.
+        /// </summary>
         [Fact]
-        public void EachDeathmatchArenaSpawnsTwoPlayersAndItsZonesWeaponPacks()
+        public void EachDeathmatchZoneSpawnsTwoPlayersAndLaysOutItsWeaponPacks()
         {
             var arenas = new[]
             {
-                SwordyLevels.OctopusArena, SwordyLevels.BlackPeakArena, SwordyLevels.WhitePeakArena, SwordyLevels.LudusDeathmatch,
-                SwordyLevels.GuardiansArena, SwordyLevels.UndergroundArena, SwordyLevels.DesertRuinArena, SwordyLevels.OasisFallsArena,
+                (SwordyLevels.BlackPeakArena, 3), (SwordyLevels.LudusDeathmatch, 4), (SwordyLevels.GuardiansArena, 3),
+                (SwordyLevels.UndergroundArena, 4), (SwordyLevels.DesertRuinArena, 0),
             };
-            foreach (var arena in arenas)
+            foreach (var (arena, packs) in arenas)
             {
                 Play.Start(arena, 2, first: 20, press: 5, hold: 1);
                 Assert.Equal(arena, Current);
                 Assert.NotNull(Play.Player(0).Character.MyGameObject);
                 Assert.NotNull(Play.Player(1).Character.MyGameObject);
-                // The arenas' own zones lay out weapon packs; the plain deathmatch zone has none.
-                var zone = Object.FindObjectOfType<DeathmatchLevelViewRefMB>().StandardLevelZoneRef;
-                var packs = Object.FindObjectsOfType<Transform>().Count(t => t.name == "WeaponPack");
-                Assert.True(zone.GetType() == typeof(DeathmatchZone) ? packs == 0 : packs >= 3, arena + ": " + packs + " packs");
+                Assert.Equal(packs, Object.FindObjectsOfType<Transform>().Count(t => t.name == "WeaponPack"));
             }
             Assert.Empty(Exceptions);
         }
