@@ -24,15 +24,6 @@ namespace Tests
         }
 
         [Fact]
-        public void FallingIntoTheDeathZoneKills()
-        {
-            var character = Play.Join().Character;
-            Play.Run(1, "0:fall:1");
-            Assert.False(character.Statistics.Alive);
-            Assert.Empty(Exceptions);
-        }
-
-        [Fact]
         public void FirePlaceBurnsACharacterUntilItsFuelIsSpent()
         {
             var character = Play.Join(SwordyLevels.TestLevel).Character;

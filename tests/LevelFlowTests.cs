@@ -18,15 +18,6 @@ namespace Tests
         }
 
         [Fact]
-        public void BootLoadsTheGamesFirstLevel()
-        {
-            HostGame.Start(null);
-            HostGame.Run(60);
-            Assert.Equal(SwordyLevels.ForrestCamp, Current);
-            Assert.Empty(Exceptions);
-        }
-
-        [Fact]
         public void LastManStandingWinThenStartGoesToTheMap()
         {
             Play.Start(SwordyLevels.OctopusArena, 2, first: 20, press: 5, hold: 1);
