@@ -22,10 +22,6 @@ namespace UnityEngine
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "UnityStandIn"); }
         }
 
-        public static int targetFrameRate { get; set; } = -1;
-
-        public static int loadedLevel { get { return Engine._sceneIndex; } }
-
         public static string loadedLevelName { get { return Engine._sceneName; } }
 
         /// <summary>Records the request in Engine.QuitRequested; the host decides when to stop.</summary>
@@ -42,11 +38,6 @@ namespace UnityEngine
         public static void LoadLevel(string name)
         {
             SceneManager.LoadScene(name);
-        }
-
-        public static void LoadLevel(int index)
-        {
-            SceneManager.LoadScene(index);
         }
 
         internal static void Report(string condition, string stackTrace, LogType type)

@@ -7,7 +7,6 @@
 //                        again for scripts made in FixedUpdate; Update; coroutines waiting on null, WaitForSeconds or
 //                        WaitForSecondsRealtime; LateUpdate; WaitForEndOfFrame coroutines; OnGUI; the destroys that are due
 //                        (OnDisable, OnDestroy); then the scene loads asked for during the frame.
-//   Engine.Run(frames)   Step that many times.
 //   Engine.FrameDelta    unscaled seconds per frame, default 1/60.
 //   Awake and OnEnable run when a script is added, instantiated or activated, as in Unity, except inside a
 //   scene builder: there they run once the builder returns, so the builder can set fields first.
@@ -25,16 +24,14 @@
 //                               are not found by Find*/FindObjectOfType and outlive scene loads; Instantiate
 //                               makes live copies.
 // Input (set by the host between frames)
-//   Input.SetKey(KeyCode, bool), Input.SetButton(name, bool), Input.SetMouseButton(button, bool),
-//   Input.SetAxis(name, value), Input.mousePosition = position.
-//   GetKey/GetButton/GetMouseButton read the state as set; GetKeyDown/Up (and the Button and MouseButton forms)
-//   are true during the one Step that follows a change.
+//   Input.SetKey(KeyCode, bool), Input.SetMouseButton(button, bool), Input.mousePosition = position.
+//   GetKeyDown and GetMouseButtonDown are true during the one Step that follows a press.
 //   GUI.Press(label): the GUI.Button with that label answers true in the next Step's OnGUI.
 // Other
 //   Engine.QuitRequested  set once Application.Quit was called.
 //   Engine.Editor         the game runs as in the editor's play mode: Application.isEditor is true (default false).
 //   PlayerPrefs.FilePath  the prefs file (default: $PLAYERPREFS_PATH, else Application.persistentDataPath/PlayerPrefs.json).
-//   Resources.Folder      where Resources.Load reads (default: Resources/ beside the running program).
+//   Resources.Folder      where Resources.Load reads: Resources/ beside the running program.
 //   Engine.Reset()        marks every live object destroyed (sending nothing) and forgets scenes, coroutines,
 //                         pending destroys and loads; resets Time, Input and FrameDelta. Each test starts with it.
 //   Exceptions thrown by messages and coroutines are logged with Debug.LogException and the frame goes on, as in
@@ -64,7 +61,6 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
         internal static int _prefabDepth;
         internal static string _sceneName = "";
-        internal static int _sceneIndex = -1;
 
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, double>> _destroys = new List<KeyValuePair<Object, double>>();
@@ -98,11 +94,6 @@ namespace UnityEngine
             GUI._pressed = null;
             RunDestroys();
             RunLoads();
-        }
-
-        public static void Run(int frames)
-        {
-            for (int i = 0; i < frames; i++) Step();
         }
 
         public static void RegisterScene(string name, Action build)
@@ -151,7 +142,6 @@ namespace UnityEngine
             _prefabDepth = 0;
             _deferDepth = 0;
             _sceneName = "";
-            _sceneIndex = -1;
             QuitRequested = false;
             Editor = false;
             FrameDelta = 1f / 60f;
@@ -574,7 +564,6 @@ namespace UnityEngine
             {
                 foreach (var go in _objects.Where(o => o.transform._parent is null && !o._dontDestroyOnLoad).ToArray()) DestroyNow(go);
                 _sceneName = name;
-                _sceneIndex = _sceneNames.IndexOf(name);
                 Time.LevelLoaded();
             }
             _deferDepth++;

@@ -59,11 +59,6 @@ namespace UnityEngine
             _activeSelf = value;
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -120,19 +115,9 @@ namespace UnityEngine
             return _components.OfType<T>().ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            return _components.Where(type.IsInstanceOfType).ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return ComponentsInChildren(false).OfType<T>().FirstOrDefault();
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return ComponentsInChildren(false).FirstOrDefault(type.IsInstanceOfType);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -140,19 +125,9 @@ namespace UnityEngine
             return ComponentsInChildren(includeInactive).OfType<T>().ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return ComponentsInChildren(includeInactive).Where(type.IsInstanceOfType).ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
             return ComponentsInParent().OfType<T>().FirstOrDefault();
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            return ComponentsInParent().FirstOrDefault(type.IsInstanceOfType);
         }
 
         /// <summary>This object's components, then its children's, depth first; inactive objects only if asked.</summary>
@@ -178,11 +153,6 @@ namespace UnityEngine
         /// <summary>
         /// Calls the named method on every MonoBehaviour of this object, with the value if the method takes one.
         /// </summary>
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);

@@ -28,20 +28,5 @@ namespace UnityEngine
         {
             return Engine.StartCoroutine(this, Engine.CallMethod(this, methodName, value) as IEnumerator);
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(c => c == routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(c => c._routine == routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(c => c._owner == this);
-        }
     }
 }

@@ -7,7 +7,7 @@ using System.Text.Json;
 namespace UnityEngine
 {
     /// <summary>
-    /// Each key holds one int, float or string. Every change is written to FilePath at once.
+    /// Each key holds one int or float. Every change is written to FilePath at once.
     /// </summary>
     public static class PlayerPrefs
     {
@@ -15,7 +15,6 @@ namespace UnityEngine
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
         static string _filePath;
@@ -70,12 +69,6 @@ namespace UnityEngine
             return Values.Floats.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        public static string GetString(string key, string defaultValue = "")
-        {
-            string value;
-            return Values.Strings.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
         public static void SetInt(string key, int value)
         {
             Remove(key);
@@ -90,35 +83,15 @@ namespace UnityEngine
             Save();
         }
 
-        public static void SetString(string key, string value)
-        {
-            Remove(key);
-            Values.Strings[key] = value;
-            Save();
-        }
-
         public static bool HasKey(string key)
         {
-            return Values.Ints.ContainsKey(key) || Values.Floats.ContainsKey(key) || Values.Strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Save();
+            return Values.Ints.ContainsKey(key) || Values.Floats.ContainsKey(key);
         }
 
         static void Remove(string key)
         {
             Values.Ints.Remove(key);
             Values.Floats.Remove(key);
-            Values.Strings.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            _store = new Store();
-            Save();
         }
 
         public static void Save()

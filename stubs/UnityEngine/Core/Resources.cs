@@ -11,8 +11,8 @@ namespace UnityEngine
     /// </summary>
     public static class Resources
     {
-        /// <summary>The game's Resources folder; by default "Resources" beside the running program.</summary>
-        public static string Folder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        /// <summary>The game's Resources folder: "Resources" beside the running program.</summary>
+        public static string Folder { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path)
         {
@@ -27,12 +27,6 @@ namespace UnityEngine
         {
             return Load(path) as T;
         }
-
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            var loaded = Load(path);
-            return systemTypeInstance.IsInstanceOfType(loaded) ? loaded : null;
-        }
     }
 
     /// <summary>A text or binary file of the game's data.</summary>
@@ -44,8 +38,6 @@ namespace UnityEngine
         {
             _bytes = bytes;
         }
-
-        public byte[] bytes { get { return _bytes; } }
 
         public string text { get { return Encoding.UTF8.GetString(_bytes); } }
     }

@@ -7,32 +7,15 @@ namespace UnityEngine.SceneManagement
         Additive = 1
     }
 
-    public struct Scene
-    {
-        public string name { get; internal set; }
-
-        public int buildIndex { get; internal set; }
-    }
-
     /// <summary>
     /// Loads happen at the end of the frame: Single destroys every root object not kept by DontDestroyOnLoad,
     /// then the host's builder for the scene runs. An unknown scene logs Unity's error and loads nothing.
     /// </summary>
     public static class SceneManager
     {
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = Engine._sceneName, buildIndex = Engine._sceneIndex };
-        }
-
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             Engine.QueueLoad(sceneName, mode);
-        }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            LoadSceneAsync(sceneBuildIndex, mode);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)

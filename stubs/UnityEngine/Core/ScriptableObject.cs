@@ -13,10 +13,5 @@ namespace UnityEngine
             Engine.Send(instance, "OnEnable");
             return instance;
         }
-
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         internal static double _time;
         internal static double _realtime;
-        static double _unscaledTime;
         static double _fixedTime;
         static double _levelLoadTime;
         static float _deltaTime;
@@ -19,8 +18,6 @@ namespace UnityEngine
         public static float time { get { return (float)(_inFixedStep ? _fixedTime : _time); } }
 
         public static float deltaTime { get { return _inFixedStep ? fixedDeltaTime : _deltaTime; } }
-
-        public static float unscaledTime { get { return (float)_unscaledTime; } }
 
         public static float unscaledDeltaTime { get { return _unscaledDeltaTime; } }
 
@@ -42,7 +39,6 @@ namespace UnityEngine
             _unscaledDeltaTime = delta;
             _deltaTime = delta * timeScale;
             _time += _deltaTime;
-            _unscaledTime += delta;
             _realtime += delta;
         }
 
@@ -61,7 +57,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            _time = _realtime = _unscaledTime = _fixedTime = _levelLoadTime = 0;
+            _time = _realtime = _fixedTime = _levelLoadTime = 0;
             _deltaTime = _unscaledDeltaTime = 0f;
             _inFixedStep = false;
             frameCount = 0;

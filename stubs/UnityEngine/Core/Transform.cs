@@ -48,17 +48,9 @@ namespace UnityEngine
             set { _localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
-        public Vector3 localEulerAngles
-        {
-            get { return _localRotation.eulerAngles; }
-            set { _localRotation = Quaternion.Euler(value); }
-        }
+        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } }
 
         /// <summary>The product of the scales up the hierarchy (exact while no parent combines rotation with uneven scale).</summary>
         public Vector3 lossyScale
@@ -145,11 +137,6 @@ namespace UnityEngine
             return Divide(Quaternion.Inverse(_localRotation) * inParent, _localScale);
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
         public Vector3 InverseTransformDirection(Vector3 direction)
         {
             return Quaternion.Inverse(rotation) * direction;
@@ -158,11 +145,6 @@ namespace UnityEngine
         public void LookAt(Transform target)
         {
             LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
         }
 
         public void LookAt(Vector3 worldPosition)
