@@ -1,11 +1,12 @@
-// Stands in for the Unity engine: Matrix4x4, a column-vector transform (fields mRowColumn, as in Unity).
+// Stands in for the Unity engine: Matrix4x4, a column-vector transform (fields mRowColumn, as in Unity, but for the
+// bottom row's three zeros, which nothing reads).
 namespace UnityEngine
 {
     public struct Matrix4x4
     {
-        public float m00, m10, m20, m30;
-        public float m01, m11, m21, m31;
-        public float m02, m12, m22, m32;
+        public float m00, m10, m20;
+        public float m01, m11, m21;
+        public float m02, m12, m22;
         public float m03, m13, m23, m33;
 
         public static Matrix4x4 identity

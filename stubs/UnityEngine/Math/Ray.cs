@@ -1,22 +1,10 @@
-// Stands in for the Unity engine: Ray, an origin and a unit direction.
+// Stands in for the Unity engine: Ray, what a raycast is cast along; with no physics world, nothing reads it.
 namespace UnityEngine
 {
     public struct Ray
     {
-        Vector3 _direction;
-
         public Ray(Vector3 origin, Vector3 direction)
         {
-            this.origin = origin;
-            _direction = direction.normalized;
-        }
-
-        public Vector3 origin { get; set; }
-
-        public Vector3 direction
-        {
-            get { return _direction; }
-            set { _direction = value.normalized; }
         }
     }
 }
