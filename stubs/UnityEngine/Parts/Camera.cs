@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        float _aspect;
-
         public float fieldOfView = 60;
 
         /// <summary>
@@ -36,12 +34,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Width over height: the screen's unless set.
+        /// Width over height: the screen's.
         /// </summary>
         public float aspect
         {
-            get { return _aspect > 0 ? _aspect : (float)pixelWidth / pixelHeight; }
-            set { _aspect = value; }
+            get { return (float)pixelWidth / pixelHeight; }
         }
 
         /// <summary>
@@ -78,7 +75,6 @@ namespace UnityEngine
         public void CopyFrom(Camera other)
         {
             fieldOfView = other.fieldOfView;
-            _aspect = other._aspect;
             transform.position = other.transform.position;
             transform.rotation = other.transform.rotation;
             gameObject.layer = other.gameObject.layer;

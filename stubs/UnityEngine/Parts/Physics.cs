@@ -112,7 +112,6 @@ namespace UnityEngine
     public class CapsuleCollider : Collider
     {
         public Vector3 center;
-        public float radius = 0.5f;
         public float height = 2;
     }
 
@@ -145,9 +144,9 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public Collider collider { get; set; }
+        public Vector3 point { get; }
+        public Vector3 normal { get; }
+        public Collider collider { get; }
     }
 
     /// <summary>
@@ -214,7 +213,6 @@ namespace UnityEngine
 
         public bool autoConfigureConnectedAnchor
         {
-            get { return _autoConfigureConnectedAnchor; }
             set
             {
                 if (_autoConfigureConnectedAnchor && !value)

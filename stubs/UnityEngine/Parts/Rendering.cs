@@ -13,14 +13,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps colours, floats, textures and keywords by property name.
+    /// Keeps colours, floats and textures by property name; nothing is drawn, so keywords do nothing.
     /// </summary>
     public class Material : Object
     {
         readonly Dictionary<string, Color> _colors;
         readonly Dictionary<string, float> _floats;
         readonly Dictionary<string, Texture> _textures;
-        readonly HashSet<string> _keywords;
 
         public Shader shader;
         public Vector2 mainTextureOffset;
@@ -31,7 +30,6 @@ namespace UnityEngine
             _colors = new Dictionary<string, Color>();
             _floats = new Dictionary<string, float>();
             _textures = new Dictionary<string, Texture>();
-            _keywords = new HashSet<string>();
         }
 
         public Material(Material source)
@@ -42,7 +40,6 @@ namespace UnityEngine
             _colors = new Dictionary<string, Color>(source._colors);
             _floats = new Dictionary<string, float>(source._floats);
             _textures = new Dictionary<string, Texture>(source._textures);
-            _keywords = new HashSet<string>(source._keywords);
         }
 
         public Color color
@@ -95,17 +92,10 @@ namespace UnityEngine
 
         public void EnableKeyword(string keyword)
         {
-            _keywords.Add(keyword);
         }
 
         public void DisableKeyword(string keyword)
         {
-            _keywords.Remove(keyword);
-        }
-
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return _keywords.Contains(keyword);
         }
     }
 
@@ -197,13 +187,8 @@ namespace UnityEngine
         /// </summary>
         public static RenderTexture active;
 
-        public readonly int width;
-        public readonly int height;
-
         public RenderTexture(int width, int height, int depth)
         {
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -276,9 +261,6 @@ namespace UnityEngine
         public int boneIndex2;
         public int boneIndex3;
         public float weight0;
-        public float weight1;
-        public float weight2;
-        public float weight3;
     }
 
     public class Mesh : Object
@@ -311,13 +293,7 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh sharedMesh;
-
-        public Mesh mesh
-        {
-            get { return sharedMesh; }
-            set { sharedMesh = value; }
-        }
+        public Mesh mesh;
     }
 
     public class SkinnedMeshRenderer : Renderer
