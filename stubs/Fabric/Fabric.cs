@@ -32,9 +32,7 @@ namespace Fabric
     {
         public string EventName;
         public EventAction Action;
-        public object Parameter;
         public GameObject Source;
-        public InitialiseParameters Parameters;
     }
 
     public class EventManager
@@ -68,7 +66,7 @@ namespace Fabric
 
         public void PostEvent(string eventName, EventAction eventAction, object parameter, GameObject parentGameObject, InitialiseParameters initialiseParameters)
         {
-            Posted.Add(new PostedEvent { EventName = eventName, Action = eventAction, Parameter = parameter, Source = parentGameObject, Parameters = initialiseParameters });
+            Posted.Add(new PostedEvent { EventName = eventName, Action = eventAction, Source = parentGameObject });
             Debug.Log("Fabric: " + eventAction + " " + eventName + (parameter != null ? " " + parameter : ""));
         }
 

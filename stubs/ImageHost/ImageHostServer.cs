@@ -33,11 +33,6 @@ namespace ImageHost
         /// </summary>
         public string UploadUrl { get { return BaseUrl + "upload"; } }
 
-        /// <summary>
-        /// How many images it holds.
-        /// </summary>
-        public int Count { get { lock (_images) return _images.Count; } }
-
         public void Dispose()
         {
             _listener.Close();

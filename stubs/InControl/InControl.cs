@@ -21,12 +21,6 @@ namespace InControl
     /// </summary>
     public class InputControl
     {
-        public InputControl(InputControlType target)
-        {
-            Target = target;
-        }
-
-        public InputControlType Target { get; private set; }
         public float Value { get; private set; }
 
         public void SetValue(float value)
@@ -63,7 +57,7 @@ namespace InControl
             InputControl control;
             if (!_controls.TryGetValue(type, out control))
             {
-                control = new InputControl(type);
+                control = new InputControl();
                 _controls.Add(type, control);
             }
             return control;

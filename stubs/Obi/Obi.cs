@@ -1,26 +1,19 @@
-// Stands in for Obi (particle cloth simulation library): a world that knows its actors; no cloth is
-// simulated.
-using System.Collections.Generic;
+// Stands in for Obi (particle cloth simulation library): no cloth is simulated.
 using UnityEngine;
 
 namespace Obi
 {
     public class ObiWorld : MonoBehaviour
     {
-        public readonly List<ObiActor> actors = new List<ObiActor>();
     }
 
     public class ObiActor : MonoBehaviour
     {
-        public ObiWorld world;
-
         /// <summary>
-        /// Joins the actor to the world that simulates it.
+        /// Joins the actor to the world that would simulate it.
         /// </summary>
         public void Initialize(ObiWorld world)
         {
-            this.world = world;
-            if (world != null) world.actors.Add(this);
         }
     }
 }

@@ -69,33 +69,15 @@ namespace Steamworks
     }
 
     /// <summary>
-    /// A registered handler of the Steam callback T; Dispatch plays the Steam client sending one.
+    /// A registered handler of the Steam callback T; with no Steam client, none is ever sent.
     /// </summary>
     public class Callback<T>
     {
         public delegate void DispatchDelegate(T param);
 
-        static readonly List<Callback<T>> _registered = new List<Callback<T>>();
-        readonly DispatchDelegate _func;
-
-        Callback(DispatchDelegate func)
-        {
-            _func = func;
-        }
-
         public static Callback<T> Create(DispatchDelegate func)
         {
-            Callback<T> callback = new Callback<T>(func);
-            _registered.Add(callback);
-            return callback;
-        }
-
-        public static void Dispatch(T param)
-        {
-            foreach (Callback<T> callback in _registered.ToArray())
-            {
-                callback._func(param);
-            }
+            return new Callback<T>();
         }
     }
 }

@@ -7,31 +7,18 @@ namespace Vectrosity
 {
     public enum LineType
     {
-        Continuous,
-        Discrete,
-        Points
+        Continuous
     }
 
     public class VectorLine
     {
         public VectorLine(string name, List<Vector2> points, float width, LineType lineType)
         {
-            this.name = name;
             points2 = points;
-            lineWidth = width;
-            this.lineType = lineType;
         }
 
-        public string name;
         public List<Vector2> points2;
-        public float lineWidth;
-        public LineType lineType;
         public Color color = Color.white;
-
-        /// <summary>
-        /// The points as last drawn.
-        /// </summary>
-        public Vector2[] drawnPoints = new Vector2[0];
 
         /// <summary>
         /// Sets the points to the closed outline of the rectangle with the two opposite corners.
@@ -59,9 +46,11 @@ namespace Vectrosity
             }
         }
 
+        /// <summary>
+        /// Nothing is rendered.
+        /// </summary>
         public void Draw()
         {
-            drawnPoints = points2.ToArray();
         }
     }
 }
