@@ -99,7 +99,7 @@ namespace UnityEngine
         }
     }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum FilterMode { Bilinear = 1, Trilinear }
 
     public class Texture : Object
     {
@@ -317,7 +317,7 @@ namespace UnityEngine
         }
     }
 
-    public enum LightShadows { None, Hard, Soft }
+    public enum LightShadows { None, Hard }
 
     public class Light : Behaviour
     {
