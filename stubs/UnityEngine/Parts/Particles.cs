@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        bool _emissionEnabled = true;
         float _aliveUntil;
         readonly List<KeyValuePair<GameObject, ParticleCollisionEvent>> _collisions = new List<KeyValuePair<GameObject, ParticleCollisionEvent>>();
 
@@ -19,27 +18,19 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         /// <summary>
-        /// Writes through to its particle system, as Unity's module does.
+        /// No particle is simulated, so nothing reads whether emission is on.
         /// </summary>
         public struct EmissionModule
         {
-            readonly ParticleSystem _system;
-
-            internal EmissionModule(ParticleSystem system)
-            {
-                _system = system;
-            }
-
             public bool enabled
             {
-                get { return _system._emissionEnabled; }
-                set { _system._emissionEnabled = value; }
+                set { }
             }
         }
 
         public EmissionModule emission
         {
-            get { return new EmissionModule(this); }
+            get { return new EmissionModule(); }
         }
 
         public void Play()
