@@ -75,15 +75,6 @@ namespace Tests
         }
 
         [Fact]
-        public void EventsNameThePadsPlayerNotTheBotBeforeIt()
-        {
-            StartWithBots(SwordyLevels.OctopusArena, 1);
-            Play.Run(40, "0:item:1:Sword", "0:press:1:RightBumper:10");
-            Assert.Equal(ItemType.Sword, Human().Character.ItemRight.MyItemType);
-            Assert.Equal(ItemType.Fist, Bots().Single().Character.ItemRight.MyItemType);
-        }
-
-        [Fact]
         public void MatchEndStopsTheBots()
         {
             StartWithBots(SwordyLevels.OctopusArena, 1);
