@@ -40,7 +40,7 @@ namespace Host
         public static readonly List<InputDevice> Pads = new List<InputDevice>();
 
         /// <summary>
-        /// Starts the game afresh: a clean engine, every scene registered, "Base" loaded, and the
+        /// Starts the game afresh: a clean engine and blackboard, every scene registered, "Base" loaded, and the
         /// level to start on handed to GameManager before its Start runs. Null keeps the game's
         /// own first level (GlobalSettings.FirstLevelToLoad). A scene other than "Base" opens that
         /// scene first, as opening it in the editor would.
@@ -50,6 +50,13 @@ namespace Host
             Engine.Reset();
             InputManager.Reset();
             Pads.Clear();
+            // The bots' blackboard is static: the engine's reset drops the objects of an earlier
+            // start without the game's own clean-up, and their boards' keys (hash codes, 26 bits)
+            // could meet a new object's, whose Add throws. The game starts with it empty, as a new
+            // process does.
+            Blackboard.Table.Clear();
+            Blackboard.CharacterKeys.Clear();
+            Blackboard.ItemKeys.Clear();
 
             Register("Base", BaseScene.Build);
             foreach (var scene in LevelScenes)
@@ -80,12 +87,20 @@ namespace Host
         }
 
         /// <summary>
-        /// The player who plays with pad N (numbered 1, 2, ... as attached), or null.
+        /// Pad N (numbered 1, 2, ... as attached), or null.
+        /// </summary>
+        public static InputDevice Pad(string pad)
+        {
+            int n;
+            return int.TryParse(pad, out n) && n >= 1 && n <= Pads.Count ? Pads[n - 1] : null;
+        }
+
+        /// <summary>
+        /// The player who plays with pad N, or null.
         /// </summary>
         public static IPlayerController Player(string pad)
         {
-            int n;
-            var device = int.TryParse(pad, out n) && n >= 1 && n <= Pads.Count ? Pads[n - 1] : null;
+            var device = Pad(pad);
             var players = GameManager.Instance == null || device == null ? null : GameManager.Instance.MyPlayerManager;
             return players == null ? null : players.GetPlayerList().FirstOrDefault(p => ((InputDeviceControllerBase)p.Input.Device).MyInputDevice == device);
         }

@@ -247,10 +247,10 @@ namespace Host
 
         static void Pad(string number, Action<InputDevice> action, bool say = true)
         {
-            int n;
-            if (int.TryParse(number, out n) && n >= 1 && n <= HostGame.Pads.Count)
+            var pad = HostGame.Pad(number);
+            if (pad != null)
             {
-                action(HostGame.Pads[n - 1]);
+                action(pad);
             }
             else if (say)
             {

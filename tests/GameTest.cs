@@ -6,8 +6,8 @@ using UnityEngine;
 namespace Tests
 {
     /// <summary>
-    /// A test that runs the game: its settings are kept in a file of its own, it starts with an empty
-    /// blackboard, and the exceptions the game logs are collected.
+    /// A test that runs the game: its settings are kept in a file of its own, and the exceptions the
+    /// game logs are collected.
     /// </summary>
     public abstract class GameTest : IDisposable
     {
@@ -19,13 +19,6 @@ namespace Tests
         {
             PlayerPrefs.FilePath = _prefs;
             Application.logMessageReceived += HandleLog;
-            // The blackboard is static and keeps the boards of the objects earlier tests left
-            // behind. Its keys are the objects' hash codes (26 bits): a new weapon or character may
-            // share one with a stale board, and its Add throws (in a level's weapon packs, before
-            // the level lets players join). A test starts with it empty, as a new process does.
-            Blackboard.Table.Clear();
-            Blackboard.CharacterKeys.Clear();
-            Blackboard.ItemKeys.Clear();
         }
 
         void HandleLog(string condition, string stackTrace, LogType type)
