@@ -96,13 +96,37 @@ namespace Host
         }
 
         /// <summary>
-        /// The player who plays with pad N, or null.
+        /// The player WHO names: the player who plays with pad N, or botN, the Nth bot player in
+        /// the order the bots joined (bot1 the first); null when there is none.
         /// </summary>
-        public static IPlayerController Player(string pad)
+        public static IPlayerController Player(string who)
         {
-            var device = Pad(pad);
-            var players = GameManager.Instance == null || device == null ? null : GameManager.Instance.MyPlayerManager;
-            return players == null ? null : players.GetPlayerList().FirstOrDefault(p => ((InputDeviceControllerBase)p.Input.Device).MyInputDevice == device);
+            var players = GameManager.Instance == null ? null : GameManager.Instance.MyPlayerManager;
+            if (players != null && who.StartsWith("bot"))
+            {
+                int n;
+                var bots = players.GetPlayerList().Where(p => !p.IsHuman).ToList();
+                return int.TryParse(who.Substring(3), out n) && n >= 1 && n <= bots.Count ? bots[n - 1] : null;
+            }
+            var device = Pad(who);
+            return players == null || device == null ? null : players.GetPlayerList().FirstOrDefault(p => ((InputDeviceControllerBase)p.Input.Device).MyInputDevice == device);
+        }
+
+        /// <summary>
+        /// Whether WHO names a player (a pad number or botN) rather than something in the level.
+        /// </summary>
+        public static bool NamesPlayer(string who)
+        {
+            return who.All(char.IsDigit) || who.StartsWith("bot");
+        }
+
+        /// <summary>
+        /// What is printed when the player WHO names has no character: "pad 3 has no character",
+        /// "bot1 has no character", or "no bot7" when there is no such bot.
+        /// </summary>
+        public static string NoCharacter(string who)
+        {
+            return !who.StartsWith("bot") ? "pad " + who + " has no character" : Player(who) == null ? "no " + who : who + " has no character";
         }
 
         public static void Run(int frames)

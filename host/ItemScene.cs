@@ -10,11 +10,11 @@ namespace Host
     /// Items brought to a player as the editor's scenes and physics would bring them, for the
     /// script's events:
     ///   300:item:1:Sword      a Sword (any ItemType of the weapon factory) lies before pad 1's
-    ///                         character and its pickup trigger is touched by the character's
-    ///                         interaction volume; Drum and Lever are placed in the scene as the
-    ///                         editor places them (the lever wired to a sliding door); an armour
-    ///                         piece of ResourceDumpMB (ArmourHead, ArmourTorso, ...) touches the
-    ///                         character likewise
+    ///                         character (or bot1's, the first bot's) and its pickup trigger is
+    ///                         touched by the character's interaction volume; Drum and Lever
+    ///                         are placed in the scene as the editor places them (the lever
+    ///                         wired to a sliding door); an armour piece of ResourceDumpMB
+    ///                         (ArmourHead, ArmourTorso, ...) touches the character likewise
     ///   500:pull:25           the last lever placed is turned on its hinge to 25 degrees
     /// Prints what the characters take, let go of and wear, the door's moves and the drum's hits.
     /// </summary>
@@ -37,7 +37,7 @@ namespace Host
             var player = HostGame.Player(parts[2]);
             if (player == null || player.Character == null || player.Character.MyGameObject == null)
             {
-                Console.WriteLine("host: pad " + parts[2] + " has no character");
+                Console.WriteLine("host: " + HostGame.NoCharacter(parts[2]));
                 return;
             }
             var character = player.Character;

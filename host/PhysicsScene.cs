@@ -9,8 +9,9 @@ namespace Host
 {
     /// <summary>
     /// The messages the physics engine would send, for the script's events; nothing collides
-    /// unless an event says so. WHO is a pad number (that pad's player's character), droneN (the
-    /// Nth drone the horde sent, BotWatch.Drones) or the name of a level object (such as Ball):
+    /// unless an event says so. WHO is a pad number (that pad's player's character), botN (the Nth
+    /// bot player's character, HostGame.Player), droneN (the Nth drone the horde sent,
+    /// BotWatch.Drones) or the name of a level object (such as Ball):
     ///   300:hit:1:2:Head:12[:Point]  the item in pad 1's player's hand (its fist when empty) strikes
     ///                         WHO 2's body part Head (a CharacterBodyLocation) at 12 m/s, with the
     ///                         blade's Edge or Point when one is named (moving into the blade), else
@@ -75,7 +76,7 @@ namespace Host
                 var drones = BotWatch.Drones;
                 body = int.TryParse(who.Substring(5), out n) && n >= 1 && n <= drones.Count && drones[n - 1] != null ? drones[n - 1].gameObject : null;
             }
-            else if (who.All(char.IsDigit))
+            else if (HostGame.NamesPlayer(who))
             {
                 var player = HostGame.Player(who);
                 character = player == null ? null : player.Character;
@@ -87,17 +88,17 @@ namespace Host
             }
             if (body == null)
             {
-                Console.WriteLine("host: " + (who.All(char.IsDigit) ? "pad " + who + " has no character" : "no " + who + " in the level"));
+                Console.WriteLine("host: " + (HostGame.NamesPlayer(who) ? HostGame.NoCharacter(who) : "no " + who + " in the level"));
             }
             return body;
         }
 
         /// <summary>
-        /// A pad's player as the host prints players ("player 0"), anything else as named.
+        /// A pad's or bot's player as the host prints players ("player 0"), anything else as named.
         /// </summary>
         static string Name(string who)
         {
-            var player = who.All(char.IsDigit) ? HostGame.Player(who) : null;
+            var player = HostGame.NamesPlayer(who) ? HostGame.Player(who) : null;
             return player == null ? who : "player " + player.Id;
         }
 

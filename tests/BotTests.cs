@@ -61,11 +61,11 @@ namespace Tests
             var toWeapon = weapon.position - bot.MyTransform.position;
             Assert.True(Vector3.Dot(bot.MyRigidbody.velocity, new Vector3(toWeapon.x, 0f, toWeapon.z)) > 0f);
 
-            // Once there, the bot grabs the weapon its pickup trigger touches.
+            // Once there, the bot grabs the weapon laid before it, whose pickup trigger it touches.
             bot.MyTransform.position = weapon.position;
-            weapon.GetComponent<IUsableItemViewRef>().PickupTrigger.SendMessage("OnTriggerEnter", Play.View(bot).IO.GetComponent<Collider>());
-            HostGame.Run(30);
+            Play.Run(60, "0:item:bot1:Sword");
             Assert.True(Board(agent).HoldingWeapon(0));
+            Assert.Equal(ItemType.Sword, bot.ItemRight.MyItemType);
 
             // With an opponent in reach it attacks.
             Human().Character.MyTransform.position = bot.MyTransform.position + Vector3.forward * 2f;
