@@ -511,7 +511,7 @@ public class BTAIPlayerBehaviorT11 : Tree
 			// After the check succeeds (idx1 goes 0 to 1), the run child is ticked in the same
 			// frame instead of waiting a tick. After the run succeeds, idx1 reaches 2 and returns
 			// above.
-			if (idx1 - 1 == 1)
+			if (idx1 == 1)
 			{
 				return Tick1(sender);
 			}
