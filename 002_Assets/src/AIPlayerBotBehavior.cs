@@ -199,8 +199,9 @@ public class AIPlayerBotBehavior : BAAIPlayerBehavior_AIPlayerBotBlueprint {
         // Flee only while the current destination target still has a board; otherwise clear the
         // running state so it does not stay set after the target is gone.
         if (Blackboard.GetCharacter(Blackboard.GetCharacter(_agent.BlackboardKey).GetCurrentDestinationTargetID()) != null) {
-            // The offset points from the agent toward the target, scaled by the float parameter.
-            _agent.SetSeekerDestination((Blackboard.GetCharacterTargetPosition(_agent.BlackboardKey) - _agent.transform.position).normalized * sender.ActiveFloatParameter);
+            // The offset points from the target away through the agent, scaled by the float parameter,
+            // and is added to the agent's position.
+            _agent.SetSeekerDestination(_agent.transform.position + (_agent.transform.position - Blackboard.GetCharacterTargetPosition(_agent.BlackboardKey)).normalized * sender.ActiveFloatParameter);
             Blackboard.GetCharacter(_agent.BlackboardKey).SetStateIsRunning(true);
             return BehaveResult.Success;
         }
