@@ -125,6 +125,13 @@ namespace Assets.Components.Objects.Feather
                 _killCountFeathersTask = null;
             }
 
+            if (_currentPlayerFeathersTask != null)
+            {
+                _currentPlayerFeathersTask.Stop();
+                _currentPlayerFeathersTask = null;
+            }
+            _featherArrangementRunning = false;
+
             for (int i = 0; i < _feathers.Count; i++)
             {
                 _feathers[i].DoDestroy();
