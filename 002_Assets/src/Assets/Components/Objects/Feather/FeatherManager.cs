@@ -185,6 +185,11 @@ namespace Assets.Components.Objects.Feather
             else
             {
                 Debug.Log("FeatherManager - bot kill? - implement feather points for bots.");
+
+                // Return feather to pool.
+                feather.Despawn();
+
+                _activeKillPointRoutines.Remove(id);
             }
         }
 
