@@ -58,9 +58,9 @@ namespace Assets.Components.System.Pool {
         }
 
         public void RemoveAllActive() {
-            // The count is re-read each pass because removal may shrink ActiveObjects during the
-            // loop, which can leave some objects skipped.
-            for (int i = 0; i < _pool.ActiveObjects.Count; i ++) {
+            // Iterates from the end because removal may shrink ActiveObjects during the loop, so
+            // no object is skipped.
+            for (int i = _pool.ActiveObjects.Count - 1; i >= 0; i --) {
                 ISoftPoolableObject activeObject = (ISoftPoolableObject)_pool.ActiveObjects[i];
                 activeObject.RemoveImmediately();
             }
