@@ -100,10 +100,11 @@ public abstract class BaseCharacterModel : ICharacterModel, IVisualMaterialModel
     }
 
     /// <summary>
-    /// Clears input and stops movement; the value passed in is never stored.
+    /// Clears input and stops movement, and stores whether movement is allowed.
     /// </summary>
     public void SetMoveAllowed(bool value)
     {
+        MoveAllowed = value;
         MoveInput = Vector3.zero;
         Moving = false;
     }
