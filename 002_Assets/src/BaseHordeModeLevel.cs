@@ -41,6 +41,11 @@ public class BaseHordeModeLevel : BaseLevel
 		Subs.Add(GameManager.Instance.MyCharacterManager.WhenCharacterSpawned.Subscribe(HandleCharacterSpawned));
 		if (ExistingPlayers.Count > 0)
 		{
+			foreach (var existing in ExistingPlayers)
+			{
+				if (!_allPlayers.Contains(existing))
+					_allPlayers.Add(existing);
+			}
 			SetupExistingPlayers(CurrentZone);
 			if (!MatchStarted)
 				StartMatch();
