@@ -237,6 +237,10 @@ class ZoomToFitCameraMode : ICameraMode
 
 	public void HandleExit()
 	{
-
+		if (_fovTransition != null)
+		{
+			_fovTransition.Stop();
+			_fovTransition = null;
+		}
 	}
 }
