@@ -64,6 +64,7 @@ public class CameraView : MonoBehaviour
 					((MonoBehaviour)c).enabled = data[i].enabled;
 				}
 			}
+			_vig = GetComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
 		}
 		Destroy(sceneCam);
 	}
