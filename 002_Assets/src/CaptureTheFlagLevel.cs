@@ -33,7 +33,7 @@ public class CaptureTheFlagLevel : BaseLevel
         if (!LevelStarted)
         {
             Locator.GameState.SetUsingLives(true);
-            _winScreen.WhenReset.Subscribe(HandleLevelComplete);
+            Subs.Add(_winScreen.WhenReset.Subscribe(HandleLevelComplete));
             GameManager.Instance.MyCameraModeManager.Overview(OverviewCameraLocation);
             GameManager.Instance.MyPlayerManager.AssignPlayersWithCharacters();
             // _flagManager is created in SceneLoaded, so the scene must be loaded before the level
