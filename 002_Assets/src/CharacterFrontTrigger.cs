@@ -26,6 +26,7 @@ public class CharacterFrontTrigger : MonoBehaviour
 
     public void StartInteraction()
     {
+        _interactingColliders.RemoveAll(c => c == null || !c.gameObject.activeInHierarchy);
         foreach (Collider collider in _interactingColliders)
         {
             // Receivers are optional; colliders without ActiveInteract are ignored.
