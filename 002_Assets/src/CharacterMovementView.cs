@@ -248,7 +248,7 @@ public class CharacterMovementView : MonoBehaviour
     /// </summary>
     public void HandleDeath()
     {
-        _collisionSub.Dispose();
+        if (_collisionSub != null) _collisionSub.Dispose();
         GameObject.Destroy(_edgeTransform.gameObject);
     }
 }
