@@ -362,11 +362,11 @@ internal class CharacterViewStandard : IItemManagerView, ICharacterViewControlle
         }
 
 
-        Debug.Log("CharacterView.SetVisualController for Id: " + _model.Id + ". _ref.VisualRef = " + _ref.VisualRef + ". _ref.Visual = " + _ref.Visual);
         _materialVisualController = materialState.Visual;
 
         if(_ref != null)
         {
+            Debug.Log("CharacterView.SetVisualController for Id: " + _model.Id + ". _ref.VisualRef = " + _ref.VisualRef + ". _ref.Visual = " + _ref.Visual);
             _materialVisualController.Setup(_ref.VisualRef, _model);
         }
     }
