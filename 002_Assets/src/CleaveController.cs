@@ -184,7 +184,7 @@ public class CleaveController : MonoBehaviour
                         _model = model;
                         DamageReceiver = damageReceiver;
                         _connectedRb = connectedRb;
-                        ConnectedGo = connectedRb.gameObject;
+                        ConnectedGo = connectedRb != null ? connectedRb.gameObject : null;
                         ConnectedCollider = connectedCollider;
                         _connectedVolume = connectedVolume;
                         // Disposed in RemoveSpring. When the blade's own trigger leaves the
@@ -238,7 +238,7 @@ public class CleaveController : MonoBehaviour
                         _spring.xMotion = ConfigurableJointMotion.Free;
                         _spring.yMotion = ConfigurableJointMotion.Locked;
                         _spring.zMotion = ConfigurableJointMotion.Locked;
-                        _spring.angularXMotion = ConfigurableJointMotion.Locked;
+                        _spring.angularXMotion = ConfigurableJointMotion.Limited;
                         _spring.angularYMotion = ConfigurableJointMotion.Free;
                         _spring.angularZMotion = ConfigurableJointMotion.Free;
                         _linearSpring = new SoftJointLimitSpring();
@@ -345,7 +345,7 @@ public class CleaveController : MonoBehaviour
                                              PositionIncrement);
 
                         _damage =
-                                ApplyDirectionalDamage(_distance).magnitude;
+                                ApplyDirectionalDamage(_anchorWeapon - _connectedAnchorWeapon).magnitude;
                 }
 
                 return _damage;

@@ -181,7 +181,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ConfigurableJointMotion { Locked, Free = 2 }
+    public enum ConfigurableJointMotion { Locked, Limited, Free }
 
     public struct SoftJointLimit
     {
