@@ -303,6 +303,9 @@ public class CrystalColourChanger : MonoBehaviour, IWorldInteraction {
                 // as feedback.
                 _crystalRigidbody.AddForce(Vector3.right * input.x * ForceCrystal + Vector3.forward * input.y * ForceCrystal, ForceMode.Impulse);
                 _rigidbody.AddForce(UnityEngine.Random.Range(-ForceStand, ForceStand), UnityEngine.Random.Range(-ForceStand, ForceStand), UnityEngine.Random.Range(-ForceStand, ForceStand), ForceMode.Impulse);
+            } else {
+                _colorSet = false;
+                player.SetVisualOption(GameManager.Instance.MyPlayerManager.VisualOptions.BlankOption);
             }
         }
     }
