@@ -294,9 +294,9 @@ public class DamageController
                 if (_collisionOtherObjectDamageReceiver.MyItemRef.Owners.Count ==
                     1) // And if the one item that the weapon hit has an owner, make sure it's not this players weapon that hit them)
                 {
-                    // originWeapon is dereferenced without a null check. HandleCollisionStay only
-                    // logs when it is null before calling this.
-                    if (originWeapon.Owners.Count == 1)
+                    // originWeapon may be null here, since HandleCollisionStay only logs when it is
+                    // null before calling this.
+                    if (originWeapon != null && originWeapon.Owners.Count == 1)
                     {
                         if (_collisionOtherObjectDamageReceiver.MyItemRef.Owners[0].Id !=
                             originWeapon.Owners[0].Id)
@@ -427,9 +427,8 @@ public class DamageController
             _directness = Vector3.Dot(_myCollision.relativeVelocity.normalized, _myCollision.contacts[0].normal);
         }
 
-        // Multiplied by Time.fixedTime, the time since the game started, so this value grows the
-        // longer the session runs.
-        _slide = _myCollision.relativeVelocity.sqrMagnitude * rigidbody.mass * (1f - _directness) * Time.fixedTime;
+        // Based only on the contact's relative velocity, mass and directness.
+        _slide = _myCollision.relativeVelocity.sqrMagnitude * rigidbody.mass * (1f - _directness);
         _info = new DamageInfo(owner, 0f, _slide, 0f, _myCollision, rigidbody, originWeapon);
 
         if (_collidedGo.layer == GameConfig.CharacterLayer || _collidedGo.layer == GameConfig.EnemyLayer)
