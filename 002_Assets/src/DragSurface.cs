@@ -30,7 +30,7 @@ public class DragSurface : ItemUseComponent {
             if (!DoubleSided) {
                 // One-sided surfaces only push, never pull, so motion along forward gives no
                 // force.
-                _dragRatio = Mathf.Clamp01(_dragRatio);
+                _dragRatio = Mathf.Max(0f, _dragRatio);
             }
 
 
