@@ -293,7 +293,12 @@ public abstract class EnemyAgent : MonoBehaviour
 			}
 		}
 
-		Blackboard.GetCharacter(BlackboardKey).UpdateWeaponUtility(getWeaponUtility, Blackboard.ItemKeys[weaponID]);
+		if (Blackboard.ItemKeys.Count > 0)
+		{
+			Blackboard.GetCharacter(BlackboardKey).UpdateWeaponUtility(getWeaponUtility, Blackboard.ItemKeys[weaponID]);
+		} else {
+			Blackboard.GetCharacter(BlackboardKey).UpdateWeaponUtility(0, int.MinValue);
+		}
 	}
 
 	/// <summary>  Calculates the utility value for throwing a weapon to a specified player. (measured each frame)</summary>
@@ -334,9 +339,9 @@ public abstract class EnemyAgent : MonoBehaviour
 					tempUtility = Mathf.Clamp01(tempUtility);
 
 					// More aligned, higher chance of throwing
-					cosToPlayer = (Vector3.Angle(Blackboard.Table[Blackboard.GetCharacter(BlackboardKey).GetItemID(0)].MyRigidBody.worldCenterOfMass + 
-												weaponSpeed, Blackboard.GetPosition(Blackboard.CharacterKeys[index])));
-					tempUtility *= Mathf.Pow(cosToPlayer / personalityParameters.throw_maxAngle, 2) + 1f;
+					cosToPlayer = (Vector3.Angle(weaponSpeed, Blackboard.GetPosition(Blackboard.CharacterKeys[index]) -
+												Blackboard.Table[Blackboard.GetCharacter(BlackboardKey).GetItemID(0)].MyRigidBody.worldCenterOfMass));
+					tempUtility *= -Mathf.Pow(cosToPlayer / personalityParameters.throw_maxAngle, 2) + 1f;
 					tempUtility = Mathf.Clamp01(tempUtility);
 
 					if (throwUtility < tempUtility)
@@ -710,7 +715,7 @@ public abstract class EnemyAgent : MonoBehaviour
 
 	public bool WeaponAimedAtTarget(float maxAngle)
 	{
-		if (Vector3.Angle(_cachedTransform.position + Blackboard.Table[Blackboard.GetCharacter(BlackboardKey).GetItemID(0)].MyRigidBody.velocity, Blackboard.GetCharacterTargetPosition(BlackboardKey)) <= maxAngle)
+		if (Vector3.Angle(Blackboard.Table[Blackboard.GetCharacter(BlackboardKey).GetItemID(0)].MyRigidBody.velocity, Blackboard.GetCharacterTargetPosition(BlackboardKey) - _cachedTransform.position) <= maxAngle)
 		{
 			return true;
 		}
