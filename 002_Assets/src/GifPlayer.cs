@@ -5,6 +5,7 @@ class GifPlayer
 {
     private bool _playing;
     private Task _playTask;
+    private int _playId;
     readonly IGifDataStore _model;
     readonly Renderer _view;
 
@@ -16,17 +17,17 @@ class GifPlayer
 
     public void Play()
     {
-        // Each call starts a new routine; a second Play before Stop runs two loops on the same
-        // renderer.
+        // Each call starts a new routine; any earlier routine ends at its next loop check.
         _playTask = new Task(PlayRoutine(), true);
     }
 
     private IEnumerator PlayRoutine()
     {
         _playing = true;
+        int id = ++_playId;
 
         // Stop only takes effect at the next loop check, after the current frame wait ends.
-        while (_playing)
+        while (_playing && id == _playId)
         {
             _view.material.mainTexture = _model.GetCurrentFrame();
             _model.AdvanceFrame();
