@@ -66,7 +66,7 @@ public class InputDeviceController_InControl : InputDeviceControllerBase
 
         // Bits LOWER and UPPER alone are stick movement; any higher bit means a button or trigger,
         // which fires WhenAnyButtonDown.
-        if (input > UPPER && input <= VIEW)
+        if ((input & ~(LOWER | UPPER)) != 0)
         {
             _whenAnyButtonDown.OnNext(this);
         }
