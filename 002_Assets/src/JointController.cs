@@ -48,7 +48,7 @@ public class JointController : IJointController
 		// LOCKED MOTION
 		_myJoint.xMotion = ConfigurableJointMotion.Locked;
 		_myJoint.yMotion = ConfigurableJointMotion.Locked;
-		_myJoint.zMotion = ConfigurableJointMotion.Free;
+		_myJoint.zMotion = ConfigurableJointMotion.Locked;
 
 		// Free angular motion on purpose
 		_myJoint.angularXMotion = ConfigurableJointMotion.Free;
