@@ -54,6 +54,7 @@ public class LightSaberWeaponController : SwordWeaponController
         }
         _curScale = 1f;
         _lightSaberView.BladeContainer.localScale = Vector3.one;
+        _lightSaberView.BladeCollider.enabled = true;
     }
 
     private IEnumerator ScaleDownRoutine(float totalTime)
