@@ -76,12 +76,16 @@ public class MapLevel : BaseLevel
 
 	public override void HandleDropInput(CharacterArm side, float value)
 	{
-		_mapViewRef.HandleNavigateInput(side, value);
+		if (_mapViewRef != null) {
+			_mapViewRef.HandleNavigateInput(side, value);
+		}
 	}
 
 	public override void HandleActionOne(float value)
 	{
-		_mapViewRef.HandleActionOne(value);
+		if (_mapViewRef != null) {
+			_mapViewRef.HandleActionOne(value);
+		}
 	}
 
 	public override void HandleActionTwo(float value)
