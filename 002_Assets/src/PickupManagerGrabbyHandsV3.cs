@@ -327,6 +327,8 @@ class PickupManagerGrabbyHandsV3 : PickupManagerBase
 			{
 				// pick up original item if there is one
 				PickupItem( side, tempOtherItem, soundPlay: true );
+				if (side == CharacterArm.Left) HandOpenLeft = false;
+				else HandOpenRight = false;
 			}
 		}
 	}
@@ -460,6 +462,9 @@ class PickupManagerGrabbyHandsV3 : PickupManagerBase
 				yield return null;
 			}
 		}
+		if (side == CharacterArm.Both) m_reachBothTask = null;
+		else if (side == CharacterArm.Left) m_reachLeftTask = null;
+		else m_reachRightTask = null;
 	}
 
 	/// <summary>
