@@ -251,7 +251,7 @@ class PickupManagerGrabbyHandsV4 : PickupManagerBase
 				// drop-both press is blocked until release.
 				DetachItem( side, soundPlay: false );
 				m_state = ghv3State.PickupDualToSingle;
-				PickupItem( side, tempOtherItem, soundPlay: true );
+				if (tempOtherItem.HeldType != HeldType.Hand) PickupItem( side, tempOtherItem, soundPlay: true );
 			}
 		}
 	}
@@ -313,6 +313,8 @@ class PickupManagerGrabbyHandsV4 : PickupManagerBase
 			{
 				// pick up original item if there is one
 				PickupItem( side, tempOtherItem, soundPlay: true );
+				if (side == CharacterArm.Left) HandOpenLeft = false;
+				else HandOpenRight = false;
 			}
 		}
 	}
