@@ -10,6 +10,7 @@ using System.Collections.Generic;
 internal class PressurePlate
 {
 	private readonly List<GameObject> _charactersIn = new List<GameObject>();
+	private readonly Dictionary<GameObject, int> _colliderCounts = new Dictionary<GameObject, int>();
 
 	private readonly ISubject<Unit> _whenAllCharactersIn = new Subject<Unit>();
 	private readonly ISubject<Unit> _whenSomeCharactersIn = new Subject<Unit>();
@@ -60,6 +61,10 @@ internal class PressurePlate
 		// Compares the object's layer index directly against the configured character layer.
 		if (collider.layer == _layermask)
 		{
+			int count;
+			_colliderCounts.TryGetValue(collider, out count);
+			_colliderCounts[collider] = count + 1;
+
 			// Guards against double counting when one character has several colliders entering.
 			if (!_charactersIn.Contains(collider))
 			{
@@ -75,9 +80,19 @@ internal class PressurePlate
 		GameObject collider = value.gameObject;
 		if (collider.layer == _layermask)
 		{
-			if (_charactersIn.Contains(collider))
+			int count;
+			_colliderCounts.TryGetValue(collider, out count);
+			if (count > 1)
 			{
-				_charactersIn.Remove(collider);
+				_colliderCounts[collider] = count - 1;
+			}
+			else
+			{
+				_colliderCounts.Remove(collider);
+				if (_charactersIn.Contains(collider))
+				{
+					_charactersIn.Remove(collider);
+				}
 			}
 
 			Calculate();
