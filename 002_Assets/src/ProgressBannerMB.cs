@@ -36,6 +36,7 @@ public class ProgressBannerMB : MonoBehaviour, IProgressDisplayController
         // Reading .material makes a per-renderer copy; sharing that one copy keeps every rope
         // scrolling in step under a single offset.
         _ropeMaterial = RopeRenderers[0].material;
+        _target = ProgressObject.position;
 
         foreach (var rendererComponent in RopeRenderers)
         {
@@ -64,6 +65,7 @@ public class ProgressBannerMB : MonoBehaviour, IProgressDisplayController
         else
         {
             Torch.SetLit(false);
+            ShowProgress(Progress);
         }
     }
 
@@ -73,8 +75,7 @@ public class ProgressBannerMB : MonoBehaviour, IProgressDisplayController
         // by Lerp here.
         _target = Vector3.Lerp(Start.position, End.position, progress);
 
-        // The banner only steps on frames where Progress changed, so it can stop short of the
-        // target if Progress settles.
+        // The banner steps here and keeps stepping on later frames until it reaches the target.
         ShowProgress(Progress);
 
         _uv.y = progress * RopeSpeed;
