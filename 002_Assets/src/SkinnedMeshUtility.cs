@@ -51,7 +51,6 @@ public class SkinnedMeshUtility : MonoBehaviour
         m.triangles = newSkin.sharedMesh.triangles;
         m.RecalculateBounds();
 
-        m.bindposes = newSkin.sharedMesh.bindposes;
         
         m.normals = newSkin.sharedMesh.normals;
         m.tangents = newSkin.sharedMesh.tangents;
@@ -65,6 +64,17 @@ public class SkinnedMeshUtility : MonoBehaviour
         {
             boneHash.Add(meshRenderer.bones[i].name, i);
         }
+
+        Matrix4x4[] bindposes = new Matrix4x4[meshRenderer.bones.Length];
+        Matrix4x4[] newBindposes = newSkin.sharedMesh.bindposes;
+        for (i = 0; i < newSkin.bones.Length && i < newBindposes.Length; ++i)
+        {
+            if (boneHash.ContainsKey(newSkin.bones[i].name))
+            {
+                bindposes[(int)boneHash[newSkin.bones[i].name]] = newBindposes[i];
+            }
+        }
+        m.bindposes = bindposes;
 
         System.Collections.Generic.List<BoneWeight> weights = new System.Collections.Generic.List<BoneWeight>();
         foreach (BoneWeight bw in newSkin.sharedMesh.boneWeights)
