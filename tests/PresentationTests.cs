@@ -250,7 +250,7 @@ namespace Tests
                 SteamManager.Initialized = false;
             }
 
-            Assert.Equal(1f, SteamUserStats.Stats["CHARACTER_SPAWN"]);
+            Assert.Equal(2f, SteamUserStats.Stats["CHARACTER_SPAWN"]);
             Assert.Equal(1f, SteamUserStats.Stats["CHARACTER_DEATH"]);
             Assert.Equal(1f, SteamUserStats.Stats["TEST_STAT"]);
             Assert.Contains("TEST", SteamUserStats.Achievements);

@@ -14,10 +14,12 @@ public class SteamIntegration : MonoBehaviour
         if (instance != null && instance != this)
         {
             Destroy(gameObject);
-            DontDestroyOnLoad(gameObject);
         }
         else
+        {
             instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
     }
 
     protected Callback<GameOverlayActivated_t> gameOverlayActivatedCallback;
@@ -60,9 +62,11 @@ public class SteamIntegration : MonoBehaviour
         // Each sender checks only enableSteamworks, not whether Steam actually initialized.
         if (enableSteamworks)
         {
-            // SetStat stores this event's value as the stat, so no running sum is kept here.
+            // The current stat is read and this event's value added, so a running sum is kept.
             // StoreStats then uploads the change.
-            SteamUserStats.SetStat("TOTAL_DAMAGE", damage);
+            float totalDamage;
+            SteamUserStats.GetStat("TOTAL_DAMAGE", out totalDamage);
+            SteamUserStats.SetStat("TOTAL_DAMAGE", totalDamage + damage);
             SteamUserStats.StoreStats();
         }
     }
@@ -71,7 +75,9 @@ public class SteamIntegration : MonoBehaviour
     {
         if (enableSteamworks)
         {
-            SteamUserStats.SetStat("CHARACTER_DEATH", 1);
+            int deaths;
+            SteamUserStats.GetStat("CHARACTER_DEATH", out deaths);
+            SteamUserStats.SetStat("CHARACTER_DEATH", deaths + 1);
             SteamUserStats.StoreStats();
         }
     }
@@ -80,7 +86,9 @@ public class SteamIntegration : MonoBehaviour
     {
         if (enableSteamworks)
         {
-            SteamUserStats.SetStat("CHARACTER_SPAWN", 1);
+            int spawns;
+            SteamUserStats.GetStat("CHARACTER_SPAWN", out spawns);
+            SteamUserStats.SetStat("CHARACTER_SPAWN", spawns + 1);
             SteamUserStats.StoreStats();
         }
     }

@@ -14,6 +14,19 @@ namespace Steamworks
             return true;
         }
 
+        public static bool GetStat(string name, out int data)
+        {
+            float value;
+            bool found = Stats.TryGetValue(name, out value);
+            data = (int)value;
+            return found;
+        }
+
+        public static bool GetStat(string name, out float data)
+        {
+            return Stats.TryGetValue(name, out data);
+        }
+
         public static bool SetStat(string name, int data)
         {
             return SetStat(name, (float)data);
