@@ -107,6 +107,12 @@ public class TorchColour : MonoBehaviour,ITorchColour
     {
         // Emission is colour times intensity; for example, a red channel of 1 lit at 3 gives 3.
         // Both emission properties get the same value.
+        if (this._newMaterial == null)
+        {
+            this._oldMaterial = Embers.sharedMaterial;
+            this._newMaterial = new Material(_oldMaterial);
+            Embers.sharedMaterial = this._newMaterial;
+        }
         this.Embers.sharedMaterial.SetColor("_EmissionColor", color * intensity);
         this.Embers.sharedMaterial.SetColor("_EmissionColorUI", color * intensity);
 
