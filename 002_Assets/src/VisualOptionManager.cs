@@ -51,7 +51,7 @@ public class VisualOptionManager : IVisualOptionManager
 
     /// <summary>
     /// Where() never returns null, so this null check never fails; a fully used pool gives Next(0,
-    /// 0) = 0 and then First() on an empty sequence.
+    /// 0) = 0 and then FirstOrDefault() on an empty sequence returns null.
     /// </summary>
     public IVisualOptionModel GetRandomAvailableOption()
     {
@@ -61,7 +61,7 @@ public class VisualOptionManager : IVisualOptionManager
         {
             int index = _rand.Next(0, fullOptions.Count());
             IEnumerable<IVisualOptionModel> remaining = fullOptions.Skip(index);
-            return remaining.First();
+            return remaining.FirstOrDefault();
         }
 
         return null;
