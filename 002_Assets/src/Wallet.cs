@@ -90,6 +90,7 @@ public class WalletController : IWalletController
         while(Value > 0)
         {
             Value--;
+            _whenUpdated.OnNext(Value);
 
             CoinController coin = new CoinController(new GoldCoinView(GameObject.Instantiate(ResourceDumpMB.Instance.GoldCoinPrefab, pos, Quaternion.identity)));
             if(info.Collision != null)
