@@ -78,8 +78,8 @@ public static class ItemTypeExtension
 public class WeaponFactory : IWeaponFactory
 {
 	/// <summary>
-	/// Static and shared by every factory instance; Reset clears only the per-instance list, so
-	/// this one keeps growing.
+	/// Static and shared by every factory instance; Reset removes only the weapons made by that
+	/// instance.
 	/// </summary>
 	private readonly static List<WeaponController> ExistingWeapons = new List<WeaponController>();
 	private readonly List<IWeaponController> _everyWeapon = new List<IWeaponController>();
@@ -105,6 +105,7 @@ public class WeaponFactory : IWeaponFactory
 		for (int i = 0; i < _everyWeapon.Count; i++)
 		{
 			_everyWeapon[i].MyDestroy();
+			ExistingWeapons.Remove(_everyWeapon[i] as WeaponController);
 		}
 
 		_everyWeapon.Clear();
