@@ -37,6 +37,8 @@ public class WeaponResourcesMB : MonoBehaviour, IWeaponResourceRef
 				return HammerPrefab;
 			case ItemType.Shield:
 				return ShieldPrefab;
+			case ItemType.Staff:
+				return StaffPrefab;
 			case ItemType.ChainBall:
 				return ChainBallPrefab;
 			case ItemType.GreatHammer:
