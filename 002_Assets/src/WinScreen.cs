@@ -15,6 +15,7 @@ public class WinScreen : IWinScreen, IRequestSceneReset
 	private bool _show;
 
 	private Task _resetTimer;
+	private int _resetCount;
 	private readonly Dictionary<IPlayerController,FollowTransform> _victoryObjects = new Dictionary<IPlayerController,FollowTransform>();
 	private readonly List<IPlayerController> _winners = new List<IPlayerController>();
 
@@ -68,9 +69,13 @@ public class WinScreen : IWinScreen, IRequestSceneReset
 	}
 
 	private IEnumerator ResetTimerRoutine(float time){
+		int resetCount = _resetCount;
 		yield return new WaitForSeconds( time );
 
-		_whenReset.OnNext( Unit.Default );
+		if( resetCount == _resetCount )
+		{
+			_whenReset.OnNext( Unit.Default );
+		}
 	}
 
 	#endregion
@@ -118,7 +123,7 @@ public class WinScreen : IWinScreen, IRequestSceneReset
 
     /// <summary>
     /// Destroys the markers and clears state so that start presses stop requesting resets; a
-    /// pending timer is not cancelled.
+    /// pending timer no longer emits a reset.
     /// </summary>
     public void Reset()
     {
@@ -131,5 +136,6 @@ public class WinScreen : IWinScreen, IRequestSceneReset
 		_winners.Clear();
 
 		_show = false;
+		_resetCount++;
     }
 }
