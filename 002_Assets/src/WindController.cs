@@ -41,8 +41,8 @@ public class WindController : MonoBehaviour
 	private void UpdateWindzone(
 		IWindChangeInfo info)
 	{
-		// LookAt takes a world position, so the direction vector is treated as a point.
-		_wind1.transform.LookAt(info.Direction);
+		// LookAt takes a world position, so the direction is offset from the zone's own position.
+		_wind1.transform.LookAt(_wind1.transform.position + info.Direction);
 		_wind1.windMain = info.Strength;
 		_wind1.windTurbulence = info.Turbulence;
 		_wind1.windPulseMagnitude = info.PulseMagnitude;
