@@ -63,7 +63,9 @@ namespace SmartGlass {
             // method.
             if (m_Self != IntPtr.Zero) {
                 AccelerometerPlugin.Accelerometer_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
+            GC.SuppressFinalize(this);
         }
     }
 }
