@@ -56,6 +56,7 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 AccelerometerReadingPlugin.AccelerometerReading_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }
