@@ -63,7 +63,9 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 CompassPlugin.Compass_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
+            GC.SuppressFinalize(this);
         }
     }
 }
