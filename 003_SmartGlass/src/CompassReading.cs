@@ -44,6 +44,7 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 CompassReadingPlugin.CompassReading_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }
