@@ -55,6 +55,8 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 GyrometerReadingPlugin.GyrometerReading_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
+                GC.SuppressFinalize(this);
             }
         }
     }
