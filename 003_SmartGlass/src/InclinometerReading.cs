@@ -56,6 +56,7 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 InclinometerReadingPlugin.InclinometerReading_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }
