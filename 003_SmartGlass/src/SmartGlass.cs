@@ -211,6 +211,8 @@ namespace SmartGlass {
     public void Dispose() {
       if (m_Self != System.IntPtr.Zero) {
         SmartGlassDevicePlugin.SmartGlassDevice_Dispose(m_Self);
+        m_Self = System.IntPtr.Zero;
+        System.GC.SuppressFinalize(this);
       }
     }
 
@@ -295,6 +297,8 @@ namespace SmartGlass {
     public void Dispose() {
       if (m_Self != System.IntPtr.Zero) {
         SmartGlassDeviceCollectionPlugin.SmartGlassDeviceCollection_Dispose(m_Self);
+        m_Self = System.IntPtr.Zero;
+        System.GC.SuppressFinalize(this);
       }
     }
   }
@@ -491,6 +495,8 @@ namespace SmartGlass {
     public void Dispose() {
       if (m_Self != System.IntPtr.Zero) {
         SmartGlassHtmlSurfacePlugin.SmartGlassHtmlSurface_Dispose(m_Self);
+        m_Self = System.IntPtr.Zero;
+        System.GC.SuppressFinalize(this);
       }
     }
   }
