@@ -50,7 +50,9 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 SmartGlassAuxiliaryStreamPlugin.SmartGlassAuxiliaryStream_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
+            GC.SuppressFinalize(this);
         }
     }
 }
