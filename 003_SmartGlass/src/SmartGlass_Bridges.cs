@@ -266,6 +266,8 @@ namespace SmartGlass
             if (m_Self != System.IntPtr.Zero)
             {
                 SmartGlassPointingPointWrapperPlugin.SmartGlassPointingPointWrapper_Dispose(m_Self);
+                m_Self = System.IntPtr.Zero;
+                System.GC.SuppressFinalize(this);
             }
         }
     }
@@ -403,6 +405,8 @@ namespace SmartGlass
             if (m_Self != System.IntPtr.Zero)
             {
                 SmartGlassSensorsPlugin.SmartGlassSensors_Dispose(m_Self);
+                m_Self = System.IntPtr.Zero;
+                System.GC.SuppressFinalize(this);
             }
         }
     }
@@ -583,6 +587,8 @@ namespace SmartGlass
             if (m_Self != System.IntPtr.Zero)
             {
                 SmartGlassTextEntrySurfacePlugin.SmartGlassTextEntrySurface_Dispose(m_Self);
+                m_Self = System.IntPtr.Zero;
+                System.GC.SuppressFinalize(this);
             }
         }
     }
@@ -605,6 +611,8 @@ namespace SmartGlass
         // Event handler fields declarations
         private static OnSmartGlassTextEntryTextChangedCallbackDelegate sOnSmartGlassTextEntryTextChangedCallbackUser = null;
         private static OnSmartGlassTextEntryTextEntryFinishedCallbackDelegate sOnSmartGlassTextEntryTextEntryFinishedCallbackUser = null;
+        private System.Int64 m_TextChangedHandle;
+        private System.Int64 m_TextEntryFinishedHandle;
 
         /// <summary>
         /// Registers the two static thunks with the native library. Every managed subscriber is
@@ -613,12 +621,14 @@ namespace SmartGlass
         /// </summary>
         public SmartGlassTextEntrySurfaceCallbacks()
         {
-            SmartGlassTextEntrySurfaceCallbacksPlugin.SmartGlassTextEntrySurfaceCallbacks_RegisterForSmartGlassTextEntryTextChangedCallback(EventSmartGlassTextEntryTextChangedCallbackThunk, System.IntPtr.Zero);
-            SmartGlassTextEntrySurfaceCallbacksPlugin.SmartGlassTextEntrySurfaceCallbacks_RegisterForSmartGlassTextEntryTextEntryFinishedCallback(EventSmartGlassTextEntryTextEntryFinishedCallbackThunk, System.IntPtr.Zero);
+            m_TextChangedHandle = SmartGlassTextEntrySurfaceCallbacksPlugin.SmartGlassTextEntrySurfaceCallbacks_RegisterForSmartGlassTextEntryTextChangedCallback(EventSmartGlassTextEntryTextChangedCallbackThunk, System.IntPtr.Zero);
+            m_TextEntryFinishedHandle = SmartGlassTextEntrySurfaceCallbacksPlugin.SmartGlassTextEntrySurfaceCallbacks_RegisterForSmartGlassTextEntryTextEntryFinishedCallback(EventSmartGlassTextEntryTextEntryFinishedCallbackThunk, System.IntPtr.Zero);
         }
 
         public void Dispose()
         {
+            UnRegisterForSmartGlassTextEntryTextChangedCallback(m_TextChangedHandle);
+            UnRegisterForSmartGlassTextEntryTextEntryFinishedCallback(null, m_TextEntryFinishedHandle);
         }
 
         /// <summary>
