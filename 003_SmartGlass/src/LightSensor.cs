@@ -62,6 +62,7 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 LightSensorPlugin.LightSensor_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

@@ -45,6 +45,7 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 LightSensorReadingPlugin.LightSensorReading_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

@@ -63,6 +63,7 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 OrientationSensorPlugin.OrientationSensor_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }

@@ -40,6 +40,7 @@ namespace SmartGlass {
         public void Dispose() {
             if (m_Self != IntPtr.Zero) {
                 OrientationSensorReadingPlugin.OrientationSensorReading_Dispose(m_Self);
+                m_Self = IntPtr.Zero;
             }
         }
     }
