@@ -310,6 +310,8 @@ namespace SmartGlass {
   /// </summary>
   public class SmartGlassExports : System.IDisposable {
     private static SmartGlassExports gInstance;
+    private long m_DeviceAddedHandle;
+    private long m_DeviceRemovedHandle;
     public delegate void OnDeviceAddedDelegate(SmartGlassDevice payload);
     public delegate void OnDeviceRemovedDelegate(SmartGlassDevice payload);
 
@@ -364,11 +366,13 @@ namespace SmartGlass {
     public SmartGlassExports() {
       // userData is zero because the thunks are static and only read static delegate fields, so
       // they need no per-instance state.
-      SmartGlassExportsPlugin.SmartGlassExports_RegisterForDeviceAdded(EventDeviceAddedThunk, System.IntPtr.Zero);
-      SmartGlassExportsPlugin.SmartGlassExports_RegisterForDeviceRemoved(EventDeviceRemovedThunk, System.IntPtr.Zero);
+      m_DeviceAddedHandle = SmartGlassExportsPlugin.SmartGlassExports_RegisterForDeviceAdded(EventDeviceAddedThunk, System.IntPtr.Zero);
+      m_DeviceRemovedHandle = SmartGlassExportsPlugin.SmartGlassExports_RegisterForDeviceRemoved(EventDeviceRemovedThunk, System.IntPtr.Zero);
     }
 
     public void Dispose() {
+      UnRegisterForDeviceAdded(m_DeviceAddedHandle);
+      UnRegisterForDeviceRemoved(m_DeviceRemovedHandle);
     }
 
     public static bool UnRegisterForDeviceAdded(long eventHandler) {
@@ -507,6 +511,10 @@ namespace SmartGlass {
   /// </summary>
   public class SmartGlassHtmlSurfaceCallbacks : System.IDisposable {
     private static SmartGlassHtmlSurfaceCallbacks gInstance;
+    private long m_MessageReceivedHandle;
+    private long m_PointerMovedHandle;
+    private long m_PointerPressedHandle;
+    private long m_PointerReleasedHandle;
     public delegate void OnSmartGlassMessageReceivedCallbackDelegate(SmartGlassMessageReceivedEventArgs payload);
     public delegate void OnPointerMovedCallbackDelegate(SmartGlassPointingPointWrapper payload);
     public delegate void OnPointerPressedCallbackDelegate(SmartGlassPointingPointWrapper payload);
@@ -601,13 +609,17 @@ namespace SmartGlass {
     }
 
     public SmartGlassHtmlSurfaceCallbacks() {
-      SmartGlassHtmlSurfaceCallbacksPlugin.SmartGlassHtmlSurfaceCallbacks_RegisterForSmartGlassMessageReceivedCallback(EventSmartGlassMessageReceivedCallbackThunk, System.IntPtr.Zero);
-      SmartGlassHtmlSurfaceCallbacksPlugin.SmartGlassHtmlSurfaceCallbacks_RegisterForPointerMovedCallback(EventPointerMovedCallbackThunk, System.IntPtr.Zero);
-      SmartGlassHtmlSurfaceCallbacksPlugin.SmartGlassHtmlSurfaceCallbacks_RegisterForPointerPressedCallback(EventPointerPressedCallbackThunk, System.IntPtr.Zero);
-      SmartGlassHtmlSurfaceCallbacksPlugin.SmartGlassHtmlSurfaceCallbacks_RegisterForPointerReleasedCallback(EventPointerReleasedCallbackThunk, System.IntPtr.Zero);
+      m_MessageReceivedHandle = SmartGlassHtmlSurfaceCallbacksPlugin.SmartGlassHtmlSurfaceCallbacks_RegisterForSmartGlassMessageReceivedCallback(EventSmartGlassMessageReceivedCallbackThunk, System.IntPtr.Zero);
+      m_PointerMovedHandle = SmartGlassHtmlSurfaceCallbacksPlugin.SmartGlassHtmlSurfaceCallbacks_RegisterForPointerMovedCallback(EventPointerMovedCallbackThunk, System.IntPtr.Zero);
+      m_PointerPressedHandle = SmartGlassHtmlSurfaceCallbacksPlugin.SmartGlassHtmlSurfaceCallbacks_RegisterForPointerPressedCallback(EventPointerPressedCallbackThunk, System.IntPtr.Zero);
+      m_PointerReleasedHandle = SmartGlassHtmlSurfaceCallbacksPlugin.SmartGlassHtmlSurfaceCallbacks_RegisterForPointerReleasedCallback(EventPointerReleasedCallbackThunk, System.IntPtr.Zero);
     }
 
     public void Dispose() {
+      UnRegisterForSmartGlassMessageReceivedCallback(m_MessageReceivedHandle);
+      UnRegisterForPointerMovedCallback(m_PointerMovedHandle);
+      UnRegisterForPointerPressedCallback(m_PointerPressedHandle);
+      UnRegisterForPointerReleasedCallback(m_PointerReleasedHandle);
     }
 
     public static bool UnRegisterForSmartGlassMessageReceivedCallback(long eventHandler) {

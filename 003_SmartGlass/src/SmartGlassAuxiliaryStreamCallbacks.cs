@@ -9,21 +9,29 @@ namespace SmartGlass {
     public class SmartGlassAuxiliaryStreamCallbacks : IDisposable {
         public delegate void OnOnConnectCallbackDelegate(SmartGlassAuxStreamOnConnectWrapper payload);
         private static SmartGlassAuxiliaryStreamCallbacks gInstance;
+        private long m_OnConnectHandle;
+        private long m_OnErrorHandle;
+        private long m_OnReceiveHandle;
+        private long m_OnSendHandle;
         /// <summary>
         /// Registers all four thunks with IntPtr.Zero as user data. The thunks ignore user data and
         /// dispatch through the static event fields.
         /// </summary>
         public SmartGlassAuxiliaryStreamCallbacks() {
-            SmartGlassAuxiliaryStreamCallbacksPlugin.SmartGlassAuxiliaryStreamCallbacks_RegisterForOnConnectCallback(EventOnConnectCallbackThunk, IntPtr.Zero);
-            SmartGlassAuxiliaryStreamCallbacksPlugin.SmartGlassAuxiliaryStreamCallbacks_RegisterForOnErrorCallback(EventOnErrorCallbackThunk, IntPtr.Zero);
-            SmartGlassAuxiliaryStreamCallbacksPlugin.SmartGlassAuxiliaryStreamCallbacks_RegisterForOnReceiveCallback(EventOnReceiveCallbackThunk, IntPtr.Zero);
-            SmartGlassAuxiliaryStreamCallbacksPlugin.SmartGlassAuxiliaryStreamCallbacks_RegisterForOnSendCallback(EventOnSendCallbackThunk, IntPtr.Zero);
+            m_OnConnectHandle = SmartGlassAuxiliaryStreamCallbacksPlugin.SmartGlassAuxiliaryStreamCallbacks_RegisterForOnConnectCallback(EventOnConnectCallbackThunk, IntPtr.Zero);
+            m_OnErrorHandle = SmartGlassAuxiliaryStreamCallbacksPlugin.SmartGlassAuxiliaryStreamCallbacks_RegisterForOnErrorCallback(EventOnErrorCallbackThunk, IntPtr.Zero);
+            m_OnReceiveHandle = SmartGlassAuxiliaryStreamCallbacksPlugin.SmartGlassAuxiliaryStreamCallbacks_RegisterForOnReceiveCallback(EventOnReceiveCallbackThunk, IntPtr.Zero);
+            m_OnSendHandle = SmartGlassAuxiliaryStreamCallbacksPlugin.SmartGlassAuxiliaryStreamCallbacks_RegisterForOnSendCallback(EventOnSendCallbackThunk, IntPtr.Zero);
         }
         
         /// <summary>
-        /// Does nothing. The native registrations made in the constructor are not undone here.
+        /// Undoes the native registrations made in the constructor.
         /// </summary>
         public void Dispose() {
+            UnRegisterForOnConnectCallback(m_OnConnectHandle);
+            UnRegisterForOnErrorCallback(m_OnErrorHandle);
+            UnRegisterForOnReceiveCallback(m_OnReceiveHandle);
+            UnRegisterForOnSendCallback(m_OnSendHandle);
         }
         
         /// <summary>
