@@ -45,7 +45,7 @@ public class BaseSportsballLevel : BaseLevel
         {
             // Sportsball runs without lives, so players are not eliminated.
             Locator.GameState.SetUsingLives(false);
-            _winScreen.WhenReset.Subscribe(HandleLevelComplete);
+            Subs.Add(_winScreen.WhenReset.Subscribe(HandleLevelComplete));
             GameManager.Instance.MyPlayerManager.AssignPlayersWithCharacters();
             _whenLevelStart.OnNext(Unit.Default);
             LevelStarted = true;
