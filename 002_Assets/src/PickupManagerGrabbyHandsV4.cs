@@ -452,6 +452,9 @@ class PickupManagerGrabbyHandsV4 : PickupManagerBase
 				yield return null;
 			}
 		}
+		if (side == CharacterArm.Both) m_reachBothTask = null;
+		else if (side == CharacterArm.Left) m_reachLeftTask = null;
+		else m_reachRightTask = null;
 	}
 
 	/// <summary>
