@@ -45,7 +45,7 @@ namespace Assets.Components.Effects.Blood {
         /// WhenRequestsDelete.
         /// </summary>
         public void RemoveAllActive() {
-            for (int i = 0; i < _pool.ActiveObjects.Count; ++i) {
+            for (int i = _pool.ActiveObjects.Count - 1; i >= 0; --i) {
                 _tempDrips = (IBloodDrips)_pool.ActiveObjects[i];
                 _tempDrips.RemoveImmediately();
             }

@@ -40,7 +40,7 @@ namespace Assets.Components.Effects.Blood {
 		/// Each removal requests deletion from the pool.
 		/// </summary>
 		public void RemoveAllActive() {
-			for (int i = 0; i < _pool.ActiveObjects.Count; ++i) {
+			for (int i = _pool.ActiveObjects.Count - 1; i >= 0; --i) {
 				_tempSplash = (IBloodSplash)_pool.ActiveObjects[i];
 				_tempSplash.RemoveImmediately();
 			}
