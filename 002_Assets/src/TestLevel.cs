@@ -107,12 +107,14 @@ public class TestLevel : BaseLevel
 				GameManager.Instance.MyPlayerManager.VisualOptions.UnuseOption(player.VisualOption.Name);
 				var newOption = GameManager.Instance.MyPlayerManager.VisualOptions.GetIfAvailable(color);
 				// A colour already used by another player yields null; the player then keeps their
-				// old option, although it has been released.
+				// old option, which is taken again.
 				if (newOption != null) {
 					player.SetVisualOption (newOption);
 					GameManager.Instance.MyPlayerManager.VisualOptions.UseOption(
 						newOption.Name,
 						player.Id);
+				} else if (player.VisualOption.Name != CharacterVisualOptions.Null) {
+					GameManager.Instance.MyPlayerManager.VisualOptions.UseOption(player.VisualOption.Name, player.Id);
 				}
 			}
 		}
