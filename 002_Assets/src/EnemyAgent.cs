@@ -138,7 +138,8 @@ public abstract class EnemyAgent : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A new path is asked for only when none is pending. The move input is still sent every step,
+	/// A new path toward the target is asked for only when none is pending and the agent is not
+	/// running from it (the tree then sets the destination). The move input is still sent every step,
 	/// using the last direction, even when no path is being followed.
 	/// </summary>
 	public void FixedUpdate()
@@ -151,7 +152,7 @@ public abstract class EnemyAgent : MonoBehaviour
 				MoveDrone(Vector2.zero);
 				return;
 			}
-			if ((!_pathBeingCalculated) && (Blackboard.GetCharacter(BlackboardKey).HasTarget())) {
+			if ((!_pathBeingCalculated) && (Blackboard.GetCharacter(BlackboardKey).HasTarget()) && (Blackboard.GetCharacter(BlackboardKey).CurrentDestinationState != AgentPersonalityParameters.DestinationState.Runaway)) {
 				SetSeekerDestination(Blackboard.GetCharacterTargetPosition(BlackboardKey));
 
 			}
