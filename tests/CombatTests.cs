@@ -168,6 +168,27 @@ namespace Tests
         }
 
         [Fact]
+        public void TheResetClearsTheBloodOfSeveralWoundsAndDrops()
+        {
+            var (a, b) = JoinTwo();
+            Strike(b, "1:2:Torso:8");
+            Strike(b, "1:2:Head:8");
+            var drips = GameObject.Find("Drips_Active").GetComponentsInChildren<ParticleSystem>().First(p => p.IsAlive(false));
+            var floor = new GameObject("Floor");
+            for (int i = 0; i < 3; i++)
+            {
+                drips.Collide(floor, new ParticleCollisionEvent { intersection = new Vector3(i, 0f, 2f), normal = Vector3.up });
+            }
+            Assert.Equal(3, GameObject.Find("DripPuddles_Active").transform.childCount);
+
+            GameManager.Instance.RematchResetLevel();
+            Play.Run(50);
+            Assert.All(new[] { "DripPuddles_Active", "Splatters_Active", "Splashes_Active", "Drips_Active" },
+                name => Assert.Equal(0, GameObject.Find(name).transform.childCount));
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
         public void KillsHeatTheKillersSwordTillItBurnsSettingWhatItHitsAlightUntilElementsAreTurnedOff()
         {
             var (a, b) = JoinTwo(devConsole: true);
@@ -257,6 +278,22 @@ namespace Tests
             var particle = ResourceDumpMB.Instance.MaterialTools.WoodParticles;
             Assert.True(particle.isPlaying);
             Assert.Equal(GameObject.Find("Wall").transform.position, particle.transform.position);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void SwordsEdgeBitesIntoAWallWithNoBodyAndComesFree()
+        {
+            Play.Join(SwordyLevels.TestLevel);
+            var wall = GameObject.Find("Wall");
+            wall.AddComponent<CleaveReceiver>().Volume = wall.AddComponent<TriggerController>();
+            Play.Run(20, "0:item:1:Sword", "0:press:1:RightBumper:10");
+            var sword = Play.Player(0).Character.ItemRight;
+            Play.Run(1, "0:hit:1:House:Wall:20:Edge");
+            Assert.NotNull(sword.MyGameObject.GetComponent<ConfigurableJoint>());
+            // With no body in the wall to follow, the cut ends.
+            Play.Run(3);
+            Assert.Null(sword.MyGameObject.GetComponent<ConfigurableJoint>());
             Assert.Empty(Exceptions);
         }
 

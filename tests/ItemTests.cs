@@ -60,6 +60,61 @@ namespace Tests
             Assert.Empty(Exceptions);
         }
 
+        [Theory]
+        [InlineData(PickupScheme.GrabbyHandsV3Hold)]
+        [InlineData(PickupScheme.GrabbyHandsV4FaceButton)]
+        public void AHandThatFindsNothingElseRegripsTheSwordAndCanLetGoAgain(PickupScheme scheme)
+        {
+            var character = Join(scheme);
+            Play.Run(40, "0:item:1:Sword", "0:press:1:RightBumper:10");
+            var sword = character.ItemRight;
+            // The character steps out of the sword's pickup trigger, as the physics engine reports it.
+            Play.View(character).IO.HandleItemPickupExited(sword);
+            // Holding the left grab (with Action3 in the face-button scheme) lets the left hand go to
+            // reach; with nothing in reach it grips the sword again on release.
+            var hold = scheme == PickupScheme.GrabbyHandsV4FaceButton
+                ? new[] { "0:press:1:Action3:999", "5:press:1:LeftBumper:999" }
+                : new[] { "0:press:1:LeftBumper:999" };
+            for (int i = 0; i < 2; i++)
+            {
+                Play.Run(45, hold);
+                Assert.Equal(ItemType.Fist, character.ItemLeft.MyItemType);
+                Play.Run(20, "0:stick:1:LeftBumper:0:1", "0:stick:1:Action3:0:1");
+                Assert.Same(sword, character.ItemLeft);
+                Assert.Same(sword, character.ItemRight);
+            }
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void AGrabOnTheOnlyHandHoldingASwordLetsItGoAndLeavesEachHandItsFist()
+        {
+            var character = Join(PickupScheme.GrabbyHandsV4FaceButton);
+            Play.Run(40, "0:item:1:Sword", "0:press:1:RightBumper:10");
+            var sword = character.ItemRight;
+            Play.View(character).IO.HandleItemPickupExited(sword);
+            // Action3 and the left grab held: the left hand lets go of the sword to reach.
+            Play.Run(45, "0:press:1:Action3:999", "5:press:1:LeftBumper:999");
+            Assert.Equal(ItemType.Fist, character.ItemLeft.MyItemType);
+            Assert.Same(sword, character.ItemRight);
+            // A grab on the right, the hand that holds the sword, lets it go.
+            Play.Run(20, "0:press:1:RightBumper:5");
+            Assert.Empty(sword.Owners);
+            Assert.Equal(ItemType.Fist, character.ItemRight.MyItemType);
+            Assert.NotSame(character.ItemLeft, character.ItemRight);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void APickedUpLightSaberTurnsItsBladeColliderOn()
+        {
+            var character = Join();
+            Play.Run(60, "0:item:1:LightSaber", "0:press:1:RightBumper:10");
+            var saber = character.ItemRight.MyGameObject.GetComponent<LightSaberWeaponViewRefMB>();
+            Assert.True(saber.BladeCollider.enabled);
+            Assert.Empty(Exceptions);
+        }
+
         [Fact]
         public void ZoneLaysOutWeaponPacksAndAPlacedWeaponSetsItselfUp()
         {
