@@ -75,6 +75,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ABotRunningFromItsTargetMovesAwayFromIt()
+        {
+            StartWithBots(SwordyLevels.TestLevel, 1);
+            HostGame.Run(30);
+            var bot = Bots().Single().Character;
+            var board = Board(bot.MyGameObject.GetComponent<BSAgent>());
+            Assert.Equal(AgentPersonalityParameters.DestinationState.Runaway, board.CurrentDestinationState);
+            Assert.Equal(Human().Character.BlackboardKey, board.GetCurrentDestinationTargetID());
+            var away = bot.MyTransform.position - Human().Character.MyTransform.position;
+            Assert.True(Vector3.Dot(bot.MyRigidbody.velocity, new Vector3(away.x, 0f, away.z)) > 0f);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
         public void MatchEndStopsTheBots()
         {
             StartWithBots(SwordyLevels.OctopusArena, 1);

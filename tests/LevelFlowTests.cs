@@ -1,5 +1,6 @@
 using System.Linq;
 using Host;
+using UniRx;
 using UnityEngine;
 using Xunit;
 
@@ -89,6 +90,18 @@ namespace Tests
         }
 
         [Fact]
+        public void TestLevelColourPadHeldByAnotherPlayerLeavesTheOwnColourTaken()
+        {
+            Play.Start(SwordyLevels.TestLevel, 2, first: 20, press: 5, hold: 1);
+            var own = Play.Player(0).VisualOption.Name;
+            var pad = own == CharacterVisualOptions.Blue ? CharacterVisualOptions.Green : CharacterVisualOptions.Blue;
+            Play.Run(30, "0:enter:2:ColorChangeTrigger" + pad, "25:enter:1:ColorChangeTrigger" + pad);
+            Assert.Equal(pad, Play.Player(1).VisualOption.Name);
+            Assert.Equal(own, Play.Player(0).VisualOption.Name);
+            Assert.Null(Play.Players.VisualOptions.GetIfAvailable(own));
+        }
+
+        [Fact]
         public void ExpoModeShowsTheControlsThenPlaysThenMovesToTheNextArena()
         {
             HostGame.Start(SwordyLevels.OctopusArena);
@@ -137,6 +150,31 @@ namespace Tests
             Assert.NotEqual(Color.green, view.CentralColorTorchesRef[0].Color);
             HostGame.Run((int)(view.WinTimeAttackingRef * 60));
             Assert.Equal(SwordyLevels.OverworldMap, Current);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void AfterAKeepRematchStartOnTheWinScreenCompletesTheLevelOnce()
+        {
+            Play.Start(SwordyLevels.KeepArena, 1, first: 20, press: 5, hold: 1);
+            GameManager.Instance.RematchResetLevel();
+            HostGame.Run(120);
+            int completions = 0;
+            GameManager.Instance.MyLevelManager.Current.WhenComplete.Subscribe(l => completions++);
+            Play.Field<WinScreen>(GameManager.Instance, "_winScreen").ShowWinScreen(Play.Player(0));
+            Play.Run(10, "0:press:1:Start");
+            Assert.Equal(1, completions);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void KeepBannerSetOnceToFullProgressReachesItsEnd()
+        {
+            Play.Start(SwordyLevels.KeepArena, 1, first: 20, press: 5, hold: 1);
+            var banner = Object.FindObjectOfType<CaptureTheFlagLevelViewRefMB>().ProgressAttackingRef;
+            banner.SetProgress(1f);
+            HostGame.Run(400);
+            Assert.True((banner.ProgressObject.position - banner.End.position).magnitude < 0.01f);
             Assert.Empty(Exceptions);
         }
 

@@ -102,6 +102,18 @@ namespace Tests
         }
 
         [Fact]
+        public void WindBlowsAlongTheLevelsDirectionWhereverItsZoneStands()
+        {
+            HostGame.Start(SwordyLevels.OctopusArena);
+            var windZone = Play.Field<WindZone>(WeatherController.Instance.Wind, "_wind1");
+            windZone.transform.position = new Vector3(5f, 0f, 0f);
+            HostGame.Run(100);
+            var view = UnityEngine.Object.FindObjectOfType<BaseLevelViewRefMB>();
+            Assert.True(Vector3.Distance(view.WindRef.Direction, windZone.transform.forward) < 0.001f);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
         public void CameraGoesFromOverviewToFramingThePlayersToTheMenuAndBack()
         {
             HostGame.Start(SwordyLevels.OctopusArena);
