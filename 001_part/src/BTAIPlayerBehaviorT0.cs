@@ -435,8 +435,7 @@ public class BTAIPlayerBehaviorT0 : global::Behave.Runtime.Tree
         // init0 stays false only while the action reports Running, so the init callback fires once
         // per run and again after any Success or Failure.
         this.init0 = !(tickResult0 == global::Behave.Runtime.BehaveResult.Running);
-        var resultCase0_8322e4c8 = tickResult0;
-        switch (resultCase0_8322e4c8)
+        switch (tickResult0)
         {
             case global::Behave.Runtime.BehaveResult.Failure:
             {
@@ -554,8 +553,7 @@ public class BTAIPlayerBehaviorT0 : global::Behave.Runtime.Tree
         sender.LastTickedAction = sender.LastTicked = 33;
         // Same rule as init0: the next tick re-initialises the check unless it is still running.
         this.init2 = !(tickResult0 == global::Behave.Runtime.BehaveResult.Running);
-        var resultCase0_9acdaec4 = tickResult0;
-        switch (resultCase0_9acdaec4)
+        switch (tickResult0)
         {
             case global::Behave.Runtime.BehaveResult.Failure:
             {

@@ -381,13 +381,13 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 			}
 		}
 		// 100f is the float parameter handed to the roll action, and it is passed again on reset.
-		var r85B4FC1E9C7D1942FC888759CE56C1B0 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.RollForSuccess, this.init0, sender, string.Empty, 100f);
+		var result = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.RollForSuccess, this.init0, sender, string.Empty, 100f);
 		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.RollForSuccess;
 		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.RollForSuccess;
 		// Init runs again on the next tick unless the action is still Running. This way a
 		// long-running action is initialised only once.
-		this.init0 = r85B4FC1E9C7D1942FC888759CE56C1B0 != Behave.Runtime.BehaveResult.Running;
-		switch(r85B4FC1E9C7D1942FC888759CE56C1B0)
+		this.init0 = result != Behave.Runtime.BehaveResult.Running;
+		switch(result)
 		{
 		case Behave.Runtime.BehaveResult.Success: this.Reset0(sender); return Behave.Runtime.BehaveResult.Success;
 		case Behave.Runtime.BehaveResult.Failure: this.Reset0(sender); return Behave.Runtime.BehaveResult.Failure;
@@ -414,11 +414,11 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 				if(p) return BehaveResult.Running;
 			}
 		}
-		var r46C1A04090A83960292A10D0A9CFDB66 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.Jump, this.init1, sender, string.Empty, 0f);
+		var result = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.Jump, this.init1, sender, string.Empty, 0f);
 		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Jump;
 		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.Jump;
-		this.init1 = r46C1A04090A83960292A10D0A9CFDB66 != Behave.Runtime.BehaveResult.Running;
-		switch(r46C1A04090A83960292A10D0A9CFDB66)
+		this.init1 = result != Behave.Runtime.BehaveResult.Running;
+		switch(result)
 		{
 		case Behave.Runtime.BehaveResult.Success: this.Reset1(sender); return Behave.Runtime.BehaveResult.Success;
 		case Behave.Runtime.BehaveResult.Failure: this.Reset1(sender); return Behave.Runtime.BehaveResult.Failure;

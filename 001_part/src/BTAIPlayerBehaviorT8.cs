@@ -338,11 +338,11 @@ c0p0 = 3.5E+00f;
 		}
 		// The current c0p0 is read on every tick, so a change made mid-run takes effect on the
 		// next frame.
-		var r384B08F12EC0082BAFC797C70A9EFB3E = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition, this.init0, sender, string.Empty, this.c0p0);
+		var result = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition, this.init0, sender, string.Empty, this.c0p0);
 		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition;
 		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.RandomizeTargetMovePosition;
-		this.init0 = r384B08F12EC0082BAFC797C70A9EFB3E != Behave.Runtime.BehaveResult.Running;
-		switch(r384B08F12EC0082BAFC797C70A9EFB3E)
+		this.init0 = result != Behave.Runtime.BehaveResult.Running;
+		switch(result)
 		{
 		case Behave.Runtime.BehaveResult.Success: this.Reset0(sender); return Behave.Runtime.BehaveResult.Success;
 		case Behave.Runtime.BehaveResult.Failure: this.Reset0(sender); return Behave.Runtime.BehaveResult.Failure;
@@ -427,11 +427,11 @@ c0p0 = 3.5E+00f;
 				if(p) return BehaveResult.Running;
 			}
 		}
-		var rD94B1C393BBA1817E7AC8ED8FE469527 = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.CheckChaseState, this.init2, sender, string.Empty, 0f);
+		var result = sender.TickAgent((int)BLAIPlayerBehavior.ActionType.CheckChaseState, this.init2, sender, string.Empty, 0f);
 		sender.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.CheckChaseState;
 		sender.LastTicked = (int)BLAIPlayerBehavior.ActionType.CheckChaseState;
-		this.init2 = rD94B1C393BBA1817E7AC8ED8FE469527 != Behave.Runtime.BehaveResult.Running;
-		switch(rD94B1C393BBA1817E7AC8ED8FE469527)
+		this.init2 = result != Behave.Runtime.BehaveResult.Running;
+		switch(result)
 		{
 		case Behave.Runtime.BehaveResult.Success: this.Reset2(sender); return Behave.Runtime.BehaveResult.Success;
 		case Behave.Runtime.BehaveResult.Failure: this.Reset2(sender); return Behave.Runtime.BehaveResult.Failure;
