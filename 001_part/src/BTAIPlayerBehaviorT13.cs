@@ -502,9 +502,9 @@ public class BTAIPlayerBehaviorT13 : Tree
     // through, so execution continues past the breakpoint.
     if (Debugging.ShouldBreak(this, 0))
     {
-      bool dummyBP = sender.Plugged;
+      bool wasPlugged = sender.Plugged;
       sender.Plugged = false;
-      if (dummyBP == true)
+      if (wasPlugged)
       {
         return BehaveResult.Running;
       }
@@ -557,9 +557,9 @@ public class BTAIPlayerBehaviorT13 : Tree
     SetActiveComponent(1); //Action
     if (Debugging.ShouldBreak(this, 1))
     {
-      bool dummyBP = sender.Plugged;
+      bool wasPlugged = sender.Plugged;
       sender.Plugged = false;
-      if (dummyBP == true)
+      if (wasPlugged)
       {
         return BehaveResult.Running;
       }
@@ -601,9 +601,9 @@ public class BTAIPlayerBehaviorT13 : Tree
     SetActiveComponent(2); //Action
     if (Debugging.ShouldBreak(this, 2))
     {
-      bool dummyBP = sender.Plugged;
+      bool wasPlugged = sender.Plugged;
       sender.Plugged = false;
-      if (dummyBP == true)
+      if (wasPlugged)
       {
         return BehaveResult.Running;
       }
@@ -641,9 +641,9 @@ public class BTAIPlayerBehaviorT13 : Tree
     SetActiveComponent(3); //Action
     if (Debugging.ShouldBreak(this, 3))
     {
-      bool dummyBP = sender.Plugged;
+      bool wasPlugged = sender.Plugged;
       sender.Plugged = false;
-      if (dummyBP == true)
+      if (wasPlugged)
       {
         return BehaveResult.Running;
       }

@@ -125,10 +125,10 @@ public class CharacterManager : ICharacterManager, ICharacterManagerEvents
         {         
                 for (int i = 0; i < PlayerCharacters.Count; i++)
                 {
-                    ICharacterController ciii = PlayerCharacters[i];
-                    if (ciii.Id == c.Id)
+                    ICharacterController existing = PlayerCharacters[i];
+                    if (existing.Id == c.Id)
                     {
-                      PlayerCharacters.Remove(ciii);
+                      PlayerCharacters.Remove(existing);
                     }
                }
             }

@@ -124,7 +124,7 @@ public class CrystalColourChanger : MonoBehaviour, IWorldInteraction {
                 var player = GameManager.Instance.MyPlayerManager.GetPlayer(character);
                 // Saved before the option is released, because the blank option replaces it on the
                 // next lines.
-                CharacterVisualOptions temp = player.VisualOption.Name;
+                CharacterVisualOptions previousOption = player.VisualOption.Name;
 
                 // Releasing the current colour lets the player pick it again while pointing.
                 if (player.VisualOption.Name != CharacterVisualOptions.Null) {
@@ -143,9 +143,9 @@ public class CrystalColourChanger : MonoBehaviour, IWorldInteraction {
                     // Only the first player opens the rainbow. Queued players just wait for the
                     // active one to leave.
                     _rainbowAnimTask = new Task(AnimateRainbow(true), true);
-                    SetActivePlayer(player, temp);
+                    SetActivePlayer(player, previousOption);
                 } else {
-                    _waitingPlayers.Add(player, temp);
+                    _waitingPlayers.Add(player, previousOption);
                 }
             }
         }
