@@ -56,14 +56,14 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 	{
 		Behave.Runtime.Core.Init();
 		this.ActiveCollection = collection;
-		this.ActiveContext = 0x16;
+		this.ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
 
 		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTickedAction = id;
 		id = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTicked = id;
 		this.ActiveID = id;
-		this.LastTickedDecorator = 0x3E;
+		this.LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 
 		this.ActiveComponent = -1;
 		bool f = false;
@@ -197,9 +197,9 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
         this.LastTickedAction = id;
         this.LastTicked = id;
-        this.LastTickedDecorator = 0x3E;
+        this.LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 
-		this.ActiveContext = 0x16;
+		this.ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
 	}
 	#endregion
 
@@ -443,7 +443,7 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 		this.rst2 = true;
 		this.SetActiveComponent(2);
 		// Marks the sender's context as inside this sequence for the duration of the tick.
-		sender.ActiveContext = 0x14;
+		sender.ActiveContext = (int)BLAIPlayerBehavior.ContextType.Jump;
 		{
 			if(Behave.Debugger.Debugging.ShouldBreak(this, 2))
 			{

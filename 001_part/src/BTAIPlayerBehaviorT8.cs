@@ -52,14 +52,14 @@ public class BTAIPlayerBehaviorT8 : Behave.Runtime.Tree
 	{
 		Behave.Runtime.Core.Init();
 		this.ActiveCollection = collection;
-		this.ActiveContext = 0x16;
+		this.ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
 
 		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTickedAction = id;
 		id = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTicked = id;
 		this.ActiveID = id;
-		this.LastTickedDecorator = 0x3E;
+		this.LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 
 		this.ActiveComponent = -1;
 		bool f = false;
@@ -166,9 +166,9 @@ public class BTAIPlayerBehaviorT8 : Behave.Runtime.Tree
 		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
         this.LastTickedAction = id;
         this.LastTicked = id;
-        this.LastTickedDecorator = 0x3E;
+        this.LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 
-		this.ActiveContext = 0x16;
+		this.ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
 // Restoring the default here means tuning has to be applied again after each reset.
 c0p0 = 3.5E+00f;
 	}

@@ -179,7 +179,7 @@ namespace Assets.Components.Objects.Feather
                     character.ReceiveResultsFeathers(_container);
 
                     // First group
-                    float firstRowHalfFeathers = kills.Count >= FirstRowMaxCount ? 8 / 2f : kills.Count / 2f;
+                    float firstRowHalfFeathers = kills.Count >= FirstRowMaxCount ? FirstRowMaxCount / 2f : kills.Count / 2f;
                     float firstRowOffset = 16.5f;
 
                     // Second group
