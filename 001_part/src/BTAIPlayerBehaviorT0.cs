@@ -43,7 +43,7 @@ public class BTAIPlayerBehaviorT0 : global::Behave.Runtime.Tree
     /// The blueprint agent is passed with reflectAgent false because TickAgent and ResetAgent
     /// already call its methods directly when no forward is set.
     /// </summary>
-    internal BTAIPlayerBehaviorT0(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, global::Behave.Runtime.ICollection collection) : this((global::Behave.Runtime.IAgent)agent, collection, false)
+    internal BTAIPlayerBehaviorT0(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, global::Behave.Runtime.ICollection collection) : this(agent, collection, false)
     {
     }
     private bool m_Plugged = true;

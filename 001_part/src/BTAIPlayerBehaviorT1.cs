@@ -56,7 +56,7 @@ public class BTAIPlayerBehaviorT1 : Tree
         : this(agent, collection, true) { }
 
     internal BTAIPlayerBehaviorT1(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, ICollection collection)
-        : this(agent as IAgent, collection, false) { }
+        : this(agent, collection, false) { }
 
     /// <summary>
     /// The parameterless constructor only initializes Core. There is no agent, collection or
@@ -123,7 +123,6 @@ public class BTAIPlayerBehaviorT1 : Tree
     {
         ActiveComponent = id;
 
-        int uid = id;
         // ActiveReferenceTree is always null just before the check below, so that branch never
         // runs in this tree.
         ActiveReferenceTree = null;
@@ -189,8 +188,7 @@ public class BTAIPlayerBehaviorT1 : Tree
         ActiveStringParameter = stringParameter;
         ActiveFloatParameter = floatParameter;
 
-        int uid = id;
-        switch(uid)
+        switch(id)
         {
             case 51: // Tasks.ResetFaceDirectionAction
                 if (init)
@@ -259,8 +257,7 @@ public class BTAIPlayerBehaviorT1 : Tree
         ActiveStringParameter = stringParameter;
         ActiveFloatParameter = floatParameter;
 
-        int uid = id;
-        switch(uid)
+        switch(id)
         {
             case 51: // Task<ResetFaceDirectionAction>
                 if (ARFResetFaceDirection != null) ARFResetFaceDirection(sender);
@@ -288,8 +285,7 @@ public class BTAIPlayerBehaviorT1 : Tree
 
     public override bool SetInitForward(int id, TickForward forward)
     {
-        int uid = id;
-        switch(uid)
+        switch(id)
         {
             case 51: AIFResetFaceDirection = forward; break; // Tasks.ResetFaceDirectionAction
             case 52: AIFRetractArms = forward; break; // Tasks.RetractArmsAction
@@ -302,8 +298,7 @@ public class BTAIPlayerBehaviorT1 : Tree
 
     public override bool SetTickForward(int id, TickForward forward)
     {
-        int uid = id;
-        switch(uid)
+        switch(id)
         {
             case 51: ATFResetFaceDirection = forward; break; // Tasks.ResetFaceDirectionAction
             case 52: ATFRetractArms = forward; break; // Tasks.RetractArmsAction
@@ -316,8 +311,7 @@ public class BTAIPlayerBehaviorT1 : Tree
 
     public override bool SetResetForward(int id, ResetForward forward)
     {
-        int uid = id;
-        switch(uid)
+        switch(id)
         {
             case 51: ARFResetFaceDirection = forward; break; // Tasks.ResetFaceDirectionAction
             case 52: ARFRetractArms = forward; break; // Tasks.RetractArmsAction

@@ -33,17 +33,13 @@ public class BTAIPlayerBehaviorT10 : Tree
         Core.Init();
         ActiveCollection = collection;
         ActiveContext = 22;
-        var id1 = 61;
-        var id0 = id1;
-        LastTickedAction = id0;
-        var id2 = id0;
-        LastTicked = id2;
-        ActiveID = id2;
+        LastTickedAction = 61;
+        LastTicked = 61;
+        ActiveID = 61;
         LastTickedDecorator = 62;
         ActiveComponent = -1;
-        var flg3 = false;
-        TickInit = flg3;
-        TickActive = flg3;
+        TickInit = false;
+        TickActive = false;
         // Registration must happen before Init so that SetActiveComponent can call
         // Debugging.Update; the finalizer unregisters.
         Debugging.Register(this, agent);
@@ -153,7 +149,6 @@ public class BTAIPlayerBehaviorT10 : Tree
     void SetActiveComponent(int id)
     {
         ActiveComponent = id;
-        var id0 = id;
         // The reference tree is always cleared first, so the registration branch below never runs.
         ActiveReferenceTree = null;
         if (ActiveReferenceTree != null && ActiveReferenceTree.ID == 0)
@@ -200,11 +195,8 @@ public class BTAIPlayerBehaviorT10 : Tree
         ActiveAgent = null;
         // These restore the same idle markers the constructor sets: 61 for the last ticked action
         // and node, 62 for the decorator, and context 22.
-        var id1 = 61;
-        var id0 = id1;
-        LastTickedAction = id0;
-        var id2 = id0;
-        LastTicked = id2;
+        LastTickedAction = 61;
+        LastTicked = 61;
         LastTickedDecorator = 62;
         ActiveContext = 22;
     }
@@ -544,11 +536,8 @@ public class BTAIPlayerBehaviorT10 : Tree
         // Pickup is the only action given a float parameter, 5; the others pass 0. The same value
         // is passed to its reset below.
         var tick = sender.TickAgent(47, init0, sender, string.Empty, 5);
-        var id1 = 47;
-        var id0 = id1;
-        sender.LastTickedAction = id0;
-        var id2 = id0;
-        sender.LastTicked = id2;
+        sender.LastTickedAction = 47;
+        sender.LastTicked = 47;
         // init0 stays false only while the action is Running, so its Init handler runs on the
         // first tick and again after each Success or Failure, never mid-action.
         init0 = (tick != BehaveResult.Running);
@@ -653,11 +642,8 @@ public class BTAIPlayerBehaviorT10 : Tree
             }
         }
         var tick = sender.TickAgent(31, init2, sender, string.Empty, 0);
-        var id1 = 31;
-        var id0 = id1;
-        sender.LastTickedAction = id0;
-        var id2 = id0;
-        sender.LastTicked = id2;
+        sender.LastTickedAction = 31;
+        sender.LastTicked = 31;
         init2 = (tick != BehaveResult.Running);
         switch (tick)
         {
@@ -691,11 +677,8 @@ public class BTAIPlayerBehaviorT10 : Tree
             }
         }
         var tick = sender.TickAgent(58, init3, sender, string.Empty, 0);
-        var id1 = 58;
-        var id0 = id1;
-        sender.LastTickedAction = id0;
-        var id2 = id0;
-        sender.LastTicked = id2;
+        sender.LastTickedAction = 58;
+        sender.LastTicked = 58;
         init3 = (tick != BehaveResult.Running);
         switch (tick)
         {
@@ -729,11 +712,8 @@ public class BTAIPlayerBehaviorT10 : Tree
             }
         }
         var tick = sender.TickAgent(38, init4, sender, string.Empty, 0);
-        var id1 = 38;
-        var id0 = id1;
-        sender.LastTickedAction = id0;
-        var id2 = id0;
-        sender.LastTicked = id2;
+        sender.LastTickedAction = 38;
+        sender.LastTicked = 38;
         init4 = (tick != BehaveResult.Running);
         switch (tick)
         {

@@ -29,8 +29,9 @@ public class BTAIPlayerBehaviorT11 : Tree
 		Behave.Runtime.Core.Init();
 		base.ActiveCollection = collection;
 		base.ActiveContext = 22;
-		int lastTicked = (base.LastTickedAction = (base.ActiveID = 61));
-		base.LastTicked = lastTicked;
+		base.ActiveID = 61;
+		base.LastTickedAction = 61;
+		base.LastTicked = 61;
 		base.LastTickedDecorator = 62;
 		ActiveComponent = -1;
 		bool tickActive = (base.TickInit = false);
@@ -204,8 +205,8 @@ public class BTAIPlayerBehaviorT11 : Tree
 		base.ActiveAgent = null;
 		// These are the same idle ids the constructor sets, so a reset tree looks freshly built to
 		// the debugger.
-		int lastTicked = (base.LastTickedAction = 61);
-		base.LastTicked = lastTicked;
+		base.LastTickedAction = 61;
+		base.LastTicked = 61;
 		base.LastTickedDecorator = 62;
 		base.ActiveContext = 22;
 	}
@@ -436,8 +437,8 @@ public class BTAIPlayerBehaviorT11 : Tree
 		// its reset.
 		BehaveResult behaveResult = sender.TickAgent(55, init0, sender, string.Empty, 7f);
 		Tree tree = sender;
-		int lastTicked = (sender.LastTickedAction = 55);
-		tree.LastTicked = lastTicked;
+		sender.LastTickedAction = 55;
+		tree.LastTicked = 55;
 		// init0 stays false only while the action keeps Running. Any finished result makes the
 		// next tick call the Init handler again.
 		init0 = behaveResult != BehaveResult.Running;
@@ -499,11 +500,10 @@ public class BTAIPlayerBehaviorT11 : Tree
 		{
 		case BehaveResult.Success:
 		{
-			int num2;
 			// Success of a child advances idx1. Index 0 is the check (Tick2) and index 1 is the
 			// run (Tick0), so reaching 2 means both children succeeded and the sequence completes.
-			idx1 = (num2 = idx1 + 1);
-			if (num2 >= 2)
+			idx1++;
+			if (idx1 >= 2)
 			{
 				Reset1(sender);
 				return BehaveResult.Success;
@@ -554,8 +554,8 @@ public class BTAIPlayerBehaviorT11 : Tree
 		}
 		BehaveResult behaveResult = sender.TickAgent(30, init2, sender, string.Empty, 0f);
 		Tree tree = sender;
-		int lastTicked = (sender.LastTickedAction = 30);
-		tree.LastTicked = lastTicked;
+		sender.LastTickedAction = 30;
+		tree.LastTicked = 30;
 		init2 = behaveResult != BehaveResult.Running;
 		switch (behaveResult)
 		{

@@ -34,10 +34,9 @@ public class BTAIPlayerBehaviorT13 : Tree
     
     // Locally set fields:
     ActiveContext = 22;
-    int defaultID = 61;
-    LastTickedAction = defaultID;
-    LastTicked = defaultID;
-    ActiveID = defaultID;
+    LastTickedAction = 61;
+    LastTicked = 61;
+    ActiveID = 61;
     LastTickedDecorator = 62;
     ActiveComponent = -1;
     TickInit = false;
@@ -67,7 +66,7 @@ public class BTAIPlayerBehaviorT13 : Tree
   /// <summary>
   /// The blueprint agent is dispatched through its typed methods, so reflection is skipped for it.
   /// </summary>
-  internal BTAIPlayerBehaviorT13(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, ICollection collection) : this((IAgent)agent, collection, false)
+  internal BTAIPlayerBehaviorT13(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, ICollection collection) : this(agent, collection, false)
   {
   }
   // Constructor for asset import:
@@ -127,7 +126,6 @@ public class BTAIPlayerBehaviorT13 : Tree
   void SetActiveComponent(int id)
   {
     ActiveComponent = id;
-    int componentReferenceID = id;
     // ActiveReferenceTree is cleared first, so the registration check below never passes in this
     // tree. It has no reference subtrees.
     ActiveReferenceTree = null;
@@ -182,9 +180,8 @@ public class BTAIPlayerBehaviorT13 : Tree
 
     ActiveData = null;
     ActiveAgent = null;
-    int defaultID = 61;
-    LastTickedAction = defaultID;
-    LastTicked = defaultID;
+    LastTickedAction = 61;
+    LastTicked = 61;
     LastTickedDecorator = 62;
     ActiveContext = 22;
     // Reset also restores c3p0 to its default. Any runtime change to the drop parameter lasts only

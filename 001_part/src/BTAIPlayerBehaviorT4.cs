@@ -147,7 +147,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 	public override BehaveResult TickAgent (int id, bool init, Tree sender, string stringParameter, float floatParameter)
 	{
 		BehaveResult result = BehaveResult.Success;
-		ActiveID = (int)id;
+		ActiveID = id;
 		TickInit = init;
 		ActiveStringParameter = stringParameter;
 		ActiveFloatParameter = floatParameter;
@@ -214,7 +214,7 @@ Name { get { return "Character/Player/Attack/ThrowWeapon"; } }
 	}
 	public override void ResetAgent(int id, Tree sender, string stringParameter, float floatParameter)
 	{
-		ActiveID = (int)id;
+		ActiveID = id;
 		ActiveStringParameter = stringParameter;
 		ActiveFloatParameter = floatParameter;
 

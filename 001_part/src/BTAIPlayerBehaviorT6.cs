@@ -57,7 +57,7 @@ public class BTAIPlayerBehaviorT6 : Tree
   /// For the blueprint agent, reflection is skipped. TickAgent and ResetAgent call that agent's
   /// typed methods directly when no forward is bound.
   /// </summary>
-  internal BTAIPlayerBehaviorT6(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, ICollection collection) : this((IAgent)agent, collection, false)
+  internal BTAIPlayerBehaviorT6(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, ICollection collection) : this(agent, collection, false)
     {
     }
 

@@ -58,17 +58,14 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 		this.ActiveCollection = collection;
 		this.ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;
 
-		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
-		this.LastTickedAction = id;
-		id = (int)BLAIPlayerBehavior.ActionType.Unknown;
-		this.LastTicked = id;
-		this.ActiveID = id;
+		this.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		this.LastTicked = (int)BLAIPlayerBehavior.ActionType.Unknown;
+		this.ActiveID = (int)BLAIPlayerBehavior.ActionType.Unknown;
 		this.LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 
 		this.ActiveComponent = -1;
-		bool f = false;
-		this.TickInit = f;
-		this.TickActive = f;
+		this.TickInit = false;
+		this.TickActive = false;
 
 		Behave.Debugger.Debugging.Register(this, agent);
 		this.m_DidRegisterDebug = true;
@@ -89,7 +86,7 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 	/// typed Init/Tick/Reset methods when no forward is set.
 	/// </summary>
 	internal BTAIPlayerBehaviorT7(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, Behave.Runtime.ICollection collection)
-		: this((Behave.Runtime.IAgent)agent, collection, false)
+		: this(agent, collection, false)
 	{
 	}
 
@@ -194,9 +191,8 @@ public class BTAIPlayerBehaviorT7 : Behave.Runtime.Tree
 		this.ActiveData = null;
 		this.ActiveAgent = null;
 
-		var id = (int)BLAIPlayerBehavior.ActionType.Unknown;
-        this.LastTickedAction = id;
-        this.LastTicked = id;
+        this.LastTickedAction = (int)BLAIPlayerBehavior.ActionType.Unknown;
+        this.LastTicked = (int)BLAIPlayerBehavior.ActionType.Unknown;
         this.LastTickedDecorator = (int)BLAIPlayerBehavior.DecoratorType.Unknown;
 
 		this.ActiveContext = (int)BLAIPlayerBehavior.ContextType.Unknown;

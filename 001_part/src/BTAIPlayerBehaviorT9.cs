@@ -69,7 +69,7 @@ public class  BTAIPlayerBehaviorT9 : Tree
 	/// is skipped.
 	/// </summary>
 	internal BTAIPlayerBehaviorT9(BAAIPlayerBehavior_AIPlayerBotBlueprint agent, ICollection collection)
-		: this((IAgent)agent, collection, false)
+		: this(agent, collection, false)
 	{
 	}
 
