@@ -184,8 +184,8 @@ namespace Host
 
         static void SkinnedMeshUpdater()
         {
-            SkinnedMeshRenderer current, original;
-            var rig = Rig("Character", out current);
+            SkinnedMeshRenderer original;
+            var rig = Rig("Character", out _);
             Rig("Original", out original);
             original.bones = new[] { original.bones[1], original.bones[0] };
             Placeholders.Set(rig.AddComponent<SkinnedMeshUpdater>(), "original", original);

@@ -251,7 +251,7 @@ namespace Tests
         public void ShieldHeldWhereItsHolderFacesTakesTheBlowInsteadOfTheBody()
         {
             var (a, b) = JoinTwo();
-            var shield = (IWeaponController)GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Shield, Vector3.zero);
+            var shield = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Shield, Vector3.zero);
             b.Character.GiveItem(shield);
             var sword = GameManager.Instance.MyWeaponFactory.GetWeapon(ItemType.Sword, Vector3.zero);
             a.Character.GiveItem(sword);

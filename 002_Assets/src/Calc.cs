@@ -14,7 +14,6 @@ class Calc : ICalc
 	public float MinMaxPercentage(float min, float max, float perc)
 	{
 		float diff = max - min;
-		float res = min + diff * perc;
-		return res;
+		return min + diff * perc;
 	}
 }

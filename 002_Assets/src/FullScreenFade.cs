@@ -87,7 +87,7 @@ public class FullScreenFade : MonoBehaviour
 
         while (time > _tempElapsedTime)
         {
-            _tempColor.a = (float)_ease.EaseInOut(_tempElapsedTime / time, EaseType.Quadratic);
+            _tempColor.a = _ease.EaseInOut(_tempElapsedTime / time, EaseType.Quadratic);
 
             _image.color = _tempColor;
 

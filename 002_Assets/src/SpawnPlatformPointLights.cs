@@ -103,8 +103,7 @@ public class SpawnPlatformPointLights : MonoBehaviour
                 offset = OffsetOuter;
                 break;
         }
-        var pos = t.position + t.up * offset;
-        return pos;
+        return t.position + t.up * offset;
     }
 
 	public void SetCoreColor(Color value)

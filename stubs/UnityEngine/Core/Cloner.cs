@@ -35,7 +35,7 @@ namespace UnityEngine
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
             }
             foreach (var made in created) Engine.Awaken(made);
-            return component is null ? (Object)clone : map[component];
+            return component is null ? clone : map[component];
         }
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<Component> created)
