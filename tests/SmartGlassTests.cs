@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The SmartGlass wrappers (003_SmartGlass) over the stand-in library that plays one companion
+    /// The SmartGlass wrappers (SmartGlass/) over the stand-in library that plays one companion
     /// device.
     /// </summary>
     public class SmartGlassTests
