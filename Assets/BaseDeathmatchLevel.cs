@@ -197,8 +197,8 @@ public class BaseDeathmatchLevel : BaseLevel
 
 	private void GameOverCheck_LastManStanding(IPlayerController value)
 	{
-		// Ending is only checked while more than 40% of all lives remain overall, then only when
-		// exactly one player still has lives.
+		// Ending is only checked once more than 40% of all lives have been lost overall, then only
+		// when exactly one player still has lives.
 		if (_playerStats.PlayerCount() >= 1 && _playerStats.LifeTotalOverallPercentage() > 0.4f)
 		{
 			var livePlayers = _playerStats.PlayersWithLives().ToArray();
