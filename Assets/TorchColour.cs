@@ -38,17 +38,6 @@ public class TorchColour : MonoBehaviour,ITorchColour
 
         if (Color != this._previousColor)
         {
-            //Set new material instance if there is none
-            if (this._newMaterial == null)
-            {
-                // The material is copied once before any recolour. After that, emission changes
-                // hit this torch's copy, not the material other renderers share.
-                this._oldMaterial = Embers.sharedMaterial;
-                this._newMaterial = new Material(_oldMaterial);
-                Embers.sharedMaterial = this._newMaterial;
-            }
-
-
             UpdateColor(Color);
         }
     }
@@ -105,14 +94,17 @@ public class TorchColour : MonoBehaviour,ITorchColour
     /// </summary>
     private void SetEmissive(Color color, float intensity)
     {
-        // Emission is colour times intensity; for example, a red channel of 1 lit at 3 gives 3.
-        // Both emission properties get the same value.
+        //Set new material instance if there is none
         if (this._newMaterial == null)
         {
+            // The material is copied once before the first emission change. After that, emission
+            // changes hit this torch's copy, not the material other renderers share.
             this._oldMaterial = Embers.sharedMaterial;
             this._newMaterial = new Material(_oldMaterial);
             Embers.sharedMaterial = this._newMaterial;
         }
+        // Emission is colour times intensity; for example, a red channel of 1 lit at 3 gives 3.
+        // Both emission properties get the same value.
         this.Embers.sharedMaterial.SetColor("_EmissionColor", color * intensity);
         this.Embers.sharedMaterial.SetColor("_EmissionColorUI", color * intensity);
 
