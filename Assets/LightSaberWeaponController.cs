@@ -10,7 +10,7 @@ public class LightSaberWeaponController : SwordWeaponController
     private readonly LightSaberWeaponViewRefMB _lightSaberView;
     private Task _scaleTask;
 
-    private float _scaleTimeUp;
+    private float _scaleTimeUp = 0.5f;
     private float _scaleTimeDown;
     private float _tempElapsedTime;
     private float _tempPerc;

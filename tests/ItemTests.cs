@@ -106,11 +106,21 @@ namespace Tests
         }
 
         [Fact]
-        public void APickedUpLightSaberTurnsItsBladeColliderOn()
+        public void APickedUpLightSaberGrowsItsBladeThenTurnsItsColliderOn()
         {
             var character = Join();
-            Play.Run(60, "0:item:1:LightSaber", "0:press:1:RightBumper:10");
-            var saber = character.ItemRight.MyGameObject.GetComponent<LightSaberWeaponViewRefMB>();
+            Play.Run(11, "0:item:1:LightSaber", "0:press:1:RightBumper:10");
+            var saber = Object.FindObjectOfType<LightSaberWeaponViewRefMB>();
+            var depths = new System.Collections.Generic.List<float>();
+            for (int i = 0; i < 60; i++)
+            {
+                HostGame.Run(1);
+                depths.Add(saber.BladeContainer.localScale.z);
+            }
+            Assert.Same(saber.gameObject, character.ItemRight.MyGameObject);
+            Assert.DoesNotContain(depths, float.IsNaN);
+            Assert.Contains(depths, d => d > 0.2f && d < 0.8f);
+            Assert.Equal(1f, depths.Last());
             Assert.True(saber.BladeCollider.enabled);
             Assert.Empty(Exceptions);
         }
